@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using BelmeLor.Common;
+using BelmeLor.DICOM;
+using BelmeLor.DICOM.IO;
+using BelmeLor.DICOM.RT.Anonymizer;
+
+namespace BelmeLor.DICOM.RT.Anonymizer;
+public class ModalityAnonymizer : IRTAnonymizer {
+    private readonly DicomRT m_RTSource;
+
+    public ModalityAnonymizer(DicomRT dicomRt) {
+        m_RTSource = dicomRt;
+    }
+
+    public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
+        var results = RTAnonymizer.Execute(m_RTSource?.Modality, E => {
+            RTAnonymizer.Anonymize(E, setting);
+            RTAnonymizer.ChangeUID(E, uidDictionary);
+            E.Elements.UpdateGroupLength();
+        }, progress);
+
+        return results;
+    }
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using BelmeLor.Common;
+using BelmeLor.Common.Helper;
+using BelmeLor.DICOM;
+using BelmeLor.DICOM.Data;
+using BelmeLor.DICOM.Export.Dicom;
+using BelmeLor.DICOM.IO;
+using BelmeLor.DICOM.TagUtility;
+using BelmeLor.DICOM.Util;
+using Newtonsoft.Json;
+
+namespace BelmeLor.DICOM.RT.Anonymizer;
+
+public class RTAnonymizer {
+    private readonly DicomRT m_source;
+
+    public RTAnonymizer(DicomRT source) {
+        m_source = source;
+    }
+
+    public Task<List<RTAnoymizeResult>> ExecuteAsync(AnonymizeSetting setting, IProgress<RTAnoymizeResult> progress = null) =>
+        Task.Run(() => Execute(setting, progress));
+
+    public List<RTAnoymizeResult> Execute(AnonymizeSetting setting, IProgress<RTAnoymizeResult> progress = null) {
+        Dictionary<string, string> uidDictionary = new Dictionary<string, string>();
+        IRTAnonymizer[] anonymizers = {
+            new ModalityAnonymizer(m_source),
+            new PatientAnonymizer(m_source),
+            new StudyAnonymizer(m_source),
+            new SeriesAnonymizer(m_source),
+            new FrameOfReferenceAnonymizer(m_source)
+        };
+
+        var results = new List<RTAnoymizeResult>();
+        foreach (var anonymizer in anonymizers) {
+            var list = anonymizer.Run(setting, uidDictionary, progress);
+            results.AddRange(list);
+        }
+
+        return results;
+    }
+
+
+    public void RemovePrivateTag() {
+        foreach (DcmFile file in m_source.EnumDcmFiles()) {
+            RemovePrivateTag(file);
+        }
+    }
+
+
+    private static void RemovePrivateTag(DcmFile file) {
+        var list = file.Elements.EnumPrivateElement().ToList();
+        if (list.Any() == false) {
+            return;
+        }
+
+        file.Elements.Remove(list);
+
+        foreach (var sq in file.Elements.EnumSequenceElement().ToList()) {
+            RemovePrivateTag(file, sq);
+        }
+    }
+
+    private static void RemovePrivateTag(DcmFile file, DataElement sq) {
+        var transferSyntax = file.TransferSyntax;
+        foreach (var item in sq.Sequence) {
+            RemovePrivateTag(file, item);
+        }
+
+        sq.UpdateSQBufferSize(transferSyntax);
+    }
+
+    private static void RemovePrivateTag(DcmFile file, SequenceItem item) {
+        var transferSyntax = file.TransferSyntax;
+
+        foreach (var el in item.Elements.EnumPrivateElement().ToList()) {
+            item.Elements.Remove(el);
+        }
+
+        foreach (var sq in item.Elements.EnumSequenceElement().ToList()) {
+            RemovePrivateTag(file, sq);
+        }
+
+        item.UpdateBufferSize(transferSyntax);
+    }
+
+    internal static void ChangeUID(DcmFile item, Dictionary<string, string> dic) {
+        if (item is null) {
+            return;
+        }
+
+        var index = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        //UID群の匿名化
+        var sop = item[0x08, 0x18]; //SOPInstanceUID
+        sop?.SetString(dic.GetOrCreate(item.SOPInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
+
+        var study = item[0x20, 0x0D]; //StudyInstanceUID
+        study?.SetString(dic.GetOrCreate(item.StudyInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
+
+        var series = item[0x20, 0x0e]; //SeriesInstanceUID
+        series?.SetString(dic.GetOrCreate(item.SeriesInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
+
+        var forOfReference = item[0x20, 0x52]; //FrameOfReferencedUid
+        forOfReference?.SetString(dic.GetOrCreate(item.FrameOfReferencedUid, _ => DcmHelper.CreateInstanceUid(index++)));
+    }
+
+    internal static List<RTAnoymizeResult> Execute(IEnumerable<DcmFile> files, Action<DcmFile> execute, IProgress<RTAnoymizeResult> progress) {
+        var results = new List<RTAnoymizeResult>();
+        if (files == null || !files.Any()) {
+            return results;
+        }
+
+        files.ForEach(E => {
+            RTAnoymizeResult item = null;
+            try {
+                execute(E);
+                item = RTAnoymizeResult.Success(E);
+            }
+            catch (Exception ex) {
+                item = RTAnoymizeResult.Fail(E, ex);
+            }
+            finally {
+                results.Add(item);
+                progress?.Report(item);
+            }
+        });
+
+        return results;
+    }
+
+    internal static void Anonymize(DcmFile dcmFile, AnonymizeSetting setting) {
+        var list = new List<DataElement>();
+        foreach (var item in setting.EnumActiveAnonymizeItem()) {
+            var anonymizing = dcmFile.Elements[item.Group, item.Element];
+            if (anonymizing == null) {
+                continue;
+            }
+
+            var removeTarget = Anonymize(anonymizing, item);
+            if (removeTarget != null) {
+                list.Add(removeTarget);
+            }
+        }
+
+        foreach (var remove in list.Where(E => E != null)) {
+            dcmFile.Remove(remove);
+        }
+
+        RemovePrivateTag(dcmFile, setting);
+    }
+
+    internal static void RemovePrivateTag(DcmFile dicomFile, AnonymizeSetting setting) {
+        foreach (var sq in dicomFile.Elements.EnumSequenceElement()) {
+            RemoveSequenceTag(sq, dicomFile.TransferSyntax, setting);
+        }
+    }
+
+    internal static void RemoveSequenceTag(DataElement el, DcmTransferSyntax transferSyntax, AnonymizeSetting setting) {
+        RemoveSequenceTag(el, transferSyntax, item => {
+            var removeTargets = new List<DataElement>();
+            foreach (var chElement in item.Elements.EnumElements()) {
+                if (chElement.IsSequenceTag) {
+                    RemoveSequenceTag(chElement, transferSyntax, setting);
+                }
+                else {
+                    var anonymizeItem = setting.Find(chElement.Group, chElement.Element);
+                    if (anonymizeItem == null) {
+                        continue;
+                    }
+
+                    var remove = Anonymize(chElement, anonymizeItem);
+                    if (remove != null) {
+                        removeTargets.Add(remove);
+                    }
+                }
+            }
+
+            foreach (var el in removeTargets) {
+                item.Elements.Remove(el);
+            }
+        });
+    }
+
+    internal static DataElement Anonymize(DataElement el, AnonymizeItem item) {
+        DataElement removeTarget = null;
+        var execute = new Dictionary<AnonymizeItem.AnonymizingAction, Action<DataElement, AnonymizeItem>>() {
+            [AnonymizeItem.AnonymizingAction.Replace] = (e, i) => { e.SetString(i.ReplaceValue); },
+            [AnonymizeItem.AnonymizingAction.Empty] = (e, i) => { e.SetString(string.Empty); },
+            [AnonymizeItem.AnonymizingAction.Remove] = (e, i) => { removeTarget = e; }
+        };
+        execute[item.Action].Invoke(el, item);
+
+        return removeTarget;
+    }
+
+    internal static void ChangeBID(DcmFile dicomFile, ushort group, ushort element, Dictionary<string, string> d) {
+        var el = dicomFile[group, element];
+        if (el == null || !el.Sequence.Any()) {
+            return;
+        }
+
+        var transferSyntax = dicomFile.TransferSyntax;
+        RemoveSequenceTag(el, transferSyntax, item => {
+            var code = item.Elements[0x08, 0x1155]; //ReferencedSOPInstanceUID
+            if (code == null) {
+                return;
+            }
+
+            var codestr = code.GetString();
+
+            var alterCode = d.GetOrCreate(codestr, _ => DcmHelper.CreateInstanceUid());
+            code.SetString(alterCode);
+        });
+    }
+
+    internal static void ChangeSeriesForOfReference(DcmFile file, Dictionary<string, string> dictionary) {
+        var el = file[0x20, 0x52];
+        if (el == null) {
+            return;
+        }
+
+        ChangeUID(el, dictionary);
+    }
+
+    internal static void ChangeUID(DataElement el, Dictionary<string, string> dictionary) {
+        if (el == null) {
+            return;
+        }
+
+        var uid = el.GetString();
+        if (string.IsNullOrEmpty(uid)) {
+            return;
+        }
+
+        var changedUID = dictionary.GetOrCreate(uid, _ => DcmHelper.CreateInstanceUid());
+        el.SetString(changedUID);
+    }
+
+    internal static void RemoveSequenceTag(DataElement el, DcmTransferSyntax transferSyntax, Action<SequenceItem> remover) {
+        if (el == null) {
+            return;
+        }
+
+        if (el.Sequence?.Any() != true) {
+            return;
+        }
+
+        foreach (var item in el.Sequence) {
+            remover(item);
+
+            item.UpdateBufferSize(transferSyntax);
+        }
+
+        el.UpdateSQBufferSize(transferSyntax);
+    }
+}

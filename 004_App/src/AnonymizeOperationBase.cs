@@ -1,0 +1,56 @@
+using BelmeLor.DICOM.RT;
+using BelmeLor.DICOM.RT.Anonymizer;
+using BelmeLor.UI.Common.ViewModel;
+
+using App.Dialogs;
+
+public abstract class AnonymizeOperationBase : ValidatableViewModelBase
+{
+	public abstract ExportMode OutputType { get; }
+
+	/// <summary>
+	/// ラジオボタンで選択されているか
+	/// </summary>
+	private bool _isActive = false;
+	/// <summary>
+	/// Validation reruns when the radio selection changes, because rules can depend on which
+	/// operation is active.
+	/// </summary>
+	public bool IsActive
+	{
+		get => this._isActive;
+		set
+		{
+			if (!this.SetProperty(ref this._isActive, value))
+			{
+				return;
+			}
+
+			this.TryValidate();
+		}
+	}
+
+	protected AnonymizeOperationBase()
+	{
+	}
+
+	/// <summary>
+	/// Private tags are removed only after the tag actions have run, so a Remove or Replace setting
+	/// on a private tag is still applied first.
+	/// </summary>
+	public static async Task<List<RTAnoymizeResult>> OutputAsync(DicomRT rt, AnonymizeSetting setting, IProgress<RTAnoymizeResult>? progress)
+	{
+		List<RTAnoymizeResult> result = new();
+		RTAnonymizer anonymizer = new(rt);
+		result.AddRange(await anonymizer.ExecuteAsync(setting, progress));
+
+		if (setting.RemoveAllPrivateTags)
+		{
+			anonymizer.RemovePrivateTag();
+		}
+
+		return result;
+	}
+
+	public abstract Task<string?> ExecuteAsync(string filename, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null);
+}

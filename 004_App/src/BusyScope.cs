@@ -1,0 +1,41 @@
+using System;
+using System.Windows;
+using BelmeLor.UI.Common.Helper;
+using App.Dialogs;
+
+public sealed partial class BusyScope : IDisposable
+{
+    private readonly object _key;
+    private ProgressDialog? _dialog;
+    private Window? _parentWindow;
+    private readonly bool _isThisFormMainWindow;
+
+    public BusyScope(object key, Action? cleanup = null)
+    {
+        _parentWindow = WindowHelper.GetActiveWindow();
+        // The flag records whether an active window existed when the scope was opened.
+        _isThisFormMainWindow = _parentWindow != null;
+        // The handler is subscribed here and removed in Dispose, so the scope must be disposed to
+        // release the window.
+        if (_parentWindow != null) _parentWindow.Closed += OnWindowClosed;
+        _key = key;
+        _dialog = ProgressDialog.Open(_key, cleanup);
+    }
+
+    public void Dispose()
+    {
+        // The dialog is closed either while the parent is still held or when there was no parent
+        // at all.
+        if (_parentWindow != null || !_isThisFormMainWindow)
+            ProgressDialog.CloseDialog(_key);
+        _dialog = null;
+        Window? lparentWindow = _parentWindow;
+        if (lparentWindow != null)
+        {
+            // Focus goes back to the window that was active before the progress dialog opened.
+            WindowHelper.Activate(lparentWindow);
+            lparentWindow.Closed -= OnWindowClosed;
+        }
+        _parentWindow = null;
+    }
+}

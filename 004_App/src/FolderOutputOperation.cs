@@ -1,0 +1,70 @@
+using BelmeLor.AIVOT.Properties;
+using BelmeLor.DICOM.RT;
+using BelmeLor.DICOM.RT.Anonymizer;
+using BelmeLor.UI.Common.ViewModel;
+
+using App.Dialogs;
+
+/// <summary>
+/// 匿名化後のRT_PlanをDICOM形式でローカルに出力するViewModelです。
+/// </summary>
+internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
+{
+	private string? _folder;
+	private RelayCommand? _selectFolderCommand;
+
+	public FolderOutputOperation()
+	{
+		this.Validator.AddRule(nameof(this.Folder), this.ValidateFolder);
+	}
+
+	public override ExportMode OutputType { get; }
+
+	public string? Folder
+	{
+		get => this._folder;
+		set
+		{
+			if (!this.SetProperty(ref this._folder, value))
+			{
+				return;
+			}
+
+			// Every accepted change to the folder is saved to the app settings at once, so the
+			// choice is remembered across sessions.
+			App2.GetAppSettings().SaveOutputFolder(value);
+			this.TryValidate();
+		}
+	}
+
+	public RelayCommand SelectFolderCommand => this._selectFolderCommand ??= new RelayCommand(this.OnSelectFolder, CanSelectFolder);
+
+	public override async Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null)
+	{
+		List<RTAnoymizeResult> options = await OutputAsync(rt, setting, progress);
+
+		// When any tag failed, the user must confirm with OK; anything else cancels and returns
+		// null without writing files.
+		if (options?.Any(item => item.Result == RTAnoymizeResult.ResultType.Failed) == true
+				&& MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
+		{ // 置換エラーがあり、保存をやめる場合はここで終了
+			return null;
+		}
+
+		try
+		{
+			// Saving runs on a worker thread so the UI stays responsive; the returned path is the
+			// bound Folder, not the folder argument.
+			Task savingTask = Task.Run(() =>
+			{
+				rt.Save(folder);
+			});
+			await savingTask;
+			return this.Folder;
+		}
+		catch
+		{
+			throw;
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using BelmeLor.AIVOT.Properties;
+using BelmeLor.DICOM.IO;
+using BelmeLor.DICOM.RT;
+using BelmeLor.DICOM.RT.Anonymizer;
+using App.Dialogs;
+
+internal sealed class OverwriteAnonymizer : AnonymizeOperationBase
+{
+    private readonly ExportMode _outputType = ExportMode.Overwrite;
+    public OverwriteAnonymizer()
+    {
+    }
+    public override ExportMode OutputType => _outputType;
+    private async Task<string> Send(DicomRT source, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult> progress, string folder)
+    {
+        // A failed file stops the save only when the user cancels the prompt; on OK the files are
+        // overwritten anyway.
+        var errRlt = await AnonymizeOperationBase.Send(source, setting, progress);
+        if (errRlt?.Any(x => x.Success == false) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
+            return null;
+        try
+        {
+            // Overwrites the source files in place, so the returned folder is whatever the caller
+            // passed in.
+            await Task.Run(() => DataStore.SaveDicomFiles(source, cancellationToken));
+            return folder;
+        }
+        catch (Exception)
+        {
+            throw;
+        }
+    }
+}
