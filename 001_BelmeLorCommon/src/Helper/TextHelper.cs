@@ -1,6 +1,5 @@
 using BelmeLor.Common;
 using BelmeLor.Common.Helper;
-using BelmeLor.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
