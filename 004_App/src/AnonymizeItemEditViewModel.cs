@@ -25,7 +25,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	private readonly ObservableCollection<AnonymizeItem.AnonymizingAction> _selectableActions = new()
 	{
 		AnonymizeItem.AnonymizingAction.Replace,
-		AnonymizeItem.AnonymizingAction.MakeEmpty,
+		AnonymizeItem.AnonymizingAction.Empty,
 		AnonymizeItem.AnonymizingAction.Remove,
 	};
 
@@ -71,7 +71,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 
 	public string? Group => this._item?.Group.ToString("X4");
 	public string? Element => this._item?.Element.ToString("X4");
-	public string? Vr { get; }
+	public string? Vr => this._tag?.Vr[0].Value;
 	public string? Description => this._tag?.Description;
 	public ObservableCollection<AnonymizeItem.AnonymizingAction> SelectableActions => this._selectableActions;
 
@@ -91,6 +91,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 			// 画面上の値更新
 			this.OnPropertyChanged(nameof(this.EnableEditValue));
 			this.TryValidate(this.ValidateValue);
+			this.TryValidate(this.ValidateSelectedAction);
 		}
 	}
 
@@ -122,6 +123,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 
 			// 強制発火しないとバリデーションが有効にならない
 			this.TryValidate(this.ValidateSelectedAction);
+			this.TryValidate(this.ValidateValue);
 		}
 	}
 
@@ -149,6 +151,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 			this.OnPropertyChanged(nameof(this.Element));
 			this.OnPropertyChanged(nameof(this.EnableSelectTag));
 			this.OnPropertyChanged(nameof(this.Description));
+			this.OnPropertyChanged(nameof(this.Vr));
 			this.OnPropertyChanged(nameof(this.EnableEditValue));
 
 			// ここでも値を通知しないと更新されなかった
@@ -180,11 +183,14 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 			}
 
 			DcmDictionary.Tag key = viewModel.SelectedItem!.Tag;
-			// The new item is created with MakeEmpty and then gets the action and value already on
-			// screen, so picking a different tag keeps the user's choices.
-			this.Item = new(key.Group, key.Element, AnonymizeItem.AnonymizingAction.MakeEmpty);
-			this.Item.Action = this.SelectedAction;
-			this.Item.ReplaceValue = this.Value;
+			// The new item is created with Empty and then gets the action and value that were on
+			// screen before (the Item setter shows the new item's own), so picking a different tag
+			// keeps the user's choices.
+			AnonymizeItem.AnonymizingAction action = this.SelectedAction;
+			string? value = this.Value;
+			this.Item = new(key.Group, key.Element, AnonymizeItem.AnonymizingAction.Empty);
+			this.SelectedAction = action;
+			this.Value = value;
 			this.TryValidate(this.FireValidateReplaceDefinition);
 		}
 		catch (Exception ex)
@@ -197,4 +203,84 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	public RelayCommand OKCommand => this._okCommand ??= new RelayCommand(this.OnOk, this.CanOk);
 
 	public RelayCommand CancelCommand => this._cancelCommand ??= new RelayCommand(this.OnCancel);
+
+	/// <summary>検証エラーの一覧(改行区切り)</summary>
+	public string ErrorMessage => string.Join(Environment.NewLine, this._ruleResults.Values.Where(result => !result.IsValid).SelectMany(result => result.Errors));
+
+	private readonly Dictionary<string, RuleResult> _ruleResults = new();
+
+	/// <summary>
+	/// Runs every rule. The rules read the item's tag from _tag, which the Item setter has just set
+	/// to the tag passed here.
+	/// </summary>
+	private void FireValidate(DcmDictionary.Tag? tag = null)
+	{
+		this.TryValidate(this.FireValidateReplaceDefinition);
+		this.TryValidate(this.ValidateGroupElement);
+		this.TryValidate(this.ValidateSelectedAction);
+		this.TryValidate(this.ValidateValue);
+	}
+
+	/// <summary>
+	/// Runs one rule, keeps its result under the rule's name until the rule runs again, and
+	/// refreshes the error text and OK.
+	/// </summary>
+	private bool TryValidate(Func<RuleResult> rule)
+	{
+		RuleResult result = rule();
+		this._ruleResults[rule.Method.Name] = result;
+		this.OnPropertyChanged(nameof(this.ErrorMessage));
+		this.OKCommand.NotifyCanExecuteChanged();
+		return result.IsValid;
+	}
+
+	/// <summary>置換対象のタグが選択され、辞書に定義されていること</summary>
+	private RuleResult FireValidateReplaceDefinition()
+		=> this._item is not null && this._tag is not null ? RuleResult.Valid() : RuleResult.Invalid("タグを選択してください");
+
+	/// <summary>
+	/// Only a new item can take a tag already in the list; an edited item keeps its own tag, which
+	/// the list holds.
+	/// </summary>
+	private RuleResult ValidateGroupElement()
+		=> this._allowDelete && this._item is not null && this._items.Any(item => item.Group == this._item.Group && item.Element == this._item.Element)
+			? RuleResult.Invalid("既に登録されているタグです")
+			: RuleResult.Valid();
+
+	/// <summary>置換(Replace)には値が必要</summary>
+	private RuleResult ValidateSelectedAction()
+		=> this.SelectedAction == AnonymizeItem.AnonymizingAction.Replace && string.IsNullOrEmpty(this.Value)
+			? RuleResult.Invalid("置換する値を入力してください")
+			: RuleResult.Valid();
+
+	/// <summary>
+	/// A replace value must suit the tag's VR; the VR's checker throws on a value it rejects.
+	/// </summary>
+	private RuleResult ValidateValue()
+	{
+		if (this.SelectedAction != AnonymizeItem.AnonymizingAction.Replace || this._tag is null || string.IsNullOrEmpty(this.Value))
+		{
+			return RuleResult.Valid();
+		}
+
+		try
+		{
+			return this._tag.Vr[0].CheckValue(this.Value, this._tag.Vm) ? RuleResult.Valid() : RuleResult.Invalid(this._tag.Vr[0].Description);
+		}
+		catch (Exception ex)
+		{
+			return RuleResult.Invalid(ex.Message);
+		}
+	}
+
+	/// <summary>
+	/// A tag is picked only for a new item (_allowDelete is set in add mode only).
+	/// </summary>
+	private bool CanSelectTag() => this._allowDelete;
+
+	private bool CanOk() => this._item is not null && this._ruleResults.Values.All(result => result.IsValid);
+
+	private void OnOk() => this.CloseDialog(true);
+
+	private void OnCancel() => this.CloseDialog(false);
 }

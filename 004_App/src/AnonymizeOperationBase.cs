@@ -30,8 +30,22 @@ public abstract class AnonymizeOperationBase : ValidatableViewModelBase
 		}
 	}
 
+	/// <summary>
+	/// Raised when the operation's validation errors change.
+	/// </summary>
+	public event EventHandler? OnSettingValidateChanged;
+
 	protected AnonymizeOperationBase()
 	{
+		this.ErrorsChanged += (sender, e) => this.OnSettingValidateChanged?.Invoke(this, EventArgs.Empty);
+	}
+
+	/// <summary>
+	/// A run needs a loaded source and an operation whose rules all pass.
+	/// </summary>
+	public bool Validate(string? sourceFolder)
+	{
+		return !string.IsNullOrEmpty(sourceFolder) && this.TryValidate().IsValid;
 	}
 
 	/// <summary>

@@ -10,6 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using BelmeLor.AIVOT.Properties;
+using BelmeLor.Common;
 using BelmeLor.Common.Helper;
 using BelmeLor.DICOM.RT;
 using BelmeLor.Tool.RenteVio;
@@ -175,6 +176,49 @@ public sealed partial class AnonymizerViewModel : WindowViewModelBase
 
     #region Methods
 
+    private bool when_LoadCommand() => !isBusy;
+
+    private bool when_ClearCommand() => !isBusy && Files.Any();
+
+    private bool when_RunCommand() => !isBusy && dicomRtItems.Any();
+
+    private bool when_SettingCommand() => !isBusy;
+
+    private void clear_Execute()
+    {
+        dicomRtItems.Clear();
+        Files.Clear();
+        sourceFolder = null;
+
+        RefreshCommands();
+
+        OnPropertyChanged(nameof(LoadedFiles));
+        OnPropertyChanged(nameof(LoadedDicomRtCount));
+    }
+
+    private void RefreshCommands()
+    {
+        GetCommands().ForEach(command => command?.NotifyCanExecuteChanged());
+    }
+
+    private static bool HasValue(string value) => !string.IsNullOrWhiteSpace(value);
+
+    /// <summary>
+    /// Once the window is known, its first activation applies the command line folders and drops
+    /// onto it load their paths.
+    /// </summary>
+    private void _mainWindowViewModel_OnTargetWindowChanged(object sender, EventArgs e)
+    {
+        if (Wnd == null)
+        {
+            return;
+        }
+
+        Wnd.Activated += Wnd_Activated;
+        Wnd.AllowDrop = true;
+        Wnd.Drop += (s, args) => MainWindow_Drop(args);
+    }
+
     /// <summary>
     /// Loads the dicom RT.
     /// </summary>
@@ -186,6 +230,9 @@ public sealed partial class AnonymizerViewModel : WindowViewModelBase
         {
             CancellationTokenSource cancellationTokenSource = new();
             CancellationToken ct = cancellationTokenSource.Token;
+
+            isBusy = true;
+            RefreshCommands();
 
             using BusyScope busyScope = new(HostIdentifier, () => cancellationTokenSource.Cancel());
 
@@ -243,6 +290,7 @@ public sealed partial class AnonymizerViewModel : WindowViewModelBase
             GC.WaitForPendingFinalizers();
             GC.Collect();
 
+            isBusy = false;
             RefreshCommands();
 
             OnPropertyChanged(nameof(LoadedFiles));

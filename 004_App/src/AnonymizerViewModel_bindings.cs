@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using BelmeLor.AIVOT.Logging;
 using BelmeLor.AIVOT.Properties;
+using BelmeLor.Common;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common;
@@ -119,6 +120,9 @@ public sealed partial class AnonymizerViewModel
 
             setting = App2.LoadAnonymizeSetting();
 
+            isBusy = true;
+            RefreshCommands();
+
             using (BusyScope busyScope = new(HostIdentifier, () => cancellationTokenSource.Cancel()))
             {
                 // ToDictionary throws on a duplicate SOPInstanceUID among the rows; that lands in
@@ -186,6 +190,11 @@ public sealed partial class AnonymizerViewModel
         {
             Logger.Error("Save Failed", ex);
             _ = MessageBox.Show(WindowHelper.GetActiveWindow(), $"{Resources.FolderSaveFailed}{Environment.NewLine}{ex.Message}", string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+        finally
+        {
+            isBusy = false;
+            RefreshCommands();
         }
     }
 }

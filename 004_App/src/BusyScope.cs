@@ -19,7 +19,7 @@ public sealed partial class BusyScope : IDisposable
         // release the window.
         if (_parentWindow != null) _parentWindow.Closed += OnWindowClosed;
         _key = key;
-        _dialog = ProgressDialog.Open(_key, cleanup);
+        _dialog = ProgressDialog.Show(_key, cleanup);
     }
 
     public void Dispose()
@@ -35,6 +35,27 @@ public sealed partial class BusyScope : IDisposable
             // Focus goes back to the window that was active before the progress dialog opened.
             WindowHelper.Activate(lparentWindow);
             lparentWindow.Closed -= OnWindowClosed;
+        }
+        _parentWindow = null;
+    }
+
+    /// <summary>
+    /// Shows the message in the progress dialog; callable from any thread.
+    /// </summary>
+    public void UpdateMessage(string message)
+    {
+        _dialog?.SetMessage(message);
+    }
+
+    /// <summary>
+    /// The parent window is gone with its dialog host: Dispose then neither closes the dialog nor
+    /// activates the window.
+    /// </summary>
+    private void OnWindowClosed(object? sender, EventArgs e)
+    {
+        if (_parentWindow != null)
+        {
+            _parentWindow.Closed -= OnWindowClosed;
         }
         _parentWindow = null;
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using BelmeLor.UI.Common.ViewModel;
 
-public sealed class DicomTagCatalog : WindowViewModelBase {
+public sealed partial class DicomTagCatalog : WindowViewModelBase {
     /// <summary>
     /// Each entry is a DICOM (group, element) tag pair.
     /// </summary>

@@ -1,5 +1,7 @@
 using System.Collections.ObjectModel;
 
+using BelmeLor.DICOM.Data;
+using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common.ViewModel;
 
 public sealed partial class DicomTagCatalog : WindowViewModelBase
@@ -65,4 +67,41 @@ public sealed partial class DicomTagCatalog : WindowViewModelBase
 	public RelayCommand OKCommand => this.okCommand ??= new RelayCommand(this.OnOk, this.CanOk);
 
 	public RelayCommand CancelCommand => this.cancelCommand ??= new RelayCommand(this.OnCancel);
+
+	/// <summary>
+	/// Offers the dictionary's tags, built off the UI thread, except private ones (the dictionary
+	/// finds none of them) and the UIDs the anonymizer makes anew; a tag already in items is
+	/// marked selected.
+	/// </summary>
+	public static Task<DicomTagCatalog> CreateAsync(List<AnonymizeItem> items) => Task.Run(() =>
+	{
+		HashSet<(uint Group, uint Element)> excludedTags = GetExcludedTags().ToHashSet();
+		List<TagViewModel> tags = DcmDictionary.Instance().Cast<DcmDictionary.Tag>()
+			.Where(tag => !DcmDictionary.IsPrivateTag(tag.Group) && !excludedTags.Contains((tag.Group, tag.Element)))
+			.Select(tag => new TagViewModel(tag, items.Any(item => item.Group == tag.Group && item.Element == tag.Element)))
+			.ToList();
+		return new DicomTagCatalog(tags);
+	});
+
+	/// <summary>
+	/// The text is kept for the "hide already selected" toggle; a tag matches when its group and
+	/// element (e.g. "0010,0020" or "00100020") or its description holds the text.
+	/// </summary>
+	private void OnSearch(string? text)
+	{
+		this.lastSearchText = text;
+
+		this.Items.Clear();
+		foreach (TagViewModel tag in this.sourceItems.Where(tag => !(this.HideAlreadySelectedItems && tag.IsSelected)
+			&& (string.IsNullOrEmpty(text) || $"{tag.Group},{tag.Element} {tag.Group}{tag.Element} {tag.Description}".Contains(text, StringComparison.OrdinalIgnoreCase))))
+		{
+			this.Items.Add(tag);
+		}
+	}
+
+	private bool CanOk() => this.SelectedItem is not null;
+
+	private void OnOk() => this.CloseDialog(true);
+
+	private void OnCancel() => this.CloseDialog(false);
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using BelmeLor.DICOM.IO;
 
 /// <summary>
@@ -9,11 +10,20 @@ public sealed class FileSummary
 	{
 		this.Modality = dcm.Modality;
 		this._dcmPath = dcm.Path;
+		// Taken at load time, before the anonymizer replaces the UID.
+		this.SOPInstanceUID = dcm.SOPInstanceUID;
 	}
 
 	private readonly string _dcmPath;
 
 	public string Modality { get; init; }
+
+	public string SOPInstanceUID { get; init; }
+
+	public string GetSourcePath()
+	{
+		return this._dcmPath;
+	}
 
 	public override string ToString()
 	{

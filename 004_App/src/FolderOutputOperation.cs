@@ -1,7 +1,10 @@
+using System.IO;
 using BelmeLor.AIVOT.Properties;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
+using BelmeLor.UI.Common.Helper;
 using BelmeLor.UI.Common.ViewModel;
+using MvvmValidation;
 
 using App.Dialogs;
 
@@ -39,6 +42,28 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 	public RelayCommand SelectFolderCommand => this._selectFolderCommand ??= new RelayCommand(this.OnSelectFolder, CanSelectFolder);
 
+	private void OnSelectFolder()
+	{
+		string? folder = AppHelper.SelectFolder(CommonResource.Folder, this.Folder);
+		if (!string.IsNullOrEmpty(folder))
+		{
+			this.Folder = folder;
+		}
+	}
+
+	private bool CanSelectFolder()
+	{
+		return true;
+	}
+
+	/// <summary>
+	/// Only the operation chosen by the radio buttons needs an existing output folder.
+	/// </summary>
+	private RuleResult ValidateFolder()
+	{
+		return RuleResult.Assert(!this.IsActive || Directory.Exists(this.Folder), "The output folder does not exist.");
+	}
+
 	public override async Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null)
 	{
 		List<RTAnoymizeResult> options = await OutputAsync(rt, setting, progress);
@@ -53,11 +78,11 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 		try
 		{
-			// Saving runs on a worker thread so the UI stays responsive; the returned path is the
-			// bound Folder, not the folder argument.
+			// Saving runs on a worker thread so the UI stays responsive; the files are written to
+			// the bound Folder, not the source folder passed in.
 			Task savingTask = Task.Run(() =>
 			{
-				rt.Save(folder);
+				rt.Save(this.Folder);
 			});
 			await savingTask;
 			return this.Folder;

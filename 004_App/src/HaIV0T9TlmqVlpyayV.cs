@@ -10,6 +10,7 @@ using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
 using App.Dialogs;
+using BelmeLor.UI.Common.Helper;
 using CommunityToolkit.Mvvm.Input;
 using MvvmValidation;
 
@@ -41,11 +42,25 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
         }
     }
     public RelayCommand SelectFolderCommand => selectFolderCommand ??= new RelayCommand(SelectFolder, () => true);
+    private void SelectFolder()
+    {
+        string folder = AppHelper.SelectFolder(CommonResource.Folder, Folder);
+        if (!string.IsNullOrEmpty(folder))
+            Folder = folder;
+    }
+    /// <summary>
+    /// Only the operation chosen by the radio buttons needs an existing folder for the zip file.
+    /// </summary>
+    private RuleResult ValidateFolderProperty()
+    {
+        return RuleResult.Assert(!IsActive || System.IO.Directory.Exists(Folder), "The output folder does not exist.");
+    }
+    public override Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null) => Send(rt, setting, cancellationToken, progress);
     private async Task<string> Send(DicomRT source, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult> progress)
     {
         // The anonymized files are saved even after failures if the user confirms; Cancel returns
         // null and nothing is written.
-        var errRlt = await AnonymizeOperationBase.Send(source, setting, progress);
+        var errRlt = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
         if (errRlt?.Any(x => x.Success == false) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
         try
@@ -63,7 +78,7 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
 }
 public sealed partial class StudyRecord
 {
-    private readonly string _studyInstanceUID;
+    private string _studyInstanceUID;
     /// <summary>
     /// A record starts from one file; further files of the same study are added to Files later.
     /// </summary>
@@ -79,4 +94,31 @@ public sealed partial class StudyRecord
     public string PatientID { get; init; }
     public string PatientName { get; init; }
     public List<FileSummary> Files { get; set; } = new List<FileSummary>();
+    public string StudyInstanceUID => _studyInstanceUID;
+    private void AddNewSeries(string uid)
+    {
+        _studyInstanceUID = uid;
+    }
+    /// <summary>
+    /// Adds a further file of the same study.
+    /// </summary>
+    public void Add(DcmFile file)
+    {
+        Files.Add(new FileSummary(file));
+    }
+    /// <summary>
+    /// Reads the study's files again and puts each into the DicomRT list of its kind.
+    /// </summary>
+    public Task<DicomRT> Merge(DicomRTSetting setting)
+    {
+        return Task.Run(() =>
+        {
+            DicomRT rt = new();
+            foreach (FileSummary summary in Files)
+            {
+                rt.Add(setting, new DcmFile(summary.GetSourcePath()));
+            }
+            return rt;
+        });
+    }
 }

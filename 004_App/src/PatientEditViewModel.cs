@@ -46,7 +46,7 @@ public sealed partial class PatientEditViewModel : WindowViewModelBase
         var dialog = new ViewModelDialogWindow();
         using (new WaitCursor(null))
         {
-            dialog.DataContext = await AnonymizeSettingsViewModel.GetAsync();
+            dialog.DataContext = await AnonymizeSettingsViewModel.GetInstance();
         }
         // 0.3 is passed to the dialog helper along with the window.
         if (WindowHelper.ShowDialog(dialog, 0.3) == true)
@@ -54,4 +54,60 @@ public sealed partial class PatientEditViewModel : WindowViewModelBase
     });
     public RelayCommand OKCommand => okCommand ??= new RelayCommand(Accept);
     public RelayCommand CancelCommand => cancelCommand ??= new RelayCommand(Cancel);
+
+    private const ushort PatientGroup = 0x0010;
+    private const ushort PatientNameElement = 0x0010;
+    private const ushort PatientIDElement = 0x0020;
+
+    /// <summary>
+    /// Reads the saved setting: each field shows its item's replace value, and its check is on
+    /// when the item replaces the tag.
+    /// </summary>
+    private void Init()
+    {
+        _anonymizeSetting = App2.LoadAnonymizeSetting();
+        _anonymizeSetting.Items ??= new();
+
+        AnonymizeItem nameItem = FindItem(PatientNameElement);
+        PatientName = nameItem?.ReplaceValue ?? string.Empty;
+        EnableEditPatientName = IsReplaced(nameItem);
+
+        AnonymizeItem idItem = FindItem(PatientIDElement);
+        PatientID = idItem?.ReplaceValue ?? string.Empty;
+        EnableEditPatientID = IsReplaced(idItem);
+    }
+
+    private AnonymizeItem FindItem(ushort element) => _anonymizeSetting.Items.FirstOrDefault(item => item.Group == PatientGroup && item.Element == element);
+
+    private static bool IsReplaced(AnonymizeItem item) => item is not null && item.IsTarget && item.Action == AnonymizeItem.AnonymizingAction.Replace;
+
+    /// <summary>
+    /// A checked field replaces its tag with the text shown; an unchecked one leaves the setting's
+    /// item as it is. The setting is saved, because the run reads it from the file.
+    /// </summary>
+    private void Accept()
+    {
+        if (EnableEditPatientName)
+            SetReplace(PatientNameElement, PatientName);
+        if (EnableEditPatientID)
+            SetReplace(PatientIDElement, PatientID);
+
+        App2.SaveAnonymizeSetting(_anonymizeSetting);
+        CloseDialog(true);
+    }
+
+    private void SetReplace(ushort element, string value)
+    {
+        AnonymizeItem item = FindItem(element);
+        if (item == null)
+        {
+            item = new AnonymizeItem(PatientGroup, element, AnonymizeItem.AnonymizingAction.Replace);
+            _anonymizeSetting.Items.Add(item);
+        }
+        item.IsTarget = true;
+        item.Action = AnonymizeItem.AnonymizingAction.Replace;
+        item.ReplaceValue = value;
+    }
+
+    private void Cancel() => CloseDialog(false);
 }

@@ -35,7 +35,7 @@ public sealed partial class ResultRowViewModel : ObservableObject
     /// The first lookup of an unknown modality adds it to the static map, so every later row reuses
     /// the same brush.
     /// </summary>
-    public Brush ModalityColor => _modalyColor.GetOrCreate(_source.Modality, CreateModalityBrush);
+    public Brush ModalityColor => _modalyColor.GetOrCreate(_source.Modality ?? string.Empty, CreateModalityBrush);
     /// <summary>
     /// Full path of the source file, shown in the row; FileName below takes only the last part of
     /// it.
@@ -45,4 +45,27 @@ public sealed partial class ResultRowViewModel : ObservableObject
     public RTAnoymizeResult.AnoymizeResult Result { get => _result; set => SetProperty(ref _result, value); }
     public FileSummary Source => _source;
     public StudyRecord DicomRT => _dicomRT;
+    /// <summary>
+    /// The source file's UID as loaded, before anonymization.
+    /// </summary>
+    public string SOPInstanceUID => _source.SOPInstanceUID;
+    /// <summary>
+    /// Marks the row's file as anonymized.
+    /// </summary>
+    public void MakeRemove()
+    {
+        Result = RTAnoymizeResult.AnoymizeResult.Success;
+    }
+    /// <summary>
+    /// A colour made from the modality name, so the same modality always gets the same colour.
+    /// </summary>
+    private static Brush CreateModalityBrush(string modality)
+    {
+        int hash = 0;
+        foreach (char c in modality)
+        {
+            hash = unchecked(hash * 31 + c);
+        }
+        return MediaHelper.ToBrush($"#{hash & 0xFFFFFF:X6}");
+    }
 }

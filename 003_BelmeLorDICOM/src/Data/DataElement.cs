@@ -316,7 +316,7 @@ namespace BelmeLor.DICOM.Data
         /// <param name="tag">タグ情報</param>
         /// <param name="endian">エンディアン</param>
         /// <param name="size">シーケンスのサイズ</param>
-        public DataElement(DcmDictionary.Tag tag, DcmStream.eEndian endian, int size)
+        public DataElement(DcmDictionary.Tag tag, DcmStream.eEndian endian, int size = -1)
         {
             myTag = tag;
             SetVr(VR.SQ);
@@ -494,9 +494,10 @@ namespace BelmeLor.DICOM.Data
 
         public void AddSequenceItem(SequenceItem item)
         {
-            if (Vr != VR.SQ && Vr != VR.OW)
+            // Encapsulated pixel data is OB; its fragments are kept as items too.
+            if (Vr != VR.SQ && Vr != VR.OW && Vr != VR.OB)
             {
-                throw new DcmVRException(ErrorCode.InvalidVR, $"OW or SQ: {Vr}");
+                throw new DcmVRException(ErrorCode.InvalidVR, $"OB, OW or SQ: {Vr}");
             }
 
             if (Sequence == null) {
@@ -767,7 +768,7 @@ namespace BelmeLor.DICOM.Data
             object value;
 
             string strValue = string.Empty;
-            if (Vr.Format == VR.Format_.String)
+            if (Vr.Format == VR.DataFormat.Text)
             {
                 strValue = GetString();
             }
@@ -1974,14 +1975,14 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         public string GetString()
         {
-            if (Vr.Format != VR.Format_.String)
+            if (Vr.Format != VR.DataFormat.Text)
             {
                 throw new DcmVRException(myTag, Vr);
             }
 
             string strVal = null;
 
-            if (Vr.TextEncoding == VR.Encoding.Ascii)
+            if (Vr.TextEncoding == VR.TextEncode.Encoded)
             {
                 strVal = DcmEncoding.GetString(Charcterset, _Value.Bytes);
             }
@@ -2006,7 +2007,7 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         public void SetString(string value)
         {
-            if (Vr.Format != VR.Format_.String)
+            if (Vr.Format != VR.DataFormat.Text)
             {
                 throw new DcmVRException(myTag, Vr);
             }
@@ -2021,7 +2022,7 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         public void SetStringArray(IEnumerable<string> values)
         {
-            if (Vr.Format != VR.Format_.String)
+            if (Vr.Format != VR.DataFormat.Text)
             {
                 throw new DcmVRException(myTag, Vr);
             }
@@ -2329,7 +2330,8 @@ namespace BelmeLor.DICOM.Data
                     fragment.Values = bytes;
 
                     element.AddSequenceItem(fragment);
-                } while (input.Position != input.Length);
+                    // The sequence delimiter is kept as the last fragment, so Write gives it back.
+                } while (!SequenceItem.IsEndOfSeqElement(fragment.Group, fragment.Element) && input.Position != input.Length);
             } else {
                 if (valueLength == DcmDictionary.UndefinedLength)
                 {
@@ -2417,10 +2419,6 @@ namespace BelmeLor.DICOM.Data
             // シーケンスアイテム（FF,FE,E0,00）
             long pos = input.Position;
             item = new SequenceItem(input, transferSyntax.Endian, pos);
-            if (item.Size == 0 && valueSize != DcmDictionary.UndefinedLength)
-            {
-                return item;
-            }
 
             // シーケンスアイテムELEMENT
             if (SequenceItem.IsEndOfSeqElement(item.Group, item.Element))
@@ -2429,12 +2427,19 @@ namespace BelmeLor.DICOM.Data
                 return null;
             }
 
+            // An item keeps its own length style, whatever the sequence's: an empty defined-length
+            // item holds nothing.
+            if (item.Size == 0)
+            {
+                return item;
+            }
+
             long dataElementPos = input.Position;
 
             while (true)
             {
                 DataElement dataElement = GetElement(input, dictionary, transferSyntax);
-                if (valueSize != DcmDictionary.UndefinedLength)
+                if (item.Size != DcmDictionary.UndefinedLength)
                 {
                     // シーケンスアイテムのサイズ指定がある場合
                     if (dataElement != null)
@@ -2442,7 +2447,7 @@ namespace BelmeLor.DICOM.Data
                         item.Add(dataElement);
                     }
 
-                    if (input.Position - dataElementPos == item.Size)
+                    if (dataElement == null || input.Position - dataElementPos == item.Size)
                     {
                         break;
                     }

@@ -32,22 +32,6 @@ namespace BelmeLor.DICOM.Data
         }
 
         /// <summary>
-        /// Enumerates all elements in Data Set
-        /// </summary>
-        /// <returns>Result enumerator</returns>
-        public IEnumerable<DataElement> EnumElements()
-        {
-            // Wraps the non-generic enumerator, so each item is cast to DataElement and a
-            // non-DataElement item throws InvalidCastException.
-            foreach (DataElement element in this)
-            {
-                // Lazy iteration, so changing the dataset while enumerating follows the rules of
-                // the underlying enumerator.
-                yield return element;
-            }
-        }
-
-        /// <summary>
         /// Eumerates sequence elements
         /// </summary>
         /// <returns></returns>

@@ -83,6 +83,10 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         static DcmEncoding()
         {
+            // Code pages other than ASCII, Latin-1 and UTF-8 (ISO_IR 101 and the others mapped
+            // below) come from this provider.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
             _map[ASCII.Name] = ASCII;
 
             _map[LATIN_1_EX.Name] = LATIN_1_EX;

@@ -120,6 +120,14 @@ namespace BelmeLor.DICOM.Data
         public static readonly VR OB = new VR("OB", "Other Byte", 4);
         public static readonly VR OW = new VR("OW", "Other Word", 4);
         public static readonly VR OF = new VR("OF", "Other Float", 4);
+        // VRs of later editions of the standard; explicit-VR files give them 4-byte lengths.
+        public static readonly VR OD = new VR("OD", "Other Double", 4);
+        public static readonly VR OL = new VR("OL", "Other Long", 4);
+        public static readonly VR OV = new VR("OV", "Other 64-bit Very Long", 4);
+        public static readonly VR SV = new VR("SV", "Signed 64-bit Very Long", 4);
+        public static readonly VR UV = new VR("UV", "Unsigned 64-bit Very Long", 4);
+        public static readonly VR UC = new VR("UC", "Unlimited Characters", DataFormat.Text, DataType.Text, TextEncode.Encoded, 4, 0x20, (String nv, VM thisVm) => { return true; });
+        public static readonly VR UR = new VR("UR", "Universal Resource Identifier", DataFormat.Text, DataType.Text, TextEncode.None, 4, 0x20, (String nv, VM thisVm) => { return true; });
         public static readonly VR SQ = new VR("SQ", "Sequence of Items", DataFormat.Binaly, DataType.UnKnown, TextEncode.UnKnown, 4, 0x00, (String nv, VM thisVm) => { return true; });
         public static readonly VR UN = new VR("UN", "Unknown", DataFormat.UnKnown, DataType.UnKnown, TextEncode.UnKnown, 4, 0x00, (String nv, VM thisVm) => { return true; });
         /// <summary>
@@ -200,6 +208,13 @@ namespace BelmeLor.DICOM.Data
             de[OB.Value] = OB;
             de[OW.Value] = OW;
             de[OF.Value] = OF;
+            de[OD.Value] = OD;
+            de[OL.Value] = OL;
+            de[OV.Value] = OV;
+            de[SV.Value] = SV;
+            de[UV.Value] = UV;
+            de[UC.Value] = UC;
+            de[UR.Value] = UR;
             de[SQ.Value] = SQ;
             de[UN.Value] = UN;
         }
@@ -586,6 +601,11 @@ namespace BelmeLor.DICOM.Data
             {
                 foreach (String s in strings)
                 {
+                    // An empty value passes, as with every other VR.
+                    if (s.Length == 0)
+                    {
+                        continue;
+                    }
                     try
                     {
                         // The length exception is thrown inside this try, so the catch below
@@ -629,6 +649,10 @@ namespace BelmeLor.DICOM.Data
             {
                 foreach (String s in strings)
                 {
+                    if (s.Length == 0)
+                    {
+                        continue;
+                    }
                     try
                     {
                         if (s.Length > 16)

@@ -78,6 +78,24 @@ namespace BelmeLor.DICOM.IO
             }
         }
 
+        /// <summary>
+        /// The file a record names in (0004,1500) Referenced File ID, as a path on this machine: the
+        /// ID's components (its backslash-separated values) are joined under the DICOMDIR's folder.
+        /// Null when the record names no file.
+        /// </summary>
+        public string? GetReferencedFilePath(DirItem item)
+        {
+            var fileId = item[0x0004, 0x1500];
+            if (fileId == null) { return null; }
+
+            var parts = new List<string> { System.IO.Path.GetDirectoryName(this.Path) ?? string.Empty };
+            foreach (var component in fileId.GetStringArray())
+            {
+                parts.Add(component.Trim());
+            }
+            return System.IO.Path.Combine(parts.ToArray());
+        }
+
         public void Load(string path)
         {
             _DcmFile = new DcmFile(path);
@@ -158,7 +176,7 @@ namespace BelmeLor.DICOM.IO
 
             foreach (var child in this.Children)
             {
-                var offset = child[0x0004, 0x1500];
+                var offset = child[0x0004, 0x1420];
                 if (offset != null)
                 {
                     var offsetValue = offset.GetUInt();
@@ -210,7 +228,7 @@ namespace BelmeLor.DICOM.IO
             SetSiblingAndChild(item, children, sequenceDic);
             foreach (var child in children)
             {
-                var offsetDe = child[0x0004, 0x1500];
+                var offsetDe = child[0x0004, 0x1420];
                 // A record without a lower-level offset element is treated as having no children.
                 uint offset = (offsetDe == null) ? 0 : offsetDe.GetUInt();
                 if (offset != 0)
@@ -227,14 +245,14 @@ namespace BelmeLor.DICOM.IO
             }
         }
 
-        public class DirItem : System.Collections.IEnumerable
+        public class DirItem : IEnumerable<DirItem>
         {
             private List<DirItem> _ChildrenDirItem;
-            private readonly SequenceItem Item;
+            private readonly SequenceItem _Item;
             public DirItem(SequenceItem sq)
             {
                 _ChildrenDirItem = new List<DirItem>();
-                this.Item = sq;
+                this._Item = sq;
             }
 
             public List<DirItem> Children { get => _ChildrenDirItem; set => _ChildrenDirItem = value; }
@@ -242,16 +260,16 @@ namespace BelmeLor.DICOM.IO
             /// <summary>
             /// Read again on each access, not cached.
             /// </summary>
-            public eDirectroyRecordType RecordType { get => GetRecordType(this.Item[0x0004, 0x1430]); }
+            public eDirectroyRecordType RecordType { get => GetRecordType(this._Item[0x0004, 0x1430]); }
 
             public DataElement? this[ushort group, ushort element]
             {
-                get { return this.Item?[group, element]; }
+                get { return this._Item?[group, element]; }
             }
             public override string ToString()
             {
                 string tvalue = string.Empty;
-                var tDataElement = this.Item[0x0004, 0x1430];
+                var tDataElement = this._Item[0x0004, 0x1430];
                 if (tDataElement != null)
                 {
                     tvalue = tDataElement.GetString();
@@ -259,13 +277,14 @@ namespace BelmeLor.DICOM.IO
 
                 return string.Format(T.E(482513711), tvalue);
             }
-            public IEnumerator GetEnumerator()
+            public IEnumerator<DirItem> GetEnumerator()
             {
                 foreach (var item in _ChildrenDirItem)
                 {
                     yield return item;
                 }
             }
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
             /// <summary>
             /// The element value is trimmed first, so padding does not stop a match. It is tried
             /// against the enum names, then against the alternate spellings below; anything else

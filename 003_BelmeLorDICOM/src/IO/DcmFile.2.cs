@@ -14,16 +14,6 @@ namespace BelmeLor.DICOM.IO
     public partial class DcmFile : IEnumerable
     {
         /// <summary>
-        /// Anatomical viewing planes; EnumPlanes relies on these members to list every plane.
-        /// </summary>
-        public enum PlaneType
-        {
-            Axial,
-            Coronal,
-            Sagittal,
-        }
-
-        /// <summary>
         /// Enumerates the three standard planes in fixed order
         /// </summary>
         /// <returns>Result enumerator</returns>
@@ -33,22 +23,6 @@ namespace BelmeLor.DICOM.IO
             yield return PlaneType.Axial;
             yield return PlaneType.Coronal;
             yield return PlaneType.Sagittal;
-        }
-
-        /// <summary>
-        /// Enumerates every defined plane type
-        /// </summary>
-        /// <returns>Result enumerator</returns>
-        public static IEnumerable<PlaneType> EnumPlanes()
-        {
-            // Follows the declared enum values, so a newly added plane shows up here but not in
-            // EnumDefaultPlanes.
-            foreach (PlaneType plane in Enum.GetValues(typeof(PlaneType)).Cast<PlaneType>())
-            {
-                // Yields in ascending numeric order of the values, which matches declaration order
-                // here.
-                yield return plane;
-            }
         }
     }
 }

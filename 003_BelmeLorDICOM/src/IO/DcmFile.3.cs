@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace BelmeLor.DICOM.IO;
 
-public class DcmFile : IEnumerable
+public partial class DcmFile : IEnumerable
 {
     private FileMetaInfo? _metaInfo;
     private DcmDataset? _dataset = new DcmDataset();
@@ -315,7 +315,7 @@ public class DcmFile : IEnumerable
 
     public string? Modality
     {
-        get { return GetStringValue(DcmTag.Modality.Group, DcmTag.Modality.Element, null); }
+        get { return GetStringValue(DcmTag.Modality.Group, DcmTag.Modality.Element, null)?.TrimEnd(); }
     }
 
     /// <summary>
@@ -585,6 +585,13 @@ public class DcmFile : IEnumerable
     {
         try
         {
+            // The meta header carries the dataset's SOP Instance UID, also after the UID changed.
+            var sop = Elements[DcmTag.SOPInstanceUID.Group, DcmTag.SOPInstanceUID.Element];
+            if (sop != null)
+            {
+                FileMetaInfomation.Insert(new DataElement(FileMetaInfo.Group, 0x0003, DcmTransferSyntax.GetInstance(DcmUID.ExplicitVRLittleEndian.UID), sop.Values));
+            }
+
             // The meta header must be written first, because it states the transfer syntax the
             // dataset elements are then encoded with.
             FileMetaInfomation.Write(output);
@@ -712,11 +719,27 @@ public class DcmFile : IEnumerable
         {
             foreach (DataElement elm in Elements)
             {
-                // Only elements whose value representation defaults to Latin-1 text get the
-                // specific character set attached.
-                if (elm.Vr.TextEncoding == Encoding.Latin1)
+                SetCharacterSet(elm, encodingName);
+            }
+        }
+    }
+
+    private static void SetCharacterSet(DataElement elm, string encodingName)
+    {
+        // Only elements whose value representation defaults to Latin-1 text get the
+        // specific character set attached.
+        if (elm.Vr.TextEncoding == VR.TextEncode.Encoded)
+        {
+            elm.Charcterset = encodingName;
+        }
+        // Text inside sequence items is in the same character set.
+        if (elm.Vr == VR.SQ)
+        {
+            foreach (SequenceItem item in elm.Sequence)
+            {
+                foreach (DataElement child in item.Elements)
                 {
-                    elm.Charcterset = encodingName;
+                    SetCharacterSet(child, encodingName);
                 }
             }
         }
@@ -836,7 +859,7 @@ public class DcmFile : IEnumerable
     /// <param name="group"></param>
     /// <param name="element"></param>
     /// <param name="defValue"></param>
-    public string? GetStringValue(ushort group, ushort element, string? defValue)
+    public string? GetStringValue(ushort group, ushort element, string? defValue = null)
     {
         try
         {
@@ -850,7 +873,7 @@ public class DcmFile : IEnumerable
         }
     }
 
-    public DateTime? GetDateTimeValue(ushort group, ushort element, DateTime? defValue)
+    public DateTime? GetDateTimeValue(ushort group, ushort element, DateTime? defValue = null)
     {
         try
         {

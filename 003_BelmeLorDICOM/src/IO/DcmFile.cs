@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using BelmeLor.DICOM.RT;
 
 namespace BelmeLor.DICOM.IO;
 

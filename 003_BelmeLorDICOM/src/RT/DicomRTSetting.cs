@@ -46,6 +46,8 @@ namespace BelmeLor.DICOM.RT
                     //CT Image
                     { "1.2.840.10008.5.1.4.1.1.2", DicomRT.RTItem.Modality },
                     //RT plan
+                    { "1.2.840.10008.5.1.4.1.1.481.5", DicomRT.RTItem.Plan },
+                    //RT ion plan
                     { "1.2.840.10008.5.1.4.1.1.481.8", DicomRT.RTItem.Plan },
                     //RT structure
                     { "1.2.840.10008.5.1.4.1.1.481.3", DicomRT.RTItem.Structure },

@@ -76,8 +76,8 @@ namespace BelmeLor.DICOM.Data.VRValues
         {
             get
             {
-                // Value is written without leading zeros, so Value 7 with Weeks gives "7W".
-                return string.Format("{0}{1}", string.Format("{0}", Value), ToAge(Type));
+                // Value is written with three digits, so Value 7 with Weeks gives "007W".
+                return string.Format("{0:D3}{1}", Value, ToAge(Type));
             }
         }
 

@@ -1,6 +1,5 @@
 using BelmeLor.DICOM;
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Data.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -173,13 +172,13 @@ namespace BelmeLor.DICOM.Data.VRValues
         public class PNComponent
         {
             private string value;
-            private BelmeLor.DICOM.DcmEncoding encording;
+            private DcmEncoding encording;
             /// <summary>
             /// Initializes a new instance of the <see cref="PNComponent"/> class.
             /// </summary>
             /// <param name="value">Value.</param>
             /// <param name="encording">Dcm encording.</param>
-            public PNComponent(string value, BelmeLor.DICOM.DcmEncoding encording)
+            public PNComponent(string value, DcmEncoding encording)
             {
                 // A null value becomes an empty string, so Split and the length check never see
                 // null.

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace BelmeLor.DICOM.RT.Anonymizer;
 
 /// <summary>
@@ -5,6 +7,68 @@ namespace BelmeLor.DICOM.RT.Anonymizer;
 /// </summary>
 public partial class AnonymizeItem
 {
+    /// <summary>
+    /// What is done with the attribute: its value replaced, emptied, or the attribute removed.
+    /// </summary>
+    public enum AnonymizingAction
+    {
+        Replace,
+        Empty,
+        Remove
+    }
+
+    [JsonConstructor]
+    public AnonymizeItem(ushort group, ushort element, AnonymizingAction action)
+    {
+        Group = group;
+        Element = element;
+        Action = action;
+    }
+
+    /// <summary>
+    /// An item that replaces the value with replaceValue.
+    /// </summary>
+    public AnonymizeItem(ushort group, ushort element, string replaceValue)
+        : this(group, element, AnonymizingAction.Replace)
+    {
+        ReplaceValue = replaceValue;
+    }
+
+    public AnonymizeItem(AnonymizeItem src)
+    {
+        Update(src);
+    }
+
+    public ushort Group { get; private set; }
+
+    public ushort Element { get; private set; }
+
+    public AnonymizingAction Action { get; set; }
+
+    public string ReplaceValue { get; set; }
+
+    /// <summary>
+    /// Only items that are targets are applied.
+    /// </summary>
+    public bool IsTarget { get; set; } = true;
+
+    /// <summary>
+    /// Takes every value of src.
+    /// </summary>
+    public void Update(AnonymizeItem src)
+    {
+        Group = src.Group;
+        Element = src.Element;
+        Action = src.Action;
+        ReplaceValue = src.ReplaceValue;
+        IsTarget = src.IsTarget;
+    }
+
+    /// <summary>
+    /// The default items: every listed attribute emptied or removed.
+    /// </summary>
+    public static IEnumerable<AnonymizeItem> EnumDefault() => AnonymizeColl();
+
     /// <summary>
     /// Enumerates DICOM attributes marked as
     /// subject of anonymization.

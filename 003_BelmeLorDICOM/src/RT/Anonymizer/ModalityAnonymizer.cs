@@ -18,7 +18,7 @@ public class ModalityAnonymizer : IRTAnonymizer {
             RTAnonymizer.Anonymize(E, setting);
             RTAnonymizer.ChangeUID(E, uidDictionary);
             E.Elements.UpdateGroupLength();
-        }, progress);
+        }, uidDictionary, progress);
 
         return results;
     }

@@ -6,9 +6,7 @@ using BelmeLor.Common;
 using BelmeLor.Common.Helper;
 using BelmeLor.DICOM;
 using BelmeLor.DICOM.Data;
-using BelmeLor.DICOM.Export.Dicom;
 using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.TagUtility;
 using BelmeLor.DICOM.Util;
 using Newtonsoft.Json;
 
@@ -45,21 +43,17 @@ public class RTAnonymizer {
 
 
     public void RemovePrivateTag() {
-        foreach (DcmFile file in m_source.EnumDcmFiles()) {
+        foreach (DcmFile file in m_source.EnumAllFiles()) {
             RemovePrivateTag(file);
         }
     }
 
 
     private static void RemovePrivateTag(DcmFile file) {
-        var list = file.Elements.EnumPrivateElement().ToList();
-        if (list.Any() == false) {
-            return;
-        }
-
+        var list = file.Elements.EnumPrivateElements().ToList();
         file.Elements.Remove(list);
 
-        foreach (var sq in file.Elements.EnumSequenceElement().ToList()) {
+        foreach (var sq in file.Elements.EnumSequences().ToList()) {
             RemovePrivateTag(file, sq);
         }
     }
@@ -76,11 +70,11 @@ public class RTAnonymizer {
     private static void RemovePrivateTag(DcmFile file, SequenceItem item) {
         var transferSyntax = file.TransferSyntax;
 
-        foreach (var el in item.Elements.EnumPrivateElement().ToList()) {
+        foreach (var el in item.Elements.EnumPrivateElements().ToList()) {
             item.Elements.Remove(el);
         }
 
-        foreach (var sq in item.Elements.EnumSequenceElement().ToList()) {
+        foreach (var sq in item.Elements.EnumSequences().ToList()) {
             RemovePrivateTag(file, sq);
         }
 
@@ -108,7 +102,7 @@ public class RTAnonymizer {
         forOfReference?.SetString(dic.GetOrCreate(item.FrameOfReferencedUid, _ => DcmHelper.CreateInstanceUid(index++)));
     }
 
-    internal static List<RTAnoymizeResult> Execute(IEnumerable<DcmFile> files, Action<DcmFile> execute, IProgress<RTAnoymizeResult> progress) {
+    internal static List<RTAnoymizeResult> Execute(IEnumerable<DcmFile> files, Action<DcmFile> execute, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress) {
         var results = new List<RTAnoymizeResult>();
         if (files == null || !files.Any()) {
             return results;
@@ -116,12 +110,13 @@ public class RTAnonymizer {
 
         files.ForEach(E => {
             RTAnoymizeResult item = null;
+            var sopInstanceUID = LoadedUID(E.SOPInstanceUID, uidDictionary);
             try {
                 execute(E);
-                item = RTAnoymizeResult.Success(E);
+                item = RTAnoymizeResult.Success(E, sopInstanceUID);
             }
             catch (Exception ex) {
-                item = RTAnoymizeResult.Fail(E, ex);
+                item = RTAnoymizeResult.Fail(E, ex, sopInstanceUID);
             }
             finally {
                 results.Add(item);
@@ -131,6 +126,18 @@ public class RTAnonymizer {
 
         return results;
     }
+
+    /// <summary>
+    /// The UID the file was loaded with: a UID an earlier step already changed is found by its new value.
+    /// </summary>
+    private static string LoadedUID(string uid, Dictionary<string, string> uidDictionary) =>
+        uidDictionary?.FirstOrDefault(E => E.Value == uid).Key ?? uid;
+
+    /// <summary>
+    /// The files the ModalityAnonymizer does not cover: plans, structure sets, doses and images.
+    /// </summary>
+    internal static IEnumerable<DcmFile> EnumRTFiles(DicomRT rt) =>
+        new[] { rt.Plan, rt.Structure, rt.Dose, rt.Image }.SelectMany(E => E);
 
     internal static void Anonymize(DcmFile dcmFile, AnonymizeSetting setting) {
         var list = new List<DataElement>();
@@ -154,7 +161,7 @@ public class RTAnonymizer {
     }
 
     internal static void RemovePrivateTag(DcmFile dicomFile, AnonymizeSetting setting) {
-        foreach (var sq in dicomFile.Elements.EnumSequenceElement()) {
+        foreach (var sq in dicomFile.Elements.EnumSequences()) {
             RemoveSequenceTag(sq, dicomFile.TransferSyntax, setting);
         }
     }
@@ -238,6 +245,28 @@ public class RTAnonymizer {
 
         var changedUID = dictionary.GetOrCreate(uid, _ => DcmHelper.CreateInstanceUid());
         el.SetString(changedUID);
+    }
+
+    /// <summary>
+    /// Re-maps the UIDs with one of the tags in the items of every sequence of the file, at any depth.
+    /// </summary>
+    internal static void ChangeReferencedUID(DcmFile file, Dictionary<string, string> dictionary, params (ushort group, ushort element)[] tags) {
+        foreach (var sq in file.Elements.EnumSequences().ToList()) {
+            ChangeReferencedUID(sq, file.TransferSyntax, dictionary, tags);
+        }
+    }
+
+    internal static void ChangeReferencedUID(DataElement sq, DcmTransferSyntax transferSyntax, Dictionary<string, string> dictionary, (ushort group, ushort element)[] tags) {
+        RemoveSequenceTag(sq, transferSyntax, item => {
+            foreach (var el in item.Elements.EnumElements().ToList()) {
+                if (el.IsSequenceTag) {
+                    ChangeReferencedUID(el, transferSyntax, dictionary, tags);
+                }
+                else if (tags.Contains((el.Group, el.Element))) {
+                    ChangeUID(el, dictionary);
+                }
+            }
+        });
     }
 
     internal static void RemoveSequenceTag(DataElement el, DcmTransferSyntax transferSyntax, Action<SequenceItem> remover) {

@@ -9,8 +9,8 @@ public class RTAnoymizeResult {
         Success,
         Fail
     }
-    public static RTAnoymizeResult Success(DcmFile file) => new() { Result = AnoymizeResult.Success, File = file };
-    public static RTAnoymizeResult Fail(DcmFile file, Exception ex) => new() { Result = AnoymizeResult.Fail, File = file, Error = ex?.Message };
+    public static RTAnoymizeResult Success(DcmFile file, string sopInstanceUID) => new() { Result = AnoymizeResult.Success, File = file, SOPInstanceUID = sopInstanceUID };
+    public static RTAnoymizeResult Fail(DcmFile file, Exception ex, string sopInstanceUID) => new() { Result = AnoymizeResult.Fail, File = file, Error = ex?.Message, SOPInstanceUID = sopInstanceUID };
 
     public override string ToString() {
         if (Result == AnoymizeResult.Fail) {
@@ -21,4 +21,8 @@ public class RTAnoymizeResult {
     public AnoymizeResult Result { get; init; }
     public DcmFile File { get; init; }
     public string Error { get; init; }
+    /// <summary>
+    /// The SOP Instance UID the file was loaded with, not the new one.
+    /// </summary>
+    public string SOPInstanceUID { get; init; }
 }

@@ -1,6 +1,6 @@
 using System;
 using BelmeLor.DICOM.Data;
-using BelmeLor.DICOM.Data.DcmDictionary;
+using static BelmeLor.DICOM.Data.DcmDictionary;
 using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common.ViewModel;
 
