@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
 
@@ -23,37 +24,13 @@ public class DialogHost : ContentControl
     private static readonly DependencyProperty IsOpenProperty =
         DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(DialogHost));
 
+    private static readonly ControlTemplate s_template = CreateTemplate();
+
     private TaskCompletionSource<object?>? _closed;
-
-    static DialogHost()
-    {
-        // The host's own content, and above it a shaded layer with the dialog's content in the middle,
-        // shown only while a dialog is open.
-        FrameworkElementFactory root = new(typeof(Grid));
-        root.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
-
-        FrameworkElementFactory overlay = new(typeof(Grid));
-        overlay.SetValue(Panel.BackgroundProperty, new SolidColorBrush(Color.FromArgb(0x80, 0, 0, 0)));
-        overlay.SetValue(VisibilityProperty, new TemplateBindingExtension(IsOpenProperty) { Converter = new BooleanToVisibilityConverter() });
-
-        FrameworkElementFactory card = new(typeof(Border));
-        card.SetValue(Border.BackgroundProperty, Brushes.White);
-        card.SetValue(Border.PaddingProperty, new Thickness(16));
-        card.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Center);
-        card.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
-
-        FrameworkElementFactory dialog = new(typeof(ContentPresenter));
-        dialog.SetValue(ContentPresenter.ContentProperty, new TemplateBindingExtension(DialogContentProperty));
-
-        card.AppendChild(dialog);
-        overlay.AppendChild(card);
-        root.AppendChild(overlay);
-
-        TemplateProperty.OverrideMetadata(typeof(DialogHost), new FrameworkPropertyMetadata(new ControlTemplate(typeof(DialogHost)) { VisualTree = root }));
-    }
 
     public DialogHost()
     {
+        Template = s_template;
         Loaded += (sender, e) => s_loadedInstances.Add(this);
         Unloaded += (sender, e) => s_loadedInstances.Remove(this);
     }
@@ -74,13 +51,23 @@ public class DialogHost : ContentControl
 
     /// <summary>
     /// Shows the content in the loaded host with this identifier; the task ends when the dialog is closed.
+    /// As in the package, a failure (no such host, a dialog already open) ends the task, not the call.
     /// </summary>
     public static Task<object?> Show(object content, object? dialogIdentifier)
     {
-        DialogHost host = GetInstance(dialogIdentifier);
+        DialogHost host;
+        try
+        {
+            host = GetInstance(dialogIdentifier);
+        }
+        catch (InvalidOperationException ex)
+        {
+            return Task.FromException<object?>(ex);
+        }
+
         if (host.IsOpen)
         {
-            throw new InvalidOperationException("DialogHost is already open.");
+            return Task.FromException<object?>(new InvalidOperationException("DialogHost is already open."));
         }
 
         host._closed = new TaskCompletionSource<object?>();
@@ -107,6 +94,43 @@ public class DialogHost : ContentControl
         TaskCompletionSource<object?>? closed = host._closed;
         host._closed = null;
         closed?.TrySetResult(null);
+    }
+
+    /// <summary>
+    /// The host's own content, and above it a shaded layer with the dialog's content in the middle,
+    /// shown only while a dialog is open.
+    /// </summary>
+    private static ControlTemplate CreateTemplate()
+    {
+        FrameworkElementFactory root = new(typeof(Grid));
+        root.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+
+        FrameworkElementFactory overlay = new(typeof(Grid));
+        overlay.SetValue(Panel.BackgroundProperty, new SolidColorBrush(Color.FromArgb(0x80, 0, 0, 0)));
+        overlay.SetBinding(VisibilityProperty, new Binding
+        {
+            Path = new PropertyPath(IsOpenProperty),
+            RelativeSource = RelativeSource.TemplatedParent,
+            Converter = new BooleanToVisibilityConverter(),
+        });
+
+        FrameworkElementFactory card = new(typeof(Border));
+        card.SetValue(Border.BackgroundProperty, Brushes.White);
+        card.SetValue(Border.PaddingProperty, new Thickness(16));
+        card.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Center);
+        card.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+
+        FrameworkElementFactory dialog = new(typeof(ContentPresenter));
+        dialog.SetBinding(ContentPresenter.ContentProperty, new Binding
+        {
+            Path = new PropertyPath(DialogContentProperty),
+            RelativeSource = RelativeSource.TemplatedParent,
+        });
+
+        card.AppendChild(dialog);
+        overlay.AppendChild(card);
+        root.AppendChild(overlay);
+        return new ControlTemplate(typeof(DialogHost)) { VisualTree = root };
     }
 
     private static DialogHost GetInstance(object? dialogIdentifier)

@@ -152,7 +152,7 @@ public sealed partial class AnonymizerViewModel
                                                                         ct,
                                                                         new Progress<RTAnoymizeResult>(r =>
                                                                                 {
-                                                                                    if (r.IsRemovedTag)
+                                                                                    if (r.Result == RTAnoymizeResult.AnoymizeResult.Success)
                                                                                     {
                                                                                         if (dicomDictionary.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel file))
                                                                                         {

@@ -19,6 +19,8 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 	public FolderOutputOperation()
 	{
 		this.Validator.AddRule(nameof(this.Folder), this.ValidateFolder);
+		// The folder chosen in an earlier session comes back.
+		this._folder = App2.GetAppSettings().GetOutputFolder();
 	}
 
 	public override ExportMode OutputType { get; }
@@ -70,7 +72,7 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 		// When any tag failed, the user must confirm with OK; anything else cancels and returns
 		// null without writing files.
-		if (options?.Any(item => item.Result == RTAnoymizeResult.ResultType.Failed) == true
+		if (options?.Any(item => item.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true
 				&& MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
 		{ // 置換エラーがあり、保存をやめる場合はここで終了
 			return null;

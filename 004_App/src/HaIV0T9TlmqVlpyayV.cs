@@ -22,6 +22,8 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
     public FolderSelectionViewModel()
     {
         Validator.AddRule(nameof(Folder), ValidateFolderProperty);
+        // The folder chosen in an earlier session comes back.
+        _folder = App2.GetAppSettings().GetFolder();
     }
     public override ExportMode OutputType => _outputType;
     public string Folder
@@ -61,7 +63,7 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
         // The anonymized files are saved even after failures if the user confirms; Cancel returns
         // null and nothing is written.
         var errRlt = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
-        if (errRlt?.Any(x => x.Success == false) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
+        if (errRlt?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
         try
         {

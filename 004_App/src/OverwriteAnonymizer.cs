@@ -22,7 +22,7 @@ internal sealed class OverwriteAnonymizer : AnonymizeOperationBase
         // A failed file stops the save only when the user cancels the prompt; on OK the files are
         // overwritten anyway.
         var errRlt = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
-        if (errRlt?.Any(x => x.Success == false) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
+        if (errRlt?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
         try
         {

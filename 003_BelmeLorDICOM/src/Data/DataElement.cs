@@ -184,7 +184,8 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         public bool IsSequenceTag
         {
-            get { return this.Sequence?.Any() == true; }
+            // Encapsulated pixel data keeps its fragments as items too, but is no sequence.
+            get { return Vr == VR.SQ && this.Sequence?.Any() == true; }
         }
 
         private bool _IsPixcelData;
@@ -2014,7 +2015,8 @@ namespace BelmeLor.DICOM.Data
 
             Vr.CheckValue(value, Vm);
 
-            Values = Encoding.ASCII.GetBytes(value);
+            // Text is written in the character set GetString reads it with.
+            Values = Vr.TextEncoding == VR.TextEncode.Encoded ? DcmEncoding.GetEncoders(Charcterset)[0].Encoding.GetBytes(value) : Encoding.ASCII.GetBytes(value);
         }
 
         /// <summary>
@@ -2031,7 +2033,8 @@ namespace BelmeLor.DICOM.Data
 
             Vr.CheckValue(strValue, Vm);
 
-            Values = Encoding.ASCII.GetBytes(strValue);
+            // Text is written in the character set GetString reads it with.
+            Values = Vr.TextEncoding == VR.TextEncode.Encoded ? DcmEncoding.GetEncoders(Charcterset)[0].Encoding.GetBytes(strValue) : Encoding.ASCII.GetBytes(strValue);
         }
 
         #endregion

@@ -63,12 +63,11 @@ namespace BelmeLor.DICOM.Data
         public static DcmEncoding DEFAULT = new DcmEncoding(String.Empty, 20127, ((char)0x1B) + "(B");
 
         /// <summary>
-        /// The sequence begins with ESC ( B, so a search for it matches at the ESC ( B that returns
-        /// to ASCII, not at the following ESC $ B.
+        /// Each sequence is the escape that designates the set in the value (PS3.5 6.1.2.5.3).
         /// </summary>
-        public static DcmEncoding JAPANESE_KANJI_1 = new DcmEncoding("ISO 2022 IR 87", 50222, ((char)0x1B) + "(B" + ((char)0x1B) + "$B");
-        public static DcmEncoding JAPANESE_KANJI_2 = new DcmEncoding("ISO 2022 IR 159", 50222, ((char)0x1B) + "(B" + ((char)0x1B) + "$(D");
-        public static DcmEncoding KOREAN = new DcmEncoding("ISO 2022 IR 149", 20949, ((char)0x1B) + "(B" + ((char)0x1B) + "$(C"); // Not KSC 5601
+        public static DcmEncoding JAPANESE_KANJI_1 = new DcmEncoding("ISO 2022 IR 87", 50222, ((char)0x1B) + "$B");
+        public static DcmEncoding JAPANESE_KANJI_2 = new DcmEncoding("ISO 2022 IR 159", 50222, ((char)0x1B) + "$(D");
+        public static DcmEncoding KOREAN = new DcmEncoding("ISO 2022 IR 149", 20949, ((char)0x1B) + "$)C"); // Not KSC 5601
 
         public static DcmEncoding UNICODE_UTF8 = new DcmEncoding("ISO_IR 192", 65001, String.Empty);
         public static DcmEncoding GB18030 = new DcmEncoding("GB18030", 54936, String.Empty);
@@ -216,7 +215,7 @@ namespace BelmeLor.DICOM.Data
                     if (string.IsNullOrEmpty(s))
                         continue; // ESC_LATIN_1 = "" is not an escape sequence.
 
-                    int index = line.IndexOf(s, ix);
+                    int index = line.IndexOf(s, ix, StringComparison.Ordinal);
                     if (index != -1 && index < k)
                     {
                         k = index;
@@ -242,8 +241,8 @@ namespace BelmeLor.DICOM.Data
                     }
 
                     // The 50222 decoder needs its escapes inside the bytes, so the run is wrapped
-                    // as cur.EscapeSeq + text + ESC ( B. For a 4-byte Kanji run this gives 6 + 4 +
-                    // 3 = 13 bytes.
+                    // as cur.EscapeSeq + text + ESC ( B. For a 4-byte Kanji run this gives 3 + 4 +
+                    // 3 = 10 bytes.
                     if (cur.CodePage == 50222)
                     {
                         // escape sequences are always ASCII

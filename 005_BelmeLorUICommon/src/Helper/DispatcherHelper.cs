@@ -5,14 +5,14 @@ namespace BelmeLor.UI.Common.Helper;
 
 public static class DispatcherHelper
 {
-    public static Dispatcher UIDispatcher { get; private set; }
+    private static Dispatcher s_uiDispatcher;
 
     /// <summary>
     /// Remembers the dispatcher of the calling (UI) thread; call it at startup.
     /// </summary>
     public static void Initialize()
     {
-        UIDispatcher = Dispatcher.CurrentDispatcher;
+        s_uiDispatcher = Dispatcher.CurrentDispatcher;
     }
 
     /// <summary>
@@ -25,13 +25,13 @@ public static class DispatcherHelper
             return;
         }
 
-        if (UIDispatcher == null || UIDispatcher.CheckAccess())
+        if (s_uiDispatcher == null || s_uiDispatcher.CheckAccess())
         {
             action();
         }
         else
         {
-            _ = UIDispatcher.BeginInvoke(action);
+            _ = s_uiDispatcher.BeginInvoke(action);
         }
     }
 }

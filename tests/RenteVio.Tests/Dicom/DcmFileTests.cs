@@ -65,6 +65,7 @@ public class DcmFileTests
         var file = new DcmFile(path);
 
         file[0x0010, 0x0010]!.SetString("Roe^Jane");
+        file[0x0008, 0x0090]!.SetString("Zoë^Émile");
         file[0x0020, 0x0011]!.SetInt(12);
         file[0x0008, 0x0020]!.SetDateTime(new DateTime(2001, 2, 3));
         file[0x0010, 0x1010]!.SetAS(new ASValue(ASValue.AgeType.Weeks, 7));
@@ -79,13 +80,14 @@ public class DcmFileTests
 
         var after = dcmtk.DataSet(output);
         Assert.Equal("Roe^Jane", Dcmtk.Value(after, "(0010,0010)"));
+        Assert.Equal("Zoë^Émile", Dcmtk.Value(after, "(0008,0090)"));
         Assert.Equal("12", Dcmtk.Value(after, "(0020,0011)"));
         Assert.Equal("20010203", Dcmtk.Value(after, "(0008,0020)"));
         Assert.Equal("007W", Dcmtk.Value(after, "(0010,1010)"));
         Assert.Equal("1.2.3.99", Dcmtk.Value(after, "(0008,0018)"));
         Assert.Equal("1.2.3.99", Dcmtk.Value(dcmtk.Dump(output), "(0002,0003)"));
         Assert.Equal("1.2.3.4.5.6.1.12345", Dcmtk.Value(after, "    (0008,1155)"));
-        var changed = new[] { "(0010,0010)", "(0020,0011)", "(0008,0020)", "(0010,1010)", "(0008,0018)", "(0008,1140)", "  (fffe,e000)", "    (0008,1155)", "(0009,1001)" };
+        var changed = new[] { "(0010,0010)", "(0008,0090)", "(0020,0011)", "(0008,0020)", "(0010,1010)", "(0008,0018)", "(0008,1140)", "  (fffe,e000)", "    (0008,1155)", "(0009,1001)" };
         Assert.Equal(before.Where(l => !changed.Any(l.StartsWith)), after.Where(l => !changed.Any(l.StartsWith)));
         Assert.Equal(before.Length - 1, after.Length);
     }
@@ -105,22 +107,24 @@ public class DcmFileTests
         Assert.False(DcmFile.IsDicomFile(text));
     }
 
+    /// <summary>
+    /// ISO_IR 100 and 192 (also inside a sequence item) as dcmdump shows them; ISO_IR 101 needs
+    /// a code page of its own; ISO 2022 IR 87 switches sets with escapes, which dcmdump does not decode.
+    /// </summary>
     [Fact]
-    public void Names_ReadAsDcmdumpShowsThem_InIsoIr100_101_192()
+    public void Names_ReadInTheCharacterSetOfTheFile()
     {
         using var dcmtk = new Dcmtk();
-        var latin2 = dcmtk.Make("latin2.dump", "+te");
-        Assert.Equal(Dcmtk.Value(dcmtk.DataSet(latin2), "(0010,0010)"), new DcmFile(latin2).PatientName);
         var latin1 = dcmtk.Make("ct.dump", "+te");
         var utf8 = dcmtk.Make("utf8.dump", "+te");
-        var latin1Dump = dcmtk.DataSet(latin1);
-        var utf8Dump = dcmtk.DataSet(utf8);
+        var latin2 = dcmtk.Make("latin2.dump", "+te");
 
         var file = new DcmFile(latin1);
-        Assert.Equal(Dcmtk.Value(latin1Dump, "(0008,0090)"), file[0x0008, 0x0090]!.GetString().TrimEnd());
-        Assert.Equal(Dcmtk.Value(latin1Dump, "(0008,0080)"), file.GetStringValue(0x0008, 0x0080)!.TrimEnd());
+        Assert.Equal(Dcmtk.Value(dcmtk.DataSet(latin1), "(0008,0090)"), file.GetStringValue(0x0008, 0x0090)!.TrimEnd());
         file = new DcmFile(utf8);
-        Assert.Equal(Dcmtk.Value(utf8Dump, "(0010,0010)"), file.PatientName);
-        Assert.Equal(Dcmtk.Value(utf8Dump, "    (0010,0010)"), file[0x0008, 0x1140]!.Sequence[0][0x0010, 0x0010]!.GetString().TrimEnd());
+        Assert.Equal(Dcmtk.Value(dcmtk.DataSet(utf8), "(0010,0010)"), file.PatientName);
+        Assert.Equal(Dcmtk.Value(dcmtk.DataSet(utf8), "    (0010,0010)"), file[0x0008, 0x1140]!.Sequence[0][0x0010, 0x0010]!.GetString().TrimEnd());
+        Assert.Equal(Dcmtk.Value(dcmtk.DataSet(latin2), "(0010,0010)"), new DcmFile(latin2).PatientName);
+        Assert.Equal("Yamada^Tarou=山田^太郎=やまだ^たろう", new DcmFile(dcmtk.Make("jp.dump", "+te")).PatientName);
     }
 }

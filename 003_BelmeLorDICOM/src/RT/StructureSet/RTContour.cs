@@ -24,7 +24,8 @@ namespace BelmeLor.DICOM.RT.StructureSet
 
         public static RTContour GetInstance(DICOM.Data.SequenceItem contour)
         {
-            var geometricType = contour[0x3006, 0x0042].GetString();
+            // The code is read without its padding space, e.g. "CLOSED_PLANAR".
+            var geometricType = contour[0x3006, 0x0042].GetString().Trim();
 
             var pointsNumberInContour = contour[0x3006, 0x0046].GetInt();
 

@@ -1,0 +1,9 @@
+namespace BelmeLor.DICOM;
+
+/// <summary>
+/// The DICOM implementation identity of the running application: App2 sets its id at start.
+/// </summary>
+public static class Implementation
+{
+    public static int AppId { get; set; }
+}
