@@ -139,10 +139,7 @@ public sealed partial class AnonymizerViewModel
                         // busy message time to repaint.
                         await Task.Delay(100);
                     }
-                    // All rows of this study are marked before it is processed; the progress
-                    // callback marks rows again per removed tag.
-                    Files.Where(r => item.Files.Any(x => x.SOPInstanceUID == r.SOPInstanceUID)).ForEach(r => r.MakeRemove());
-
+                    // Rows are marked by the progress callback, as their files are done.
                     DicomRT dicomRT = await item.Merge(DicomRTSetting.GetDefaultSetting());
 
                     var anonymizeResult = await OutputSettings[SelecteOutputType].ExecuteAsync(

@@ -70,6 +70,7 @@ namespace BelmeLor.Common.Helper
                 },
                 Body = body
             };
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             File.WriteAllText(path, JsonConvert.SerializeObject(file, Formatting.Indented), Encoding.UTF8);
         }
 

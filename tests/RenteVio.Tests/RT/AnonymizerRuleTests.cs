@@ -94,7 +94,7 @@ public class AnonymizerRuleTests
     public void Setting_SavedAndLoaded_ComesBackEqual_AndAMissingBrokenOrOtherVersionFileGivesTheDefaults()
     {
         using var set = new RTSet();
-        var path = Path.Combine(set.Folder, "setting.json");
+        var path = Path.Combine(set.Folder, "new folder", "setting.json");
         var setting = AnonymizeSetting.CreateDefaultSetting();
         setting.RemoveAllPrivateTags = false;
         setting.Items[0] = new AnonymizeItem(0x0010, 0x0010, "Anon^Patient") { IsTarget = false };

@@ -1,7 +1,7 @@
 namespace BelmeLor.DICOM;
 
 /// <summary>
-/// The DICOM implementation identity of the running application: App2 sets its id at start.
+/// The DICOM implementation identity of the running application: the program sets its id at start.
 /// </summary>
 public static class Implementation
 {
