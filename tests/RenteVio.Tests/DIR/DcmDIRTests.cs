@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -77,13 +76,5 @@ public class DcmDIRTests
         return folder;
     }
 
-    private static void Run(string folder, string tool, params string[] args)
-    {
-        var info = new ProcessStartInfo(tool) { WorkingDirectory = folder, RedirectStandardError = true };
-        foreach (var arg in args) { info.ArgumentList.Add(arg); }
-        using var process = Process.Start(info)!;
-        var error = process.StandardError.ReadToEnd();
-        process.WaitForExit();
-        Assert.True(process.ExitCode == 0, tool + ": " + error);
-    }
+    private static void Run(string folder, string tool, params string[] args) => Dicom.Dcmtk.RunIn(folder, tool, args);
 }

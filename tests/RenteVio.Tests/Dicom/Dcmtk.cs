@@ -55,9 +55,14 @@ internal sealed class Dcmtk : IDisposable
         return value.StartsWith('[') ? value.Substring(1, value.Length - 2) : value;
     }
 
-    public string Run(string tool, params string[] args)
+    public string Run(string tool, params string[] args) => RunIn(Folder, tool, args);
+
+    /// <summary>
+    /// Runs a dcmtk tool in the folder and gives its output; an exit code or a warning fails the test.
+    /// </summary>
+    public static string RunIn(string folder, string tool, params string[] args)
     {
-        var info = new ProcessStartInfo(tool) { WorkingDirectory = Folder, RedirectStandardOutput = true, RedirectStandardError = true };
+        var info = new ProcessStartInfo(tool) { WorkingDirectory = folder, RedirectStandardOutput = true, RedirectStandardError = true };
         foreach (var arg in args) { info.ArgumentList.Add(arg); }
         using var process = Process.Start(info)!;
         var output = process.StandardOutput.ReadToEndAsync();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -59,17 +58,7 @@ internal sealed class RTSet : IDisposable
         return value.StartsWith('[') ? value.Substring(1, value.Length - 2) : value == "(no value available)" ? "" : value;
     }
 
-    public string Run(string tool, params string[] args)
-    {
-        var info = new ProcessStartInfo(tool) { WorkingDirectory = Folder, RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (var arg in args) { info.ArgumentList.Add(arg); }
-        using var process = Process.Start(info)!;
-        var output = process.StandardOutput.ReadToEndAsync();
-        var error = process.StandardError.ReadToEnd();
-        process.WaitForExit();
-        Assert.True(process.ExitCode == 0 && error.Length == 0, tool + ": " + error);
-        return output.Result;
-    }
+    public string Run(string tool, params string[] args) => Dicom.Dcmtk.RunIn(Folder, tool, args);
 
     private static string DataFolder([CallerFilePath] string source = "") => Path.GetDirectoryName(source)!;
 }
