@@ -543,7 +543,7 @@ public partial class DcmFile : IEnumerable
 
     public void Remove(ushort group, ushort element)
     {
-        DataElement? target = HaveValue(group, element);
+        DataElement? target = this[group, element];
         Remove(target);
         // Clearing the local has no effect on the removed element.
         target = null;

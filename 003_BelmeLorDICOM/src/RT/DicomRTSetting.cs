@@ -116,8 +116,8 @@ namespace BelmeLor.DICOM.RT
 
         public DicomRT.RTItem GetRTItem(DcmFile dcm)
         {
-            // A class UID that is not in the table maps to None.
-            return Uids.GetValueOrDefault(dcm.SOPClassUID, DicomRT.RTItem.None);
+            // A class UID that is not in the table, or none at all (a DICOMDIR), maps to None.
+            return Uids.GetValueOrDefault(dcm.SOPClassUID ?? string.Empty, DicomRT.RTItem.None);
         }
 
 

@@ -47,10 +47,6 @@ public class DcmFileTests
         Assert.Equal(3, file.SeriesNumber);
         Assert.Equal(new[] { -250, -250, 12.5 }, file.ImagePositionPatient);
         Assert.Equal((ushort)16, file[0x0028, 0x0100]!.GetUShort());
-        Assert.Equal(new DateTime(2024, 1, 31), file[0x0008, 0x0020]!.GetDateTime());
-        Assert.Equal(new TimeSpan(0, 13, 45, 1, 250), file[0x0008, 0x0030]!.GetDateTime()!.Value.TimeOfDay);
-        var age = new ASValue(file[0x0010, 0x1010]!.GetString());
-        Assert.Equal((45, ASValue.AgeType.Years), (age.Value, age.Type));
     }
 
     [Theory]

@@ -15,15 +15,14 @@ namespace RenteVio.Tests.Dicom;
 public class DcmRuleTests
 {
     /// <summary>
-    /// (0008,1140) with two items of (0008,1155), then (0010,0010), in every mix of defined (false)
-    /// and undefined (true) lengths for the sequence and its items; dcmtk writes no mixed styles.
+    /// (0008,1140) with an empty item and two items of (0008,1155), then (0010,0010), with defined
+    /// (false) and undefined (true) lengths mixed between the sequence and its items, which dcmtk
+    /// does not write; the same styles throughout are read and saved in the tests with dcmtk's files.
     /// </summary>
     [Theory]
-    [InlineData(false, false)]
-    [InlineData(true, true)]
     [InlineData(false, true)]
     [InlineData(true, false)]
-    public void SequenceAndItems_ReadAndSave_WhateverTheirLengthStyles(bool undefinedSequence, bool undefinedItems)
+    public void SequenceAndItems_WithMixedLengthStyles_ReadAndSave(bool undefinedSequence, bool undefinedItems)
     {
         using var dcmtk = new Dcmtk();
         var item = Element(0x0008, 0x1155, "UI", "1.2.3.9.9\0");
@@ -79,6 +78,9 @@ public class DcmRuleTests
         Assert.ThrowsAny<DcmException>(() => file[0x0008, 0x0020]!.SetString("20241345"));
         Assert.Throws<DcmVRException>(() => file[0x0010, 0x0010]!.GetInt());
         Assert.Throws<DcmVRException>(() => file[0x0028, 0x0010]!.GetString());
+        // The still empty Series Number is removed by its tag as any other element.
+        file.Remove(0x0020, 0x0011);
+        Assert.Null(file[0x0020, 0x0011]);
     }
 
     [Fact]

@@ -42,7 +42,7 @@ internal sealed class Dcmtk : IDisposable
     /// </summary>
     public string[] DataSet(string path) => Dump(path).SkipWhile(l => !l.StartsWith("# Dicom-Data-Set")).Skip(2).ToArray();
 
-    public string[] Dump(string path) => Run("dcmdump", "-q", "+U8", "-Un", "+L", path).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+    public string[] Dump(string path) => Run("dcmdump", "+U8", "-Un", "+L", path).Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
     /// <summary>
     /// The value dcmdump shows for the first element with this tag, e.g. "(0010,0010)", or

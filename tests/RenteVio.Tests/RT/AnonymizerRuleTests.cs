@@ -11,21 +11,29 @@ namespace RenteVio.Tests.RT;
 public class AnonymizerRuleTests
 {
     [Fact]
-    public void RemovePrivateTag_RemovesNestedPrivateTags_AlsoWhenTheTopLevelHasNone()
+    public void RemovePrivateTag_RemovesNestedPrivateTags_AlsoWhenTheTopLevelHasNone_AndKeepsGroupLengths()
     {
         using var set = new RTSet();
-        var ct = new DcmFile(set.PathOf("ct1"));
+        var withLengths = Path.Combine(set.Folder, "lengths.dcm");
+        set.Run("dcmconv", "+g", set.PathOf("ct1"), withLengths);
+        var ct = new DcmFile(withLengths);
+        ct.Remove(0x0009, 0x0000);
         ct.Remove(0x0009, 0x0010);
         ct.Remove(0x0009, 0x1001);
         var rt = new DicomRT();
         rt.Add(DicomRTSetting.GetDefaultSetting(), ct);
 
         new RTAnonymizer(rt).RemovePrivateTag();
-        ct.Save(Path.Combine(set.Folder, "out.dcm"));
+        var output = Path.Combine(set.Folder, "out.dcm");
+        ct.Save(output);
 
-        var dump = set.Dump(Path.Combine(set.Folder, "out.dcm"));
+        var dump = set.Dump(output);
         Assert.DoesNotContain(dump, l => l.TrimStart().StartsWith("(0009,"));
         Assert.Contains(dump, l => l.TrimStart().StartsWith("(0008,1150)"));
+        // dcmconv +g writes the group lengths it counts itself.
+        var counted = Path.Combine(set.Folder, "counted.dcm");
+        set.Run("dcmconv", "+g", output, counted);
+        Assert.Equal(set.Values(counted, "0008,0000"), set.Values(output, "0008,0000"));
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
@@ -16,11 +17,15 @@ public class DicomRTTests
     private static readonly string[] Study = { "ct1", "ct2", "rs", "rp", "rd" };
 
     [Fact]
-    public void LoadFromFolder_GroupsTheFilesByStudy_IntoTheListOfTheirKind()
+    public async Task LoadFromFolder_GroupsTheFilesByStudy_IntoTheListOfTheirKind()
     {
         using var set = new RTSet();
+        // A DICOM file without a SOP Class UID, as a DICOMDIR is, is of no kind.
+        var noClass = new DcmFile(set.PathOf("ct1"));
+        noClass.Remove(0x0008, 0x0016);
+        noClass.Save(Path.Combine(set.Source, "DICOMDIR"));
 
-        var studies = DicomRT.LoadFromFolderAsync(set.Source, DicomRTSetting.GetDefaultSetting()).Result;
+        var studies = await DicomRT.LoadFromFolderAsync(set.Source, DicomRTSetting.GetDefaultSetting());
 
         Assert.Equal(2, studies.Count);
         var rt = studies.Single(s => s.Modality.Count == 2);

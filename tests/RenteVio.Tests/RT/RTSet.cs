@@ -37,7 +37,7 @@ internal sealed class RTSet : IDisposable
     /// "(3006,0039).(3006,0040).(3006,0016).(0008,1155)=1.2.3.1.1.1".
     /// </summary>
     public string[] Values(string path, string tag) =>
-        Run("dcmdump", "-q", "-Un", "+p", "+P", tag, path).Split('\n', StringSplitOptions.RemoveEmptyEntries)
+        Run("dcmdump", "-Un", "+p", "+P", tag, path).Split('\n', StringSplitOptions.RemoveEmptyEntries)
             .Select(l => l.Substring(0, l.IndexOf(' ')) + "=" + Value(l)).ToArray();
 
     /// <summary>
@@ -49,7 +49,7 @@ internal sealed class RTSet : IDisposable
     /// <summary>
     /// All lines dcmdump prints for the file; warnings fail the test.
     /// </summary>
-    public string[] Dump(string path) => Run("dcmdump", "-q", "-Un", "+L", path).Split('\n', StringSplitOptions.RemoveEmptyEntries);
+    public string[] Dump(string path) => Run("dcmdump", "-Un", "+L", path).Split('\n', StringSplitOptions.RemoveEmptyEntries);
 
     private static string Value(string line)
     {

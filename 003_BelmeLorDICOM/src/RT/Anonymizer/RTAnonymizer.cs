@@ -56,6 +56,8 @@ public class RTAnonymizer {
         foreach (var sq in file.Elements.EnumSequences().ToList()) {
             RemovePrivateTag(file, sq);
         }
+
+        file.Elements.UpdateGroupLength();
     }
 
     private static void RemovePrivateTag(DcmFile file, DataElement sq) {
