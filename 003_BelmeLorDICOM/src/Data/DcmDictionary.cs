@@ -707,7 +707,41 @@ namespace BelmeLor.DICOM.Data
                 "0008,1150,ReferencedSOPClassUID,UI,1,REFERENCED SOP CLASS UID" ,
                 "0008,1155,ReferencedSOPInstanceUID,UI,1,REFERENCED SOP INSTANCE UID" ,
                 "0008,1160,ReferencedFrameNumber,IS,1-n,REFERENCED FRAME NUMBER" ,
-                "0008,2111,DerivationDescription,ST,1,DERIVATION DESCRIPTION"
+                "0008,2111,DerivationDescription,ST,1,DERIVATION DESCRIPTION" ,
+                "0008,0051,IssuerOfAccessionNumberSequence,SQ,1,ISSUER OF ACCESSION NUMBER SEQUENCE" ,
+                "0008,0063,AnatomicRegionsInStudyCodeSequence,SQ,1,ANATOMIC REGIONS IN STUDY CODE SEQUENCE" ,
+                "0008,009D,ConsultingPhysicianIdentificationSequence,SQ,1,CONSULTING PHYSICIAN IDENTIFICATION SEQUENCE" ,
+                "0008,0220,ResponsibleGroupCodeSequence,SQ,1,RESPONSIBLE GROUP CODE SEQUENCE" ,
+                "0008,0300,PrivateDataElementCharacteristicsSequence,SQ,1,PRIVATE DATA ELEMENT CHARACTERISTICS SEQUENCE" ,
+                "0008,0305,DeidentificationActionSequence,SQ,1,DEIDENTIFICATION ACTION SEQUENCE" ,
+                "0008,0310,PrivateDataElementDefinitionSequence,SQ,1,PRIVATE DATA ELEMENT DEFINITION SEQUENCE" ,
+                "0008,103F,SeriesDescriptionCodeSequence,SQ,1,SERIES DESCRIPTION CODE SEQUENCE" ,
+                "0008,1041,InstitutionalDepartmentTypeCodeSequence,SQ,1,INSTITUTIONAL DEPARTMENT TYPE CODE SEQUENCE" ,
+                "0008,114B,ReferencedRealWorldValueMappingInstanceSequence,SQ,1,REFERENCED REAL WORLD VALUE MAPPING INSTANCE SEQUENCE" ,
+                "0008,1156,DefinitionSourceSequence,SQ,1,DEFINITION SOURCE SEQUENCE" ,
+                "0008,1164,FrameExtractionSequence,SQ,1,FRAME EXTRACTION SEQUENCE" ,
+                "0008,1198,FailedSOPSequence,SQ,1,FAILED SOP SEQUENCE" ,
+                "0008,1199,ReferencedSOPSequence,SQ,1,REFERENCED SOP SEQUENCE" ,
+                "0008,119A,OtherFailuresSequence,SQ,1,OTHER FAILURES SEQUENCE" ,
+                "0008,1200,StudiesContainingOtherReferencedInstancesSequence,SQ,1,STUDIES CONTAINING OTHER REFERENCED INSTANCES SEQUENCE" ,
+                "0008,1250,RelatedSeriesSequence,SQ,1,RELATED SERIES SEQUENCE" ,
+                "0008,2112,SourceImageSequence,SQ,1,SOURCE IMAGE SEQUENCE" ,
+                "0008,2133,EventTimerSequence,SQ,1,EVENT TIMER SEQUENCE" ,
+                "0008,2135,EventCodeSequence,SQ,1,EVENT CODE SEQUENCE" ,
+                "0008,2218,AnatomicRegionSequence,SQ,1,ANATOMIC REGION SEQUENCE" ,
+                "0008,2220,AnatomicRegionModifierSequence,SQ,1,ANATOMIC REGION MODIFIER SEQUENCE" ,
+                "0008,2228,PrimaryAnatomicStructureSequence,SQ,1,PRIMARY ANATOMIC STRUCTURE SEQUENCE" ,
+                "0008,2230,PrimaryAnatomicStructureModifierSequence,SQ,1,PRIMARY ANATOMIC STRUCTURE MODIFIER SEQUENCE" ,
+                "0008,3001,AlternateRepresentationSequence,SQ,1,ALTERNATE REPRESENTATION SEQUENCE" ,
+                "0008,3011,SourceIrradiationEventSequence,SQ,1,SOURCE IRRADIATION EVENT SEQUENCE" ,
+                "0008,9092,ReferencedImageEvidenceSequence,SQ,1,REFERENCED IMAGE EVIDENCE SEQUENCE" ,
+                "0008,9121,ReferencedRawDataSequence,SQ,1,REFERENCED RAW DATA SEQUENCE" ,
+                "0008,9124,DerivationImageSequence,SQ,1,DERIVATION IMAGE SEQUENCE" ,
+                "0008,9154,SourceImageEvidenceSequence,SQ,1,SOURCE IMAGE EVIDENCE SEQUENCE" ,
+                "0008,9215,DerivationCodeSequence,SQ,1,DERIVATION CODE SEQUENCE" ,
+                "0008,9237,ReferencedPresentationStateSequence,SQ,1,REFERENCED PRESENTATION STATE SEQUENCE" ,
+                "0008,9410,ReferencedOtherPlaneSequence,SQ,1,REFERENCED OTHER PLANE SEQUENCE" ,
+                "0008,9458,FrameDisplaySequence,SQ,1,FRAME DISPLAY SEQUENCE"
             };
 
             MergeDictionary(dictFile08);
@@ -1851,6 +1885,63 @@ namespace BelmeLor.DICOM.Data
                 "0400,2500,ContextIdentifer,OB,1,CONTEXT IDENTIFIER"
             };
             MergeDictionary(dictFile88);
+            string[] dictFile3002 =
+            {
+                "3002,0002,RTImageLabel,SH,1,RT IMAGE LABEL" ,
+                "3002,0003,RTImageName,LO,1,RT IMAGE NAME" ,
+                "3002,0004,RTImageDescription,ST,1,RT IMAGE DESCRIPTION" ,
+                "3002,000A,ReportedValuesOrigin,CS,1,REPORTED VALUES ORIGIN" ,
+                "3002,000C,RTImagePlane,CS,1,RT IMAGE PLANE" ,
+                "3002,000D,XRayImageReceptorTranslation,DS,3,X RAY IMAGE RECEPTOR TRANSLATION" ,
+                "3002,000E,XRayImageReceptorAngle,DS,1,X RAY IMAGE RECEPTOR ANGLE" ,
+                "3002,0010,RTImageOrientation,DS,6,RT IMAGE ORIENTATION" ,
+                "3002,0011,ImagePlanePixelSpacing,DS,2,IMAGE PLANE PIXEL SPACING" ,
+                "3002,0012,RTImagePosition,DS,2,RT IMAGE POSITION" ,
+                "3002,0020,RadiationMachineName,SH,1,RADIATION MACHINE NAME" ,
+                "3002,0022,RadiationMachineSAD,DS,1,RADIATION MACHINE SAD" ,
+                "3002,0024,RadiationMachineSSD,DS,1,RADIATION MACHINE SSD" ,
+                "3002,0026,RTImageSID,DS,1,RT IMAGE SID" ,
+                "3002,0028,SourceToReferenceObjectDistance,DS,1,SOURCE TO REFERENCE OBJECT DISTANCE" ,
+                "3002,0029,FractionNumber,IS,1,FRACTION NUMBER" ,
+                "3002,0030,ExposureSequence,SQ,1,EXPOSURE SEQUENCE" ,
+                "3002,0032,MetersetExposure,DS,1,METERSET EXPOSURE" ,
+                "3002,0034,DiaphragmPosition,DS,4,DIAPHRAGM POSITION" ,
+                "3002,0040,FluenceMapSequence,SQ,1,FLUENCE MAP SEQUENCE" ,
+                "3002,0041,FluenceDataSource,CS,1,FLUENCE DATA SOURCE" ,
+                "3002,0042,FluenceDataScale,DS,1,FLUENCE DATA SCALE" ,
+                "3002,0050,PrimaryFluenceModeSequence,SQ,1,PRIMARY FLUENCE MODE SEQUENCE" ,
+                "3002,0051,FluenceMode,CS,1,FLUENCE MODE" ,
+                "3002,0052,FluenceModeID,SH,1,FLUENCE MODE ID"
+            };
+            MergeDictionary(dictFile3002);
+            string[] dictFile3004 =
+            {
+                "3004,0001,DVHType,CS,1,DVH TYPE" ,
+                "3004,0002,DoseUnits,CS,1,DOSE UNITS" ,
+                "3004,0004,DoseType,CS,1,DOSE TYPE" ,
+                "3004,0005,SpatialTransformOfDose,CS,1,SPATIAL TRANSFORM OF DOSE" ,
+                "3004,0006,DoseComment,LO,1,DOSE COMMENT" ,
+                "3004,0008,NormalizationPoint,DS,3,NORMALIZATION POINT" ,
+                "3004,000A,DoseSummationType,CS,1,DOSE SUMMATION TYPE" ,
+                "3004,000C,GridFrameOffsetVector,DS,2-n,GRID FRAME OFFSET VECTOR" ,
+                "3004,000E,DoseGridScaling,DS,1,DOSE GRID SCALING" ,
+                "3004,0010,RTDoseROISequence,SQ,1,RT DOSE ROI SEQUENCE" ,
+                "3004,0012,DoseValue,DS,1,DOSE VALUE" ,
+                "3004,0014,TissueHeterogeneityCorrection,CS,1-3,TISSUE HETEROGENEITY CORRECTION" ,
+                "3004,0040,DVHNormalizationPoint,DS,3,DVH NORMALIZATION POINT" ,
+                "3004,0042,DVHNormalizationDoseValue,DS,1,DVH NORMALIZATION DOSE VALUE" ,
+                "3004,0050,DVHSequence,SQ,1,DVH SEQUENCE" ,
+                "3004,0052,DVHDoseScaling,DS,1,DVH DOSE SCALING" ,
+                "3004,0054,DVHVolumeUnits,CS,1,DVH VOLUME UNITS" ,
+                "3004,0056,DVHNumberOfBins,IS,1,DVH NUMBER OF BINS" ,
+                "3004,0058,DVHData,DS,2-2n,DVH DATA" ,
+                "3004,0060,DVHReferencedROISequence,SQ,1,DVH REFERENCED ROI SEQUENCE" ,
+                "3004,0062,DVHROIContributionType,CS,1,DVHROI CONTRIBUTION TYPE" ,
+                "3004,0070,DVHMinimumDose,DS,1,DVH MINIMUM DOSE" ,
+                "3004,0072,DVHMaximumDose,DS,1,DVH MAXIMUM DOSE" ,
+                "3004,0074,DVHMeanDose,DS,1,DVH MEAN DOSE"
+            };
+            MergeDictionary(dictFile3004);
             string[] dictFile3006 =
             {
                 "3006,0002,StructureSetLabel,SH,1,STRUCTURE SET LABEL" ,
