@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
+using BelmeLor.Common.Helper;
+using Newtonsoft.Json;
 
 /// <summary>
 /// The folders the user chose last, kept in a file of the data folder so that they come back at the
@@ -50,7 +51,7 @@ public sealed partial class AppSettings
         Dictionary<string, string> values;
         try
         {
-            values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(settings._filePath));
+            values = JsonHelper.LoadWithHeader<Dictionary<string, string>>(settings._filePath).body;
         }
         catch (JsonException)
         {
@@ -75,8 +76,7 @@ public sealed partial class AppSettings
             [OutputFolderKey] = _outputFolder,
             [FolderKey] = _folder,
         };
-        Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
-        File.WriteAllText(_filePath, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
+        JsonHelper.Save(_filePath, FileName, body: values);
     }
 
     /// <summary>
