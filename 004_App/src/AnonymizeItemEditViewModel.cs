@@ -235,7 +235,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 
 	/// <summary>置換対象のタグが選択され、辞書に定義されていること</summary>
 	private RuleResult FireValidateReplaceDefinition()
-		=> this._item is not null && this._tag is not null ? RuleResult.Valid() : RuleResult.Invalid("タグを選択してください");
+		=> this._item is not null && this._tag is not null ? RuleResult.Valid() : RuleResult.Invalid("Select a tag.");
 
 	/// <summary>
 	/// Only a new item can take a tag already in the list; an edited item keeps its own tag, which
@@ -243,13 +243,13 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	/// </summary>
 	private RuleResult ValidateGroupElement()
 		=> this._allowDelete && this._item is not null && this._items.Any(item => item.Group == this._item.Group && item.Element == this._item.Element)
-			? RuleResult.Invalid("既に登録されているタグです")
+			? RuleResult.Invalid("This tag is already in the list.")
 			: RuleResult.Valid();
 
 	/// <summary>置換(Replace)には値が必要</summary>
 	private RuleResult ValidateSelectedAction()
 		=> this.SelectedAction == AnonymizeItem.AnonymizingAction.Replace && string.IsNullOrEmpty(this.Value)
-			? RuleResult.Invalid("置換する値を入力してください")
+			? RuleResult.Invalid("Enter the replacement value.")
 			: RuleResult.Valid();
 
 	/// <summary>

@@ -149,11 +149,17 @@ public sealed partial class AnonymizerViewModel
                                                                         ct,
                                                                         new Progress<RTAnoymizeResult>(r =>
                                                                                 {
-                                                                                    if (r.Result == RTAnoymizeResult.AnoymizeResult.Success)
+                                                                                    // Each step reports every file: a failed step leaves the row Fail,
+                                                                                    // and a later step's Success does not turn it back.
+                                                                                    if (dicomDictionary.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel file) && file.Result != RTAnoymizeResult.AnoymizeResult.Fail)
                                                                                     {
-                                                                                        if (dicomDictionary.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel file))
+                                                                                        if (r.Result == RTAnoymizeResult.AnoymizeResult.Success)
                                                                                         {
                                                                                             file.MakeRemove();
+                                                                                        }
+                                                                                        else
+                                                                                        {
+                                                                                            file.Result = r.Result;
                                                                                         }
                                                                                     }
                                                                                 }));

@@ -1,8 +1,14 @@
 namespace App.Dialogs;
+using BelmeLor.DICOM.IO;
+using BelmeLor.DICOM.RT;
+using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common.ViewModel;
 using MahApps.Metro.Controls;
 
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Windows;
 public sealed partial class AnonymizeOptionsWindow : MetroWindow {
     public AnonymizeOptionsWindow() {
@@ -12,6 +18,52 @@ public sealed partial class AnonymizeOptionsWindow : MetroWindow {
         // several are open.
         this.MainDialogHost.Identifier = Guid.NewGuid().ToString();
         this.DataContextChanged += this.AnonymizeOptionsWindow_DataContextChanged;
+    }
+
+    /// <summary>
+    /// async void with an empty catch: any failure, including a null from FirstOrDefault on an
+    /// empty folder, ends silently.
+    /// </summary>
+    public static async void RunAnonymizeAsync() {
+        try {
+            List<DicomRT> fileList = await DicomRT.LoadFromFolderAsync(@"", DicomRTSetting.GetDefaultSetting());
+            DicomRT dicomRT = fileList.FirstOrDefault();
+            RTAnonymizer anonymizer = new(dicomRT);
+
+            AnonymizeSetting setting = AnonymizeSetting.CreateDefaultSetting();
+            await anonymizer.ExecuteAsync(setting, new Progress<RTAnoymizeResult>(x => Console.WriteLine(x)));
+            // Runs after ExecuteAsync completes, so private tags are removed from the anonymized
+            // data.
+            anonymizer.RemovePrivateTag();
+            var dstAnonFolderPath = @"";
+            // Numbering starts at 1.dcm for each loop.
+            int counter = 0;
+            foreach (var item in dicomRT.Modality) {
+                item.Save(Path.Combine(dstAnonFolderPath, (++counter) + ".dcm"), true);
+            }
+
+            // Structure, plan and dose all target RP.dcm, each save passing true.
+            var structurePath = Path.Combine(dstAnonFolderPath, "RP.dcm");
+            dicomRT.Structure.FirstOrDefault().Save(structurePath, true);
+
+            dicomRT.Plan.FirstOrDefault().Save(Path.Combine(dstAnonFolderPath, "RP.dcm"), true);
+
+            dicomRT.Dose.FirstOrDefault().Save(Path.Combine(dstAnonFolderPath, "RP.dcm"), true);
+
+            // Counter resets, so image files reuse the names written by the modality loop above.
+            counter = 0;
+            foreach (var dcm in dicomRT.Image) {
+                var path = Path.Combine(dstAnonFolderPath, (++counter) + ".dcm");
+                dcm.Save(path, true);
+            }
+
+            // Reloads the structure file that was just written.
+            _ = new DcmFile(structurePath);
+            dicomRT = null;
+            anonymizer = null;
+        } catch (Exception) {
+        }
+
     }
 
     /// <summary>
