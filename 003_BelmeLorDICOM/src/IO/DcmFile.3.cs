@@ -715,12 +715,9 @@ public partial class DcmFile : IEnumerable
         // The character set can only be known after every element is read, so it is applied to
         // text elements in a second pass.
         var encodingName = GetSpecificCharacterSet();
-        if (!string.IsNullOrEmpty(encodingName))
+        foreach (DataElement elm in Elements)
         {
-            foreach (DataElement elm in Elements)
-            {
-                SetCharacterSet(elm, encodingName);
-            }
+            SetCharacterSet(elm, encodingName);
         }
     }
 
@@ -728,18 +725,22 @@ public partial class DcmFile : IEnumerable
     {
         // Only elements whose value representation defaults to Latin-1 text get the
         // specific character set attached.
-        if (elm.Vr.TextEncoding == VR.TextEncode.Encoded)
+        if (!string.IsNullOrEmpty(encodingName) && elm.Vr.TextEncoding == VR.TextEncode.Encoded)
         {
             elm.Charcterset = encodingName;
         }
-        // Text inside sequence items is in the same character set.
+        // Text inside a sequence item is in the item's own Specific Character Set where it has
+        // one, which also holds for the items nested in it (PS3.3 C.12.1.1.2); else in the
+        // enclosing one.
         if (elm.Vr == VR.SQ)
         {
             foreach (SequenceItem item in elm.Sequence)
             {
+                var own = item.Elements[DcmEncoding.TagGroup, DcmEncoding.TagElement];
+                var itemEncodingName = own != null ? DcmEncoding.GetString(own.Values) : encodingName;
                 foreach (DataElement child in item.Elements)
                 {
-                    SetCharacterSet(child, encodingName);
+                    SetCharacterSet(child, itemEncodingName);
                 }
             }
         }

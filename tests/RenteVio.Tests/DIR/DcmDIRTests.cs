@@ -15,14 +15,7 @@ public class DcmDIRTests
         var folder = NewFolder();
         try
         {
-            Directory.CreateDirectory(Path.Combine(folder, "DATA"));
-            foreach (var name in new[] { "IMG00001", "IMG00002", "IMG00003" })
-            {
-                Run(folder, "dump2dcm", "+te", Path.Combine(DataFolder(), name + ".dump"), Path.Combine(folder, "DATA", name));
-            }
-            Run(folder, "dcmmkdir", "+r", "DATA");
-
-            var dicomdir = new DcmDIR(Path.Combine(folder, "DICOMDIR"));
+            var dicomdir = MakeDicomdir(folder);
 
             Assert.Equal(@"PATIENT > [STUDY > [SERIES 1 > [IMAGE DATA\IMG00001, IMAGE DATA\IMG00002], SERIES 2 > [IMAGE DATA\IMG00003]]]",
                 Tree(Assert.Single(dicomdir.Children)));
@@ -57,6 +50,38 @@ public class DcmDIRTests
         {
             Directory.Delete(folder, true);
         }
+    }
+
+    [Fact]
+    public void DcmDIR_ReadsRecordTextInTheRecordsOwnCharacterSet()
+    {
+        // The image files' patient name is Latin-1 (ISO_IR 100); dcmmkdir puts a (0008,0005) in
+        // each record that holds text, and none at the top of the DICOMDIR.
+        var folder = NewFolder();
+        try
+        {
+            var dicomdir = MakeDicomdir(folder);
+
+            Assert.Null(dicomdir[0x0008, 0x0005]);
+            var patient = Assert.Single(dicomdir.GetItems(DcmDIR.eDirectroyRecordType.PATIENT));
+            Assert.Equal("Müller^Jürgen", patient[0x0010, 0x0010].GetString().Trim());
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    // A DICOMDIR made by dcmmkdir over the three images in DATA.
+    private static DcmDIR MakeDicomdir(string folder)
+    {
+        Directory.CreateDirectory(Path.Combine(folder, "DATA"));
+        foreach (var name in new[] { "IMG00001", "IMG00002", "IMG00003" })
+        {
+            Run(folder, "dump2dcm", "+te", Path.Combine(DataFolder(), name + ".dump"), Path.Combine(folder, "DATA", name));
+        }
+        Run(folder, "dcmmkdir", "+r", "DATA");
+        return new DcmDIR(Path.Combine(folder, "DICOMDIR"));
     }
 
     // Record type, then its series number or referenced file ID, then its lower level.
