@@ -149,9 +149,10 @@ public sealed partial class AnonymizerViewModel
                                                                         ct,
                                                                         new Progress<RTAnoymizeResult>(r =>
                                                                                 {
-                                                                                    // Each step reports every file: a failed step leaves the row Fail,
-                                                                                    // and a later step's Success does not turn it back.
-                                                                                    if (dicomDictionary.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel file) && file.Result != RTAnoymizeResult.AnoymizeResult.Fail)
+                                                                                    // Each step reports every file: a failed step marks the row Fail and takes it
+                                                                                    // out of this run's dictionary, so a later step's Success in this run does not
+                                                                                    // turn it back. The next run builds its dictionary afresh.
+                                                                                    if (dicomDictionary.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel file))
                                                                                     {
                                                                                         if (r.Result == RTAnoymizeResult.AnoymizeResult.Success)
                                                                                         {
@@ -160,6 +161,7 @@ public sealed partial class AnonymizerViewModel
                                                                                         else
                                                                                         {
                                                                                             file.Result = r.Result;
+                                                                                            _ = dicomDictionary.Remove(r.SOPInstanceUID);
                                                                                         }
                                                                                     }
                                                                                 }));
