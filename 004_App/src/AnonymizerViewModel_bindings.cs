@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using BelmeLor.AIVOT.Logging;
 using BelmeLor.AIVOT.Properties;
-using BelmeLor.Common;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common;

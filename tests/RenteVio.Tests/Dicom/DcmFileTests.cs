@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.Data.VRValues;
 using BelmeLor.DICOM.IO;
 
