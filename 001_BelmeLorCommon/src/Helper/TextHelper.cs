@@ -41,9 +41,8 @@ namespace BelmeLor.Common.Helper
                 }
 
                 // For "a,b" split on "," with count 4, this yields a, b, padding, padding. If
-                // there are more parts than count, Range throws, but only after all parts are
-                // yielded.
-                foreach (var _ in Enumerable.Range(0, count - returned))
+                // there are more parts than count, all parts are yielded and no padding.
+                foreach (var _ in Enumerable.Range(0, Math.Max(0, count - returned)))
                 {
                     yield return padding;
                 }

@@ -37,5 +37,6 @@ public class HelperTests
         Assert.Equal(new[] { "a", "b", "-", "-" }, TextHelper.SplitText("a,b", ",", 4, "-"));
         Assert.Equal(new[] { "a", "b", "c" }, TextHelper.SplitText("a,b,c", ",", -1, "-"));
         Assert.Equal(new[] { "", "-" }, TextHelper.SplitText("", ",", 2, "-"));
+        Assert.Equal(new[] { "a", "b", "c" }, TextHelper.SplitText("a,b,c", ",", 2, "-"));
     }
 }
