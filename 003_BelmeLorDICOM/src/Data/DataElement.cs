@@ -357,7 +357,7 @@ namespace BelmeLor.DICOM.Data
                 {
                     using (MemoryStream stream = new MemoryStream(values))
                     {
-                        GetSequence(stream, Sequence, DcmDictionary.Instance(), transferSyntax, DcmDictionary.UndefinedLength);
+                        GetSequence(stream, Sequence, DcmDictionary.Instance(), transferSyntax, (int)stream.Length);
                     }
                 }
                 else if (IsPixcelData)
@@ -749,12 +749,20 @@ namespace BelmeLor.DICOM.Data
             {
                 size += item.GetElementLength(transferSyntax);
             }
-            if (Size == DcmDictionary.UndefinedLength)
+            // Encapsulated pixel data read from a stream keeps its delimiter as the last fragment,
+            // which is counted above.
+            if (Size == DcmDictionary.UndefinedLength && !EndsWithSequenceDelimiter())
             {
                 size += SequenceItem.GetDelimitationLength();
             }
 
             return size;
+        }
+
+        private bool EndsWithSequenceDelimiter()
+        {
+            var last = Sequence?.LastOrDefault();
+            return last != null && SequenceItem.IsEndOfSeqElement(last.Group, last.Element);
         }
 
         #endregion
@@ -1469,7 +1477,7 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         public void SetFloatArray(IEnumerable<float> values)
         {
-            if (Vr != VR.FL && Vr != VR.OW)
+            if (Vr != VR.FL && Vr != VR.OF)
             {
                 throw new DcmVRException(myTag, Vr);
             }
@@ -1523,7 +1531,7 @@ namespace BelmeLor.DICOM.Data
                 }
                 else if (Vr == VR.DS)
                 {
-                    return double.Parse(_Value.ToStringValue());
+                    return double.Parse(_Value.ToStringValue(), CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception e)
@@ -1557,7 +1565,7 @@ namespace BelmeLor.DICOM.Data
                     List<double> vals = new List<double>(strVals.Length);
                     foreach (string strVal in strVals)
                     {
-                        vals.Add(double.Parse(strVal));
+                        vals.Add(double.Parse(strVal, CultureInfo.InvariantCulture));
                     }
 
                     return vals.ToArray();
@@ -1601,7 +1609,7 @@ namespace BelmeLor.DICOM.Data
             }
             else if (Vr == VR.DS)
             {
-                string strValue = value.ToString();
+                string strValue = value.ToString(CultureInfo.InvariantCulture);
                 SetString(strValue);
             }
             else
@@ -1650,7 +1658,7 @@ namespace BelmeLor.DICOM.Data
                 List<string> vals = new List<string>();
                 foreach (double itr in values)
                 {
-                    vals.Add(itr.ToString());
+                    vals.Add(itr.ToString(CultureInfo.InvariantCulture));
                 }
                 SetStringArray(vals.ToArray());
             }
@@ -2201,6 +2209,11 @@ namespace BelmeLor.DICOM.Data
                 foreach (SequenceItem fragment in Sequence)
                 {
                     fragment.Write(output, transferSyntax);
+                }
+                // Fragments read from a stream end with the sequence delimiter; added ones get it here.
+                if (!EndsWithSequenceDelimiter())
+                {
+                    SequenceItem.WriteEndOfSeqElement(output, transferSyntax, 0);
                 }
             }
             else

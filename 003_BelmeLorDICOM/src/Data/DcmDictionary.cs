@@ -174,11 +174,10 @@ namespace BelmeLor.DICOM.Data
         /// </summary>
         private void ClearTagList()
         {
-            // Only the main table is cleared. Entries in mRepeatTagDict from earlier merges stay.
-            // Because insertion keeps the first entry, a repeating entry from an earlier file
-            // still answers for its range after a reload, and it wins over the same tag in a later
-            // file.
+            // Both tables are cleared, so no repeating entry from an earlier file answers for its
+            // range after a reload.
             mDict.Clear();
+            mRepeatTagDict.Clear();
         }
         /// <summary>
         /// 辞書ファイルを読み込みます。
@@ -552,7 +551,7 @@ namespace BelmeLor.DICOM.Data
             ClearTagList();
             // Each line holds group, element, keyword, VR, VM and an upper-case name, in six comma
             // fields. Tag(string) keeps the keyword as Description and reads the sixth field only
-            // as the Retired flag.
+            // for the Retired flag, which only a name marked "(RETIRED)" sets.
             string[] dictFile01 =
             {
                 "0002,0001,FileMetaInformationVersion,OB,1,FILE META INFORMATION VERSION" ,
@@ -2694,12 +2693,10 @@ namespace BelmeLor.DICOM.Data
                     Description = _values[2];
                     Vr = VR.Parse(_values[3]);
                     Vm = VM.Parse(_values[4]);
-                    // Any non-empty sixth field sets Retired, whatever its text, and the text
-                    // itself is not kept. Only an empty sixth field gives false, as in
-                    // "0018,0029,InterventionDrugSequence,SQ,1,". The line is not trimmed, so a
-                    // lone trailing space in a file also gives true. ToString writes this back as
-                    // "R" or as nothing, and both read back to the same flag.
-                    Retired = _values[5].Length != 0;
+                    // The sixth field sets Retired when it is "R", as ToString writes it, or a
+                    // built-in name marked "(RETIRED)"; the upper-case names of the other built-in
+                    // lines, and an empty field, give false. The text itself is not kept.
+                    Retired = _values[5] == "R" || _values[5].EndsWith("(RETIRED)");
                 }
                 catch (DcmException)
                 {

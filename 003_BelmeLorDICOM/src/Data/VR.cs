@@ -96,7 +96,7 @@ namespace BelmeLor.DICOM.Data
         /// space.
         /// </summary>
         public static readonly VR CS = new VR("CS", "Control String", DataFormat.Text, DataType.Text, TextEncode.None, 2, 0x20, CheckCSValue);
-        public static readonly VR SH = new VR("SH", "Short String", DataFormat.Text, DataType.Text, TextEncode.None, 2, 0x20, CheckSHValue);
+        public static readonly VR SH = new VR("SH", "Short String", DataFormat.Text, DataType.Text, TextEncode.Encoded, 2, 0x20, CheckSHValue);
         public static readonly VR LO = new VR("LO", "Long String", DataFormat.Text, DataType.Text, TextEncode.Encoded, 2, 0x20, CheckLOValue);
         public static readonly VR ST = new VR("ST", "Short Text", DataFormat.Text, DataType.Text, TextEncode.Encoded, 2, 0x20, CheckSTValue);
         public static readonly VR LT = new VR("LT", "Long Text", DataFormat.Text, DataType.Text, TextEncode.Encoded, 2, 0x20, CheckLTValue);
@@ -659,9 +659,9 @@ namespace BelmeLor.DICOM.Data
                         {
                             throw new Common.DcmException(Common.ErrorCode.InvalidData, "DS value is over 16 chars.");
                         }
-                        // double.Parse uses the current culture, so the accepted decimal and group
-                        // separators follow the running thread's culture.
-                        double.Parse(s);
+                        // A decimal string always has '.' as its decimal separator, whatever the
+                        // running thread's culture.
+                        double.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     catch (Exception)
                     {

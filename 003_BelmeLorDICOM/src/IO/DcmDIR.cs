@@ -169,6 +169,12 @@ namespace BelmeLor.DICOM.IO
                 sequenceDic[item.TagOffset] = item;
             }
 
+            // A directory with no records has no tree.
+            if (tDirectoryRecord.Sequence.Count == 0)
+            {
+                return;
+            }
+
             // The first record is the root of the top-level sibling chain; removing it first keeps
             // the chain walk from adding it a second time.
             sequenceDic.Remove(tDirectoryRecord.Sequence[0].TagOffset);

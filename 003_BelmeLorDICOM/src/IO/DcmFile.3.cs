@@ -113,9 +113,8 @@ public partial class DcmFile : IEnumerable
 
     public static IEnumerable<PlaneType> EnumPlaneType()
     {
-        // Starts at None + 2 as well, so Axial is left out here too; the output is the same as
-        // EnumSelectablePlaneType.
-        for (int type = (int)PlaneType.None + 2; type <= (int)PlaneType.Sagittal; ++type)
+        // Starts at None + 1, so Axial, Coronal and Sagittal are all listed.
+        for (int type = (int)PlaneType.None + 1; type <= (int)PlaneType.Sagittal; ++type)
         {
             yield return (PlaneType)type;
         }
@@ -689,9 +688,10 @@ public partial class DcmFile : IEnumerable
 
     public void Load(Stream input)
     {
-        // A header that was set beforehand, for example through the FileMetaInfo constructor, is
-        // kept, and its transfer syntax is used to decode the stream.
-        if (_metaInfo == null)
+        // A stream with its own meta header replaces the header. One without keeps a header that
+        // was set beforehand, for example through the FileMetaInfo constructor, and its transfer
+        // syntax is used to decode the stream.
+        if (_metaInfo == null || IsDicomFile(input))
         { 
             _metaInfo = CreateFileMetaInfo(input);
         }

@@ -45,6 +45,13 @@ public class DcmDIRTests
 
             Assert.Equal(@"PATIENT > [STUDY > [SERIES 1 > [IMAGE DATA\IMG00001, IMAGE DATA\IMG00002], SERIES 2 > [IMAGE DATA\IMG00003]]]",
                 Tree(Assert.Single(dicomdir.Children)));
+
+            // The same header with an empty record sequence: a directory with no records.
+            var empty = Path.Combine(folder, "EMPTY.dump");
+            File.WriteAllLines(empty, File.ReadLines(Path.Combine(DataFolder(), "DIRLINK.dump")).Take(14)
+                .Select(l => l.StartsWith("(0004,120") ? l[..15] + "0" : l).Append("(fffe,e0dd) na"));
+            Run(folder, "dump2dcm", empty, Path.Combine(folder, "EMPTY"));
+            Assert.Empty(new DcmDIR(Path.Combine(folder, "EMPTY")).Children);
         }
         finally
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using BelmeLor.DICOM.Common;
@@ -46,6 +47,28 @@ public class DcmFileTests
         Assert.Equal(3, file.SeriesNumber);
         Assert.Equal(new[] { -250, -250, 12.5 }, file.ImagePositionPatient);
         Assert.Equal((ushort)16, file[0x0028, 0x0100]!.GetUShort());
+        Assert.False(file[0x0028, 0x0010]!.IsRetiredTag);
+
+        // A decimal string keeps '.' under a culture whose decimal separator is ','.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(1.75, file[0x0010, 0x1020]!.GetDouble());
+            file[0x0010, 0x1020]!.SetDouble(1.5);
+            Assert.Equal("1.5", file[0x0010, 0x1020]!.GetString().Trim());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void EnumPlaneType_ListsEveryPlane_TheSelectableOnesLeaveAxialOut()
+    {
+        Assert.Equal(new[] { DcmFile.PlaneType.Axial, DcmFile.PlaneType.Coronal, DcmFile.PlaneType.Sagittal }, DcmFile.EnumPlaneType());
+        Assert.Equal(new[] { DcmFile.PlaneType.Coronal, DcmFile.PlaneType.Sagittal }, DcmFile.EnumSelectablePlaneType());
     }
 
     [Theory]
@@ -118,6 +141,7 @@ public class DcmFileTests
         Assert.Equal(Dcmtk.Value(dcmtk.DataSet(latin1), "(0008,0090)"), file.GetStringValue(0x0008, 0x0090)!.TrimEnd());
         file = new DcmFile(utf8);
         Assert.Equal(Dcmtk.Value(dcmtk.DataSet(utf8), "(0010,0010)"), file.PatientName);
+        Assert.Equal(Dcmtk.Value(dcmtk.DataSet(utf8), "(0008,1010)"), file.GetStringValue(0x0008, 0x1010)!.TrimEnd());
         Assert.Equal(Dcmtk.Value(dcmtk.DataSet(utf8), "    (0010,0010)"), file[0x0008, 0x1140]!.Sequence[0][0x0010, 0x0010]!.GetString().TrimEnd());
         Assert.Equal(Dcmtk.Value(dcmtk.DataSet(latin2), "(0010,0010)"), new DcmFile(latin2).PatientName);
         Assert.Equal("Yamada^Tarou=山田^太郎=やまだ^たろう", new DcmFile(dcmtk.Make("jp.dump", "+te")).PatientName);

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using BelmeLor.DICOM.Common;
 using BelmeLor.DICOM.Data;
+using BelmeLor.DICOM.Data.VRValues;
 using BelmeLor.DICOM.IO;
 
 namespace RenteVio.Tests.Dicom;
@@ -59,6 +60,10 @@ public class DcmRuleTests
         var output = dcmtk.PathOf("out.dcm");
         file.Save(output);
         Assert.Equal(dcmtk.DataSet(padded), dcmtk.DataSet(output));
+        // Fragments set by code, with no delimiter among them, are saved with one.
+        fragments.RemoveAt(2);
+        file.Save(output);
+        Assert.Equal(dcmtk.DataSet(padded), dcmtk.DataSet(output));
     }
 
     [Fact]
@@ -71,6 +76,8 @@ public class DcmRuleTests
         file[0x0010, 0x1020]!.SetString("");
         Assert.Null(file.HaveValue(0x0020, 0x0011));
         Assert.Null(file.HaveValue(0x0010, 0x1020));
+        file[0x0010, 0x0010]!.SetPN(new PNValue());
+        Assert.Null(file.HaveValue(0x0010, 0x0010));
 
         Assert.ThrowsAny<DcmException>(() => file[0x0020, 0x0011]!.SetString("12a"));
         Assert.ThrowsAny<DcmException>(() => file[0x0010, 0x1020]!.SetString("1.5e"));
@@ -112,8 +119,11 @@ public class DcmRuleTests
         using var dcmtk = new Dcmtk();
         var path = dcmtk.Make("ct.dump", syntax, "-e");
         var output = dcmtk.PathOf("out.dcm");
+        // Loading into a file that already holds another one takes the new file's meta header.
+        var file = new DcmFile(dcmtk.Make("ct.dump", syntax == "+tb" ? "+te" : "+tb"));
+        file.Load(path);
 
-        new DcmFile(path).Save(output);
+        file.Save(output);
 
         Assert.Contains("# Used TransferSyntax: " + name, dcmtk.Dump(output).SkipWhile(l => !l.StartsWith("# Dicom-Data-Set")));
         Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(output));

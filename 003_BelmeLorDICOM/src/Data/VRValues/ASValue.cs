@@ -94,7 +94,7 @@ namespace BelmeLor.DICOM.Data.VRValues
             }
 
             // A null string has no age and is reported as invalid rather than thrown.
-            return Regex.IsMatch(valueString, @"^(0\d\d|[1-8]\d\d|9(?:[0-8]\d|9[0-8]))[DWMY]$");
+            return Regex.IsMatch(valueString, @"^[0-9]{3}[DWMY]$");
         }
 
         

@@ -143,8 +143,8 @@ namespace BelmeLor.DICOM.Data.VRValues
         private static byte[] GetByteArray(List<byte[]> input, byte? seperator)
         {
             // One separator goes between each pair of arrays, so n arrays need n - 1 extra bytes.
-            // Without a separator none are reserved.
-            int offset = seperator != null ? input.Count - 1 : 0;
+            // Without a separator, or without arrays, none are reserved.
+            int offset = seperator != null && input.Count != 0 ? input.Count - 1 : 0;
 
             byte[] ret = new byte[input.Sum(c => c.Length) + offset];
 
