@@ -115,7 +115,7 @@ namespace BelmeLor.DICOM.Data
                     // The trailing backslash makes the Uri treat root as a directory, so relative
                     // paths from the index resolve inside it rather than replacing its last
                     // segment.
-                    var root = Path.GetDirectoryName(path) + @"\";
+                    var root = Path.GetDirectoryName(Path.GetFullPath(path)) + @"\";
                     var uri = new Uri(root);
 
                     var arFiles = new List<string>();
@@ -142,12 +142,14 @@ namespace BelmeLor.DICOM.Data
                     }
 
                     // A DICOMDIR found inside the file list re-enters Load_DICOMDIR with blocking
-                    // set, so the nested load finishes before the outer loop moves on and resets
-                    // the shared counters.
+                    // set, so the nested load finishes before the outer loop puts its own counters
+                    // back and moves on.
                     Load(arFiles);
-                    this.Status = State.Done;
+                    // A nested index load that failed has set Error already, which stays.
+                    if (this.Status != State.Error)
+                        this.Status = State.Done;
                 }
-                catch (DcmException ex)
+                catch (Exception ex)
                 {
                     this.Status = State.Error;
                     if (!string.IsNullOrEmpty(ex.Message))
@@ -183,9 +185,11 @@ namespace BelmeLor.DICOM.Data
                         return;
 
                     Load(arFiles);
-                    this.Status = State.Done;
+                    // A nested index load that failed has set Error already, which stays.
+                    if (this.Status != State.Error)
+                        this.Status = State.Done;
                 }
-                catch (DcmException ex)
+                catch (Exception ex)
                 {
                     this.Status = State.Error;
                     if (!string.IsNullOrEmpty(ex.Message))
@@ -215,9 +219,11 @@ namespace BelmeLor.DICOM.Data
                         return;
 
                     Load(arFiles);
-                    this.Status = State.Done;
+                    // A nested index load that failed has set Error already, which stays.
+                    if (this.Status != State.Error)
+                        this.Status = State.Done;
                 }
-                catch (DcmException ex)
+                catch (Exception ex)
                 {
                     this.Status = State.Error;
                     if (!string.IsNullOrEmpty(ex.Message))
@@ -235,8 +241,8 @@ namespace BelmeLor.DICOM.Data
 
         public void Load(IEnumerable<string> files)
         {
-            // Counters restart per call, so a nested index load overwrites the progress the outer
-            // list was reporting.
+            // Counters restart per call; the outer list's counters, and its status unless the
+            // nested load failed, are put back after a nested index load.
             this.SetLoadedCount(0);
             // Counting consumes the enumerable once before the loop walks it again, so the source
             // must give the same files twice.
@@ -257,7 +263,13 @@ namespace BelmeLor.DICOM.Data
                 {
                     if (DcmDIR.IsDICOMDIR(file))
                     {
+                        int nFileCount = this.FileCount, nLoadedCount = this.LoadedCount;
+                        State nStatus = this.Status;
                         this.Load_DICOMDIR(file, true);
+                        this.SetFileCount(nFileCount);
+                        this.SetLoadedCount(nLoadedCount);
+                        if (this.Status != State.Error)
+                            this.Status = nStatus;
                     }
                     else
                     {
