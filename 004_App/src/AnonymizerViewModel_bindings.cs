@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -62,17 +63,25 @@ public sealed partial class AnonymizerViewModel
             return;
         }
 
-        // Distinct over the paths themselves, so only a drop whose entries all share one path
-        // string passes; a drop of several different items is ignored.
-        IEnumerable<string> directoryNames = files.Select(t => t).Distinct();
+        // A dropped file stands for the folder that holds it and a dropped folder for itself, so a
+        // single folder or files from one folder pass and give the source folder; the rest is ignored.
+        IEnumerable<string> directoryNames = files.Select(t => File.Exists(t) ? Path.GetDirectoryName(t) : t).Distinct();
         if (directoryNames.Count() != 1)
         {
             return;
         }
 
-        await LoadPaths(files);
+        try
+        {
+            await LoadPaths(files);
 
-        sourceFolder = directoryNames.First();
+            sourceFolder = directoryNames.First();
+        }
+        catch (Exception ex)
+        {
+            Logger.Error("Drop load failed", ex);
+            _ = MessageBox.Show(WindowHelper.GetActiveWindow(), $"{Resources.FolderLoadFailed}{Environment.NewLine}{ex.Message}", string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
+        }
     }
 }
 

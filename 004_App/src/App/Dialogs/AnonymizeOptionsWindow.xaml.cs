@@ -1,4 +1,5 @@
 namespace App.Dialogs;
+using BelmeLor.AIVOT.Logging;
 using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
@@ -21,8 +22,8 @@ public sealed partial class AnonymizeOptionsWindow : MetroWindow {
     }
 
     /// <summary>
-    /// async void with an empty catch: any failure, including a null from FirstOrDefault on an
-    /// empty folder, ends silently.
+    /// async void: any failure, including a null from FirstOrDefault on an empty folder, is logged
+    /// and shown.
     /// </summary>
     public static async void RunAnonymizeAsync() {
         try {
@@ -36,22 +37,22 @@ public sealed partial class AnonymizeOptionsWindow : MetroWindow {
             // data.
             anonymizer.RemovePrivateTag();
             var dstAnonFolderPath = @"";
-            // Numbering starts at 1.dcm for each loop.
+            // Numbering starts at 1.dcm and runs on through the image loop.
             int counter = 0;
             foreach (var item in dicomRT.Modality) {
                 item.Save(Path.Combine(dstAnonFolderPath, (++counter) + ".dcm"), true);
             }
 
-            // Structure, plan and dose all target RP.dcm, each save passing true.
-            var structurePath = Path.Combine(dstAnonFolderPath, "RP.dcm");
+            // Structure, plan and dose go to RS.dcm, RP.dcm and RD.dcm, each save passing true.
+            var structurePath = Path.Combine(dstAnonFolderPath, "RS.dcm");
             dicomRT.Structure.FirstOrDefault().Save(structurePath, true);
 
             dicomRT.Plan.FirstOrDefault().Save(Path.Combine(dstAnonFolderPath, "RP.dcm"), true);
 
-            dicomRT.Dose.FirstOrDefault().Save(Path.Combine(dstAnonFolderPath, "RP.dcm"), true);
+            dicomRT.Dose.FirstOrDefault().Save(Path.Combine(dstAnonFolderPath, "RD.dcm"), true);
 
-            // Counter resets, so image files reuse the names written by the modality loop above.
-            counter = 0;
+            // The counter goes on from the modality files, so image files get names of their own.
+            counter = dicomRT.Modality.Count;
             foreach (var dcm in dicomRT.Image) {
                 var path = Path.Combine(dstAnonFolderPath, (++counter) + ".dcm");
                 dcm.Save(path, true);
@@ -61,7 +62,9 @@ public sealed partial class AnonymizeOptionsWindow : MetroWindow {
             _ = new DcmFile(structurePath);
             dicomRT = null;
             anonymizer = null;
-        } catch (Exception) {
+        } catch (Exception ex) {
+            Logger.Error("Anonymize failed", ex);
+            _ = MessageBox.Show(ex.Message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
     }
