@@ -460,10 +460,10 @@ namespace BelmeLor.DICOM.Imaging
                     double maxIntensity = 0;
                     if (file.HaveValue(0x0028, 0x0106) != null && file.HaveValue(0x0028, 0x0107) != null)
                     {
-                        // Smallest and largest pixel values from the file are used as they stand,
-                        // without rescaling.
-                        minIntensity = file[0x0028, 0x0106].GetInt();
-                        maxIntensity = file[0x0028, 0x0107].GetInt();
+                        // Smallest and largest pixel values from the file are rescaled like the
+                        // bit-depth range below.
+                        minIntensity = file[0x0028, 0x0106].GetInt() * RescaleSlope + RescaleIntercept;
+                        maxIntensity = file[0x0028, 0x0107].GetInt() * RescaleSlope + RescaleIntercept;
                     }
                     else
                     {
@@ -496,7 +496,7 @@ namespace BelmeLor.DICOM.Imaging
                             }
                         }
 
-                        // Only the bit-depth range is rescaled; slope 1 and intercept -1024 turn 0
+                        // The bit-depth range is rescaled too; slope 1 and intercept -1024 turn 0
                         // to 65535 into -1024 to 64511.
                         minIntensity = minIntensity * RescaleSlope + RescaleIntercept;
                         maxIntensity = maxIntensity * RescaleSlope + RescaleIntercept;

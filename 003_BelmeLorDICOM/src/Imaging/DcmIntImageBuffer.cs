@@ -45,7 +45,8 @@ namespace BelmeLor.DICOM.Imaging
             int length;
             byte[] results;
             length = Length;
-            results=new byte[length * 3];
+            // Grey gives one byte per pixel, colour three.
+            results=new byte[length * (_isGrayscale ? 1 : 3)];
 
             // Lookup table for Bytes converted from byte
             var conversions = new Dictionary<int, byte[]>();
@@ -54,6 +55,11 @@ namespace BelmeLor.DICOM.Imaging
             {
                 pixels = null;
                 v = images[i];
+                if (_isGrayscale)
+                {
+                    results[i] = pipeline.Convert(v);
+                    continue;
+                }
                 if (!conversions.TryGetValue(v, out pixels))
                 {
                     //Cache converted color
@@ -183,6 +189,7 @@ namespace BelmeLor.DICOM.Imaging
                 throw new DcmException(ErrorCode.UnsupportedImageFormat, info.PhotometricInterpretation.ToString());
             }
             _raw = new RawBuffer<int>(results, info.Height, info.Width);
+            _isGrayscale = info.IsGrayscale;
         }
         private static void CheckLength(byte[] decodeBytes, int pixelCount, int samples)
         {
@@ -202,6 +209,7 @@ namespace BelmeLor.DICOM.Imaging
 
         #region 数据
         RawBuffer<int> _raw;
+        bool _isGrayscale;
         #endregion
     }
 }

@@ -68,8 +68,11 @@ namespace BelmeLor.DICOM.Imaging
       Subtype = GetString(file, group, 0x0045);
       Label = GetString(file, group, 0x1500);
 
-      NumberOfFrames = file[group, 0x0015].GetInt();
-      ImageFrameOrigin = file[group, 0x0051].GetInt();
+      // Both are optional; a missing one means a single frame laid over the image's first frame
+      // (origin 1), which FrameNo holds counted from 0.
+      NumberOfFrames = file[group, 0x0015]?.GetInt() ?? 1;
+      ImageFrameOrigin = file[group, 0x0051]?.GetInt() ?? 1;
+      FrameNo = (uint)(ImageFrameOrigin - 1);
 
       // BitArray takes bits least significant first within each byte, so pixel 0 is bit 0 of byte
       // 0 and pixel 9 is bit 1 of byte 1.

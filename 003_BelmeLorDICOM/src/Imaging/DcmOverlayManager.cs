@@ -21,8 +21,8 @@ namespace BelmeLor.DICOM.Imaging
 		/// <param name="file"></param>
 	  public DcmOverlayManager(DcmFile file)
     {
-      // With MaxOverlay 16 this scans groups 0x6000 through 0x600F, one group per step.
-      for (ushort group = 0x6000; group < 0x6000 + MaxOverlay; group++)
+      // Overlays use the even groups only, so with MaxOverlay 16 this scans 0x6000 through 0x601E.
+      for (ushort group = 0x6000; group < 0x6000 + MaxOverlay * 2; group += 2)
       {
         if (file[group] == null)
           continue;
@@ -86,11 +86,13 @@ namespace BelmeLor.DICOM.Imaging
       // loop throws.
       foreach (DcmOverlay overlay in _overlays)
       {
-        if (overlay.FrameNo == frameNO)
+        // An overlay covers NumberOfFrames frames from its FrameNo on, each frame's bits following
+        // the previous frame's.
+        if (frameNO >= overlay.FrameNo && frameNO < overlay.FrameNo + overlay.NumberOfFrames)
         {
-          // pos is a flat index into the overlay bits, row * Columns + column, and must be below
-          // the bit count.
-          if (overlay[pos])
+          // pos is a flat index into the frame's overlay bits, row * Columns + column, and must be
+          // below the bit count.
+          if (overlay[(int)(frameNO - overlay.FrameNo) * overlay.Rows * overlay.Columns + pos])
             return true;
         }
       }

@@ -123,7 +123,7 @@ namespace BelmeLor.DICOM.Imaging
             raw = 0;
             if (info.SwapBytes)
             {
-              raw = (short)(byte1 | (byte2 & 0x0f));
+              raw = (short)(byte1 | ((byte2 & 0x0f) << 8));
               tmpbf.Add(raw);
 
               raw = (short)(((byte2 & 0xf0) >> 4) | (byte3 << 4));
@@ -131,7 +131,7 @@ namespace BelmeLor.DICOM.Imaging
             }
             else
             {
-              raw = (short)((byte2 & 0x0f) | byte1);
+              raw = (short)(((byte2 & 0x0f) << 8) | byte1);
               tmpbf.Add(raw);
 
               raw = (short)((byte3 << 4) | ((byte2 & 0xf0) >> 4));

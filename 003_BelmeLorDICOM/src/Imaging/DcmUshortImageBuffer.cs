@@ -122,7 +122,7 @@ namespace BelmeLor.DICOM.Imaging
             raw = 0;
             if (info.SwapBytes)
             {
-              raw = (ushort)(byte1 | (byte2 & 0x0f));
+              raw = (ushort)(byte1 | ((byte2 & 0x0f) << 8));
               tmpbf.Add(raw);
 
               raw = (ushort)(((byte2 & 0xf0) >> 4) | (byte3 << 4));
@@ -130,7 +130,7 @@ namespace BelmeLor.DICOM.Imaging
             }
             else
             {
-              raw = (ushort)((byte2 & 0x0f) | byte1);
+              raw = (ushort)(((byte2 & 0x0f) << 8) | byte1);
               tmpbf.Add(raw);
 
               raw = (ushort)((byte3 << 4) | ((byte2 & 0xf0) >> 4));

@@ -58,7 +58,7 @@ namespace BelmeLor.DICOM.Imaging
           // Height is the physical stack depth expressed in in-plane pixels, e.g. slice spacing
           // 2.0, pixel spacing 0.5, 101 images gives 2.0 / 0.5 * 100 = 400 rows.
           Height = (int)(series.SliceSpacing / series.PixelSpacingW * (series.ImageCount - 1));
-          SliceCount = series.Width;
+          SliceCount = series.Height;
         }
         else if (PlaneType == DcmFile.PlaneType.Sagittal)
         {
@@ -78,7 +78,7 @@ namespace BelmeLor.DICOM.Imaging
           Width = PixelWidth;
           double height = series.SliceSpacing / series.PixelSpacingH * (series.ImageCount - 1);
           Height = (int)height;
-          SliceCount = series.Height;
+          SliceCount = series.Width;
         }
         else if (PlaneType == DcmFile.PlaneType.Axial)
         {
@@ -241,15 +241,16 @@ namespace BelmeLor.DICOM.Imaging
     public int ToSliceNo(double normalizePos)
     {
       double value = Math.Clamp(normalizePos, 0.0, 1.0);
-      // Maps 0.0 to the first slice and 1.0 to the last; out-of-range input is clamped first.
-      return (int)((SliceCount - 1) * value);
+      // Maps 0.0 to the first slice and 1.0 to the last, rounding to the nearest slice;
+      // out-of-range input is clamped first.
+      return (int)Math.Round((SliceCount - 1) * value);
     }
 
     public double ToNormalizePosition(int sliceNo)
     {
-      // Divides by SliceCount rather than SliceCount - 1, so this is not the exact inverse of
-      // ToSliceNo and the last slice maps just below 1.0.
-      return Math.Clamp(((double)sliceNo / (double)SliceCount), 0.0, 1.0);
+      // Divides by SliceCount - 1, the inverse of ToSliceNo, so the last slice maps to 1.0; a
+      // single slice maps to 0.0.
+      return Math.Clamp(((double)sliceNo / (double)Math.Max(SliceCount - 1, 1)), 0.0, 1.0);
     }
 
     ~DcmMPRImage()
@@ -306,8 +307,9 @@ namespace BelmeLor.DICOM.Imaging
 
       DcmBitmap bitmap = new DcmBitmap(DcmImage.GetPaddingPixels(buffer.GetPixels(pipe), _info), _image.SamplesPerPixel, Width, Height, PixelWidth, PixelHeight);
 
-      // Slice location is pos times the larger pixel spacing.
-      return new DcmMprPlane(PlaneType, bitmap, PixelSpacing * pos, pos);
+      // Slice location is pos times the slice spacing on the series' own plane, else times the
+      // larger pixel spacing.
+      return new DcmMprPlane(PlaneType, bitmap, (PlaneType == Series.Plane ? Series.SliceSpacing : PixelSpacing) * pos, pos);
     }
 
     #endregion

@@ -15,7 +15,7 @@ namespace BelmeLor.DICOM.Imaging.Palette
         {
             try
             {
-                using (FileStream fs = new FileStream(path, System.IO.FileMode.Open))
+                using (FileStream fs = new FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     // Header order is file id, format tag, description length, description, then
                     // the palette; Save writes the same order.
@@ -116,7 +116,7 @@ namespace BelmeLor.DICOM.Imaging.Palette
             {
                 CustomPalette pal = null;
                 PaletteImporter imp = PaletteImporter.GetInstance(type);
-                using (FileStream fs = new FileStream(path, System.IO.FileMode.Open))
+                using (FileStream fs = new FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     // The importer reads from the open stream, so the palette is built before the
                     // file closes.

@@ -56,9 +56,9 @@ namespace BelmeLor.DICOM.Imaging.Palette
                     // An empty table yields black instead of an index error.
                     if (m_Palette.Length == 0)
                         return 0;
-                    // The lookup index is shifted by the descriptor's first mapped value, then
+                    // The descriptor's first mapped value is taken off the lookup index, then it is
                     // clamped to the table ends, so out-of-range values repeat the edge colour.
-                    int index = value + m_iMinValue;
+                    int index = value - m_iMinValue;
                     if (index < 0)
                         index = 0;
                     else if (index >= m_Palette.Length)
