@@ -121,9 +121,13 @@ namespace BelmeLor.DICOM.Network
 					SetStatus(DcmStatus.STA_IDLE);
 				}
 
-				// An unknown PDU type leaves Result unchanged, so the check below depends on the
-				// value from an earlier Connect or a failed one.
 				pdu.WriteLog(PduType.Client, LogType.Rcv);
+
+				// An abort or any other PDU type fails this Connect, so no earlier Result is reused.
+				if (pdu.ID != AAssociateAC.TypeID && pdu.ID != AAssociateRJ.TypeID)
+				{
+					throw new DcmException(ErrorCode.AssociationError, "association not accepted: pdu type " + pdu.ID);
+				}
 
 				if (Result.Status == DcmAssociateResult.eStatus.Established)
 				{

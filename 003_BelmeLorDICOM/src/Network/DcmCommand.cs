@@ -245,8 +245,7 @@ namespace BelmeLor.DICOM.Network
 			this.Priority = priority;
 			this.DatasetType = hasDataset ? DCM_NOT_NULL : DCM_NULL;
 			this.Status = status;
-			// The group length element is written as 0 and is not recalculated when other elements
-			// are added.
+			// The group length element starts as 0; Bytes sets it to the real length.
 			SetCommadGroupLength(0);
 		}
 
@@ -463,6 +462,16 @@ namespace BelmeLor.DICOM.Network
 					// Commands are always encoded with the default transfer syntax, whatever the
 					// dataset holds.
 					DcmTransferSyntax ts = DcmTransferSyntax.GetDefaultTransferSyntax();
+					// The group length is the byte count of the elements after it, as written here.
+					uint length = 0;
+					foreach (DataElement de in _dataset)
+					{
+						if (de.Element != 0x0000)
+						{
+							length += (uint)de.GetElementLength(ts);
+						}
+					}
+					SetCommadGroupLength(length);
 					foreach (DataElement de in _dataset)
 					{
 						de.Write(memoryStream, ts);

@@ -184,8 +184,8 @@ namespace BelmeLor.DICOM.Network.PDU
 			sb.AppendLine(string.Format(T._("Calling AE") + " : {0}", this.CallingAE));
 			sb.AppendLine(string.Format(T._("Called AE") + " : {0}", this.CalledAE));
 			sb.AppendLine(string.Format(T._("Presentation Context") + " : {0}", this.presentationContexts.Count));
-			sb.AppendFormat(this.presentationContexts.Dump());
-			sb.AppendFormat(UserInformation.Dump(string.Empty));
+			sb.Append(this.presentationContexts.Dump());
+			sb.Append(UserInformation.Dump(string.Empty));
 
 			NetworkLogger.Info(sb.ToString());
 		}

@@ -97,7 +97,9 @@ namespace BelmeLor.DICOM.Network.PDU
 			foreach (string strSyntax in strTransferSyntaxs)
 			{
 				DcmTransferSyntax syntax = DcmTransferSyntax.GetInstance(strSyntax);
-				this.transferSyntaxs.Add(syntax);
+				// A transfer syntax the lookup does not know cannot be proposed, so it is skipped.
+				if (syntax != null)
+					this.transferSyntaxs.Add(syntax);
 			}
 
 		}

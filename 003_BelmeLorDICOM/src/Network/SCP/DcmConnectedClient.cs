@@ -116,7 +116,9 @@ namespace BelmeLor.DICOM.Network.SCP
         {
             this.SetStatus(DcmStatus.STA_AWAITING_RCV_ASS_RQ);
 
-            this._Task = Task.Run(this.Run);
+            // The task is stored before it starts, so Run can always read ThreadID.
+            this._Task = new Task(this.Run);
+            this._Task.Start();
         }
 
         /// <summary>
@@ -299,13 +301,17 @@ namespace BelmeLor.DICOM.Network.SCP
                             this.SetResult(new DcmAssociateResult(rq, resPdu as AAssociateAC));
                             this.SetStatus(DcmStatus.STA_ASS_ESTABLISHED);
                         }
-                        else
-                        {
-                            this.SetStatus(DcmStatus.STA_IDLE);
-                        }
 
                         resPdu.WriteLog(PduType.Server, LogType.Snd);
                         this.WriteProvider(resPdu);
+
+                        // A reject is written first; the idle status after the loop then removes
+                        // the client.
+                        if (!(resPdu is AAssociateAC))
+                        {
+                            this._tcpClient.Close();
+                            break;
+                        }
                     }
                     else if (val == AReleaseRQ.TypeID)
                     {
@@ -315,6 +321,7 @@ namespace BelmeLor.DICOM.Network.SCP
                         this.WriteRelease();
 
                         this.SetStatus(DcmStatus.STA_ASS_TERMINATING);
+                        this._tcpClient.Close();
                         break;
                     }
                     else if (val == AAbort.TypeID)
@@ -386,8 +393,9 @@ namespace BelmeLor.DICOM.Network.SCP
                         this.WriteProvider(pdu);
                         this._tcpClient.Close();
                     }
-                    catch (Exception) { this.SetStatus(DcmStatus.STA_IDLE); }
+                    catch (Exception) { }
                 }
+                this.SetStatus(DcmStatus.STA_IDLE);
             }
             catch (SocketException sockEx) //Cancel Nlar listen
             {
@@ -395,6 +403,12 @@ namespace BelmeLor.DICOM.Network.SCP
                 {
                     NetworkLogger.Error(sockEx);
                 }
+                this.SetStatus(DcmStatus.STA_IDLE);
+            }
+            catch (Exception ex)
+            {
+                NetworkLogger.Error(ex);
+                this.SetStatus(DcmStatus.STA_IDLE);
             }
         }
     }

@@ -88,9 +88,12 @@ namespace BelmeLor.DICOM.Network.SCP
                     return true;
                 }
 
-                if (this._TcpClients.Any() == false)
+                lock (this._TcpClients)
                 {
-                    return true;
+                    if (this._TcpClients.Any() == false)
+                    {
+                        return true;
+                    }
                 }
 
                 return false;
@@ -162,7 +165,13 @@ namespace BelmeLor.DICOM.Network.SCP
                 }
 
 
-                foreach (var item in this._TcpClients.ToList())
+                List<KeyValuePair<int, DcmConnectedClient>> clients;
+                lock (this._TcpClients)
+                {
+                    clients = this._TcpClients.ToList();
+                }
+
+                foreach (var item in clients)
                 {
                     item.Value.Terminate();
                 }
@@ -193,7 +202,7 @@ namespace BelmeLor.DICOM.Network.SCP
                 NetworkLogger.Info(T.E("0x9400008F") + $" - [{req.CalledAE}][{this._setting.AETitle}]");
 
                 return new AAssociateRJ(AAssociateRJ.eResult.RejectedTransient,
-                AAssociateRJ.eSource.ULServiceProviderAcsetocore,
+                AAssociateRJ.eSource.UserReleated,
                 AAssociateRJ.eReason.Called_AE_Title_Not_Recognized);
             }
 
@@ -204,7 +213,7 @@ namespace BelmeLor.DICOM.Network.SCP
                 NetworkLogger.Info(T.E("0x94000090") + req.CallingAE);
 
                 return new AAssociateRJ(AAssociateRJ.eResult.RejectedTransient,
-                    AAssociateRJ.eSource.ULServiceProviderAcsetocore,
+                    AAssociateRJ.eSource.UserReleated,
                     AAssociateRJ.eReason.Calling_AE_Title_Not_Recognized);
             }
 
@@ -238,7 +247,14 @@ namespace BelmeLor.DICOM.Network.SCP
                 {
                     DcmConnectedClient client = DcmConnectedClient.GetInstance(this, this._TcpListener!.AcceptTcpClient(), this.RemoveClosedClient);
 
-                    this._TcpClients[client.ThreadID] = client;
+                    lock (this._TcpClients)
+                    {
+                        // A client that already closed was removed before it could be added.
+                        if (client.Status.Status != DcmStatus.STA_IDLE.Status)
+                        {
+                            this._TcpClients[client.ThreadID] = client;
+                        }
+                    }
                 }
             }
             catch (DcmException sEx)
@@ -267,7 +283,10 @@ namespace BelmeLor.DICOM.Network.SCP
         /// <param name="client"></param>
         private void RemoveClosedClient(DcmConnectedClient client)
         {
-            this._TcpClients.Remove(client.ThreadID);
+            lock (this._TcpClients)
+            {
+                this._TcpClients.Remove(client.ThreadID);
+            }
 
             client.Terminate();
         }
@@ -287,7 +306,14 @@ namespace BelmeLor.DICOM.Network.SCP
 
                 foreach (Func<int, IPDU, Task> item in items)
                 {
-                    await item.Invoke(client.ThreadID, pdu);
+                    try
+                    {
+                        await item.Invoke(client.ThreadID, pdu);
+                    }
+                    catch (Exception ex)
+                    {
+                        NetworkLogger.Error(ex);
+                    }
                 }
             }
         }

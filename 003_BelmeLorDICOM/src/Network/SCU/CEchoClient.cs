@@ -57,7 +57,7 @@ namespace BelmeLor.DICOM.Network.SCU
 
                     client.Connect();
 
-                    if (client.Result!.Status == State.Success)
+                    if (client.Result!.Status == DcmAssociateResult.StatusCode.Accpeted)
                     {
                         //send Message    
                         DcmDimse msg = this.CreateMessage(this.GetNewMessageID(), client.Result.MaxPduLength, client.Result[DcmUID.VerificationSOPClass.UID]!);
@@ -89,13 +89,14 @@ namespace BelmeLor.DICOM.Network.SCU
             }
             finally
             {
+                terminateMre.Dispose();
                 this.IsRunnig = false;
             }
         }
 
         private DcmDimse CreateMessage(ushort messageId, uint scuMaxPduLen, DcmAcceptedPresentationContext pc)
         {
-            DcmCommand msgCmd = DcmCommand.CreateReqCommnad(pc.TransferSyntax!, messageId, DcmCommand.eCommandField.CEchoRq, DcmUID.VerificationSOPClass, DcmCommand.ePriority.High);
+            DcmCommand msgCmd = DcmCommand.CreateReqCommnad(pc.TransferSyntax!, messageId, DcmCommand.eCommandField.CEchoRq, DcmUID.VerificationSOPClass, DcmCommand.ePriority.High, false);
             msgCmd.WriteLog(T.E("0x94021032"));
 
             return new DcmDimse(pc.TransferSyntax!, scuMaxPduLen, pc.ID, msgCmd.Bytes);

@@ -52,7 +52,7 @@ namespace BelmeLor.DICOM.Network.SCU
             {
                 // Every exit path sets this event: a non-pending status, an abort or a cancel. Run
                 // stays blocked in WaitOne until one of them happens.
-                ManualResetEvent WaitAssociationCompletedEvent = new ManualResetEvent(false);
+                using ManualResetEvent WaitAssociationCompletedEvent = new ManualResetEvent(false);
 
                 using (DcmClient client = new DcmClient(this.Server, this.Port, associateRQ))
                 {
@@ -117,12 +117,12 @@ namespace BelmeLor.DICOM.Network.SCU
                                 // if pending continue
                                 DcmCommand.eState RequestStatus = DcmCommand.GetStatus(command);
                                 // Pending statuses come with matches and mean more are on the way.
-                                // Any other status ends the query, including failure and cancel
-                                // statuses, and the run is then marked Success.
+                                // Any other status ends the query; only a success status marks the
+                                // run Success, failure and cancel statuses mark it Fail.
                                 if (RequestStatus != DcmCommand.eState.Pending)
                                 {
                                     NetworkLogger.Info("CFIND.SCU Complete: Request status returned " + RequestStatus);
-                                    this.Status = State.Success;
+                                    this.Status = RequestStatus == DcmCommand.eState.Success ? State.Success : State.Fail;
                                     WaitAssociationCompletedEvent.Set();
                                 }
                             }

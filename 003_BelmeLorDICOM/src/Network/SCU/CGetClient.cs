@@ -59,18 +59,35 @@ namespace BelmeLor.DICOM.Network.SCU
 
                 using (DcmClient client = new DcmClient(this.Server, this.Port, associateRQ))
                 {
+                    // The store sub-operation request whose dataset is expected next.
+                    DcmCommand storeRQ = null;
+
                     client.DimeseRcvHandle += delegate(PdvFragment.HeaderControlTyte flag, byte PresentationContextID, byte[] bytes)
                     {
                         DcmTransferSyntax transferSyntax = client.Result.GeTransferSyntax(PresentationContextID);
 
-                        // Command fragments are only logged. Run never ends because of a status
-                        // here, so the wait is released only by an abort.
+                        // A store sub-operation request is kept until its dataset arrives; a C-GET
+                        // response with a final status ends the run.
                         if (flag == PdvFragment.HeaderControlTyte.Cmd)
                         {
                             using (MemoryStream ms = new MemoryStream(bytes))
                             {
                                 DcmCommand cgetRQ = DcmCommand.CreateReqCommnad(transferSyntax, ms);
                                 cgetRQ.WriteLog("Recieve Command");
+
+                                if (cgetRQ.CommandField == DcmCommand.eCommandField.CStoreRq)
+                                {
+                                    storeRQ = cgetRQ;
+                                }
+                                else
+                                {
+                                    DcmCommand.eState state = DcmCommand.GetStatus(cgetRQ);
+                                    if (state != DcmCommand.eState.Pending)
+                                    {
+                                        this.Status = state == DcmCommand.eState.Success ? State.Success : (state == DcmCommand.eState.Warning ? State.Warning : State.Fail);
+                                        WaitAssociationCompletedEvent.Set();
+                                    }
+                                }
                             }
                         }
                         else
@@ -80,6 +97,22 @@ namespace BelmeLor.DICOM.Network.SCU
                                 // Every data fragment is stored as it arrives, with no limit on
                                 // how many are kept.
                                 this.Response.Add(new DcmDataset(transferSyntax, ms));
+                            }
+
+                            // The archive waits for a store response to each sub-operation; a
+                            // dataset of the C-GET response itself has no store request.
+                            if (storeRQ != null)
+                            {
+                                DcmCommand storeRSP = new DcmCommand(storeRQ.TransferSyntax);
+                                storeRSP.AffectedSOPClassUID = storeRQ.AffectedSOPClassUID;
+                                storeRSP.CommandField = DcmCommand.eCommandField.CStoreRs;
+                                storeRSP.ResMessageID = storeRQ.ReqMessageID;
+                                storeRSP.DatasetType = DcmCommand.DCM_NULL;
+                                storeRSP.AffectedSOPInstanceUID = storeRQ.AffectedSOPInstanceUID;
+                                storeRSP.Status = DcmCommand.GetStatusValue(DcmCommand.eState.Success);
+                                storeRSP.WriteLog("Send Store Response");
+                                client.Send(new DcmDimse(transferSyntax, client.Result.MaxPduLength, PresentationContextID, storeRSP.Bytes, null));
+                                storeRQ = null;
                             }
                         }
                     };
@@ -106,7 +139,7 @@ namespace BelmeLor.DICOM.Network.SCU
                             DcmDimse cfindRQ = CreateCFindRQDimse(MessageID, client.Result.MaxPduLength, acceptedPresentationContext);
 
                             client.Send(cfindRQ);
-                            // Waits with no timeout, and only the abort handler sets this event.
+                            // Waits with no timeout until the final C-GET response or an abort.
                             WaitAssociationCompletedEvent.WaitOne();
                         }
                         else
@@ -130,8 +163,8 @@ namespace BelmeLor.DICOM.Network.SCU
             }
             finally
             {
-                // The event is disposed here, and the abort handler is the only other code that
-                // uses it.
+                // The event is disposed here, and the receive and abort handlers are the only other
+                // code that uses it.
                 WaitAssociationCompletedEvent?.Dispose();
                 IsRunnig = false;
             }

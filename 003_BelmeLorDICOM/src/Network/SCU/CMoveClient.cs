@@ -294,6 +294,9 @@ namespace BelmeLor.DICOM.Network.SCU
             }
             finally
             {
+                // Disposed only after the client's using block, so the receive callbacks no longer
+                // touch it.
+                waitAssociationCompletedEvent.Dispose();
                 this.IsRunnig = false;
             }
         }
@@ -326,7 +329,7 @@ namespace BelmeLor.DICOM.Network.SCU
         private DcmDimse CreateCMoveRQDimse(ushort MessageID, uint maxCmdLength, DcmAcceptedPresentationContext pc)
         {
             this.MessageID = this.GetNewMessageID();
-            DcmCommand cmd = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CMoveRQ, 
+            DcmCommand cmd = DcmCommand.CreateReqCommnad(pc.TransferSyntax, this.MessageID, DcmCommand.eCommandField.CMoveRQ, 
                 DcmUID.CMoveSOP, DcmCommand.ePriority.MEDIUM, true);
             // This is the Move Destination element in the command group. It names the AE that
             // receives the sub-operations.

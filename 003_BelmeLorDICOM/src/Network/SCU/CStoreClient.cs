@@ -325,12 +325,26 @@ namespace BelmeLor.DICOM.Network.SCU
                                     // the event for the next item.
                                     runEvent.WaitOne();
                                     runEvent.Reset();
+
+                                    // An abort while the response is awaited leaves this item
+                                    // unanswered; it is counted as aborted.
+                                    if (this.Status == State.Abort && item.Status == StoreItem.State.Sending)
+                                    {
+                                        item.Status = StoreItem.State.Abort;
+                                        ++result.Failed;
+
+                                        if (m_statusChanged != null)
+                                            m_statusChanged(item);
+
+                                        if (m_resultChanged != null)
+                                            m_resultChanged(result);
+                                    }
                                 }
                             }
                         }
 
-                        // One more wait covers a response still outstanding, for example after the
-                        // loop ended on an abort. If no further signal comes, this blocks.
+                        // One more wait covers a response still outstanding. If no further signal
+                        // comes, this blocks.
                         if (result.ResultCount != result.Total)
                             runEvent.WaitOne();
 
