@@ -330,11 +330,12 @@ public partial class DcmFile : IEnumerable
             {
                 return null;
             }
-            // Multi-valued decimal strings are split on backslash. Any part that double.Parse
-            // rejects throws to the caller instead of returning null.
+            // Multi-valued decimal strings are split on backslash and read with '.' as the decimal
+            // separator. Any part that double.Parse rejects throws to the caller instead of
+            // returning null.
             return val.GetString()
                 .Split('\\')
-                .Select(x => double.Parse(x))
+                .Select(x => double.Parse(x, System.Globalization.CultureInfo.InvariantCulture))
                 .ToArray();
         }
     }
@@ -354,7 +355,7 @@ public partial class DcmFile : IEnumerable
             }
             return val.GetString()
                 .Split('\\')
-                .Select(x => double.Parse(x))
+                .Select(x => double.Parse(x, System.Globalization.CultureInfo.InvariantCulture))
                 .ToArray();
         }
     }

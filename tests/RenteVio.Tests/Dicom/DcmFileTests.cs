@@ -55,6 +55,7 @@ public class DcmFileTests
         try
         {
             Assert.Equal(1.75, file[0x0010, 0x1020]!.GetDouble());
+            Assert.Equal(new[] { -250, -250, 12.5 }, file.ImagePositionPatient);
             file[0x0010, 0x1020]!.SetDouble(1.5);
             Assert.Equal("1.5", file[0x0010, 0x1020]!.GetString().Trim());
         }
