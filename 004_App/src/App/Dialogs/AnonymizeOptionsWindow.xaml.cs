@@ -51,8 +51,7 @@ public sealed partial class AnonymizeOptionsWindow : MetroWindow {
 
             dicomRT.Dose.FirstOrDefault().Save(Path.Combine(dstAnonFolderPath, "RD.dcm"), true);
 
-            // The counter goes on from the modality files, so image files get names of their own.
-            counter = dicomRT.Modality.Count;
+            // The counter goes on from the modality loop, so image files get names of their own.
             foreach (var dcm in dicomRT.Image) {
                 var path = Path.Combine(dstAnonFolderPath, (++counter) + ".dcm");
                 dcm.Save(path, true);
