@@ -65,7 +65,7 @@ public sealed partial class AnonymizerViewModel
 
         // A dropped file stands for the folder that holds it and a dropped folder for itself, so a
         // single folder or files from one folder pass and give the source folder; the rest is ignored.
-        IEnumerable<string> directoryNames = files.Select(t => File.Exists(t) ? Path.GetDirectoryName(t) : t).Distinct();
+        List<string> directoryNames = files.Select(t => File.Exists(t) ? Path.GetDirectoryName(t) : t).Distinct().ToList();
         if (directoryNames.Count() != 1)
         {
             return;
