@@ -1,9 +1,6 @@
-using BelmeLor.Common;
-using BelmeLor.Common.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
 
 namespace BelmeLor.Common.Helper
 {
