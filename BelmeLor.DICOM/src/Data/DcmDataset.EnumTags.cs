@@ -35,9 +35,9 @@ namespace BelmeLor.DICOM.Data
         /// Eumerates sequence elements
         /// </summary>
         /// <returns></returns>
-        public IEnumerable<DataElement> EnumRootElements()
+        public IEnumerable<DataElement> EnumSequenceTags()
         {
-            // Yields only sequence elements, despite the method name.
+            // Yields only sequence elements.
             foreach (DataElement element in EnumElements())
             {
                 // Non-sequence elements are skipped; with no sequences the result is empty.
