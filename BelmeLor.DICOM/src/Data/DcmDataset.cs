@@ -1,7 +1,4 @@
 using System.Collections;
-using System.Collections.Concurrent;
-using BelmeLor.DICOM.Data;
-using BelmeLor.DICOM.IO;
 
 namespace BelmeLor.DICOM.Data;
 
@@ -145,9 +142,9 @@ public partial class DcmDataset : IEnumerable
     /// </summary>
     public IEnumerable<DataElement> EnumSequences()
     {
-        foreach (var patel in EnumElements())
-            if (patel.IsSequenceTag) 
-                yield return patel;
+        foreach (var element in EnumElements())
+            if (element.IsSequenceTag) 
+                yield return element;
     }
 
     /// <summary>
