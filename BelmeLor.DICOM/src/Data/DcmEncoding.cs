@@ -184,7 +184,7 @@ namespace BelmeLor.DICOM.Data
             string data = string.Empty;
 
             int k, m, ii;
-            byte[] esc, dict;
+            byte[] esc, runBytes;
 
             bool isJapanese = false;
            
@@ -227,7 +227,7 @@ namespace BelmeLor.DICOM.Data
                 if (k > ix)
                 {
                     m = k - ix;
-                    dict = new byte[m];
+                    runBytes = new byte[m];
 
                     // A Japanese value with no escape found anywhere is decoded whole as
                     // ISO-2022-JP, and the loop ends.
@@ -251,19 +251,19 @@ namespace BelmeLor.DICOM.Data
                         byte[] text = new byte[m];
                         Buffer.BlockCopy(buffer, ix, text, 0, m);
 
-                        dict = new byte[m + esc.Length + def.Length];
-                        Buffer.BlockCopy(esc, 0, dict, 0, esc.Length);
-                        Buffer.BlockCopy(text, 0, dict, esc.Length, text.Length);
-                        Buffer.BlockCopy(def, 0, dict, text.Length + esc.Length, def.Length);
+                        runBytes = new byte[m + esc.Length + def.Length];
+                        Buffer.BlockCopy(esc, 0, runBytes, 0, esc.Length);
+                        Buffer.BlockCopy(text, 0, runBytes, esc.Length, text.Length);
+                        Buffer.BlockCopy(def, 0, runBytes, text.Length + esc.Length, def.Length);
                     }
                     else
                     {
-                        dict = new byte[m];
-                        Buffer.BlockCopy(buffer, ix, dict, 0, m);
+                        runBytes = new byte[m];
+                        Buffer.BlockCopy(buffer, ix, runBytes, 0, m);
                     }
 
                     Encoding en = Encoding.GetEncoding(cur.CodePage);
-                    data += en.GetString(dict);
+                    data += en.GetString(runBytes);
                 }
 
                 // Skips past the escape just found; when none was found curEsc is empty, so ii
