@@ -270,7 +270,7 @@ namespace BelmeLor.DICOM.Data
         {
             string tag = string.Format("({0},{1})", Group.ToString("X"), Element.ToString("X"));
             string value = GetValueAsString();
-            if (Group == 0x0000 && Element == 0x0900)
+            if (Group == DcmDictionary.CmdGroup && Element == 0x0900)
             {
                 value = GetUShort().ToString("X").ToUpper();
             }
@@ -364,7 +364,7 @@ namespace BelmeLor.DICOM.Data
                 {
                     using (MemoryStream stream = new MemoryStream(values))
                     {
-                        GetUnencapsulatedImageData(this, transferSyntax, values.Length, stream);
+                        GetPixelData(this, transferSyntax, values.Length, stream);
                     }
                 }
                 else
@@ -413,7 +413,7 @@ namespace BelmeLor.DICOM.Data
                 {
                     using (MemoryStream stream = new MemoryStream(values))
                     {
-                        GetUnencapsulatedImageData(this, transferSyntax, (int)stream.Length, stream);
+                        GetPixelData(this, transferSyntax, (int)stream.Length, stream);
                     }
                 }
                 else
@@ -2310,7 +2310,7 @@ namespace BelmeLor.DICOM.Data
                     }
                     else if (element.IsPixcelData)
                     {
-                        GetUnencapsulatedImageData(element, transferSyntax, valueLength, input);
+                        GetPixelData(element, transferSyntax, valueLength, input);
                     }
                     else
                     {
@@ -2328,7 +2328,7 @@ namespace BelmeLor.DICOM.Data
             }
         }
 
-        private static void GetUnencapsulatedImageData(DataElement element, DcmTransferSyntax transferSyntax, int valueLength, Stream input)
+        private static void GetPixelData(DataElement element, DcmTransferSyntax transferSyntax, int valueLength, Stream input)
         {
             if (transferSyntax == null) {
                 throw new DcmException(ErrorCode.ValueNull, Properties.Resources.E0030);
