@@ -2226,106 +2226,99 @@ namespace BelmeLor.DICOM.Data
 
         public static DataElement GetElement(Stream input, DcmDictionary dictionary, DcmTransferSyntax transferSyntax)
         {
-            try
+            if (transferSyntax == null) {
+                throw new DcmException(ErrorCode.ValueNull, Properties.Resources.E0030);
+            }
+
+            VR vr;
+
+            // 空のデータがきた場合
+            DataElement element = null;
+            if (input.Position == input.Length)
             {
-                if (transferSyntax == null) {
-                    throw new DcmException(ErrorCode.ValueNull, Properties.Resources.E0030);
-                }
+                // 呼出し先でnullの場合を認識しないとだめ
+                return element;
+            }
 
-                VR vr;
+            vr = VR.NONE;
+            int valueLength;
 
-                // 空のデータがきた場合
-                DataElement element = null;
-                if (input.Position == input.Length)
+            // Tagの取得
+            ushort group = DcmStream.GetUShort(input, transferSyntax.Endian);
+            ushort elem = DcmStream.GetUShort(input, transferSyntax.Endian);
+
+            // Tagが辞書内にあるか検索
+            DcmDictionary.Tag tag = dictionary.Find(group, elem);
+
+            if (transferSyntax.Syntax == DcmTransferSyntax.eSyntax.ExplicitVR)
+            {
+                // VRの取得
+                vr = VR.GetInstance(input);
+
+                if (vr.ValueFieldLength != 2)
                 {
-                    // 呼出し先でnullの場合を認識しないとだめ
-                    return element;
+                    input.Position += (vr.ValueFieldLength - 2);
                 }
+            }
 
-                vr = VR.NONE;
-                int valueLength;
+            valueLength = 0;
+            if (SequenceItem.IsSeqDelimitation(group, elem))
+            {
+                valueLength = SequenceItem.SeqDelimitationLen;
+                element = new DataElement(
+                    group, elem, vr, VM.Parse("1"), transferSyntax, null);
+                input.Position += 4;
+            }
+            else
+            {
+                valueLength = GetValueLength(input, vr, transferSyntax);
 
-                // Tagの取得
-                ushort group = DcmStream.GetUShort(input, transferSyntax.Endian);
-                ushort elem = DcmStream.GetUShort(input, transferSyntax.Endian);
-
-                // Tagが辞書内にあるか検索
-                DcmDictionary.Tag tag = dictionary.Find(group, elem);
-
-                if (transferSyntax.Syntax == DcmTransferSyntax.eSyntax.ExplicitVR)
+                // エレメント生成
+                if (tag == null)
                 {
-                    // VRの取得
-                    vr = VR.GetInstance(input);
-
-                    if (vr.ValueFieldLength != 2)
+                    // タグ情報がない場合は不定長を表すか判断
+                    if (valueLength == DcmDictionary.UndefinedLength && vr != VR.SQ)
                     {
-                        input.Position += (vr.ValueFieldLength - 2);
+                        vr = VR.SQ;
                     }
-                }
-
-                valueLength = 0;
-                if (SequenceItem.IsSeqDelimitation(group, elem))
-                {
-                    valueLength = SequenceItem.SeqDelimitationLen;
-                    element = new DataElement(
-                        group, elem, vr, VM.Parse("1"), transferSyntax, null);
-                    input.Position += 4;
+                    element = new DataElement(group, elem, vr, VM.Parse("1"), transferSyntax, null);
                 }
                 else
                 {
-                    valueLength = GetValueLength(input, vr, transferSyntax);
-
-                    // エレメント生成
-                    if (tag == null)
+                    if (vr == VR.NONE && tag.Vr.Length != 0)
                     {
-                        // タグ情報がない場合は不定長を表すか判断
-                        if (valueLength == DcmDictionary.UndefinedLength && vr != VR.SQ)
-                        {
-                            vr = VR.SQ;
-                        }
-                        element = new DataElement(group, elem, vr, VM.Parse("1"), transferSyntax, null);
-                    }
-                    else
-                    {
-                        if (vr == VR.NONE && tag.Vr.Length != 0)
-                        {
-                            vr = tag.Vr[0];
-                        }
-
-                        // タグ情報がある場合はタグ情報をもとに生成
-                        if (vr == VR.SQ)
-                        {
-                            element = new DataElement(tag, transferSyntax.Endian, valueLength);
-                        }
-                        else
-                        {
-                            element = new DataElement(tag, vr, transferSyntax.Endian);
-                        }
+                        vr = tag.Vr[0];
                     }
 
-                    // Valueの取得
+                    // タグ情報がある場合はタグ情報をもとに生成
                     if (vr == VR.SQ)
                     {
-                        GetSequence(input, element.Sequence, dictionary, transferSyntax, valueLength);
-                    }
-                    else if (element.IsPixcelData)
-                    {
-                        GetPixelData(element, transferSyntax, valueLength, input);
+                        element = new DataElement(tag, transferSyntax.Endian, valueLength);
                     }
                     else
                     {
-                        byte[] bytes = ReadValueBytes(input, valueLength);
-
-                        element.Values = bytes;
+                        element = new DataElement(tag, vr, transferSyntax.Endian);
                     }
                 }
 
-                return element;
+                // Valueの取得
+                if (vr == VR.SQ)
+                {
+                    GetSequence(input, element.Sequence, dictionary, transferSyntax, valueLength);
+                }
+                else if (element.IsPixcelData)
+                {
+                    GetPixelData(element, transferSyntax, valueLength, input);
+                }
+                else
+                {
+                    byte[] bytes = ReadValueBytes(input, valueLength);
+
+                    element.Values = bytes;
+                }
             }
-            catch (DcmException)
-            {
-                throw;
-            }
+
+            return element;
         }
 
         private static void GetPixelData(DataElement element, DcmTransferSyntax transferSyntax, int valueLength, Stream input)
@@ -2373,50 +2366,43 @@ namespace BelmeLor.DICOM.Data
 
         private static void GetSequence(Stream input, List<SequenceItem> sequence, DcmDictionary dictionary, DcmTransferSyntax transferSyntax, int sqValueSize)
         {
-            try
-            {
-                if (transferSyntax == null) {
-                    throw new DcmException(ErrorCode.ValueNull, Properties.Resources.E0030);
-                }
-
-                long itemLength = 0;
-
-                if (input.Position == input.Length)
-                {
-                    return;
-                }
-
-                long pos = input.Position;
-
-                while (true)
-                {
-                    SequenceItem item = GetSequenceItem(input, dictionary, transferSyntax, sqValueSize);
-
-                    if (item != null)
-                    {
-                        sequence.Add(item);
-                    }
-
-                    if (sqValueSize == DcmDictionary.UndefinedLength)
-                    {
-                        if (item == null)
-                        {
-                            break;
-                        }
-                    }
-                    else
-                    {
-                        itemLength = input.Position - pos;
-                        if (sqValueSize == itemLength)
-                        {
-                            break;
-                        }
-                    }
-                }
+            if (transferSyntax == null) {
+                throw new DcmException(ErrorCode.ValueNull, Properties.Resources.E0030);
             }
-            catch (DcmException)
+
+            long itemLength = 0;
+
+            if (input.Position == input.Length)
             {
-                throw;
+                return;
+            }
+
+            long pos = input.Position;
+
+            while (true)
+            {
+                SequenceItem item = GetSequenceItem(input, dictionary, transferSyntax, sqValueSize);
+
+                if (item != null)
+                {
+                    sequence.Add(item);
+                }
+
+                if (sqValueSize == DcmDictionary.UndefinedLength)
+                {
+                    if (item == null)
+                    {
+                        break;
+                    }
+                }
+                else
+                {
+                    itemLength = input.Position - pos;
+                    if (sqValueSize == itemLength)
+                    {
+                        break;
+                    }
+                }
             }
         }
 
