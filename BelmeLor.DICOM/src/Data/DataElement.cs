@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Text;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Globalization;
 using System.IO;
 using BelmeLor.DICOM.Common;
@@ -543,8 +541,7 @@ namespace BelmeLor.DICOM.Data
             SetEndian(transferSyntax.Endian);
             SetIsPixcelData(DcmDictionary.IsPixcelDataElement(Group, Element));
 
-            string tmp = value == null ? string.Empty : value;
-            DcmStream stream = new DcmStream(Encoding.ASCII.GetBytes(tmp), transferSyntax.Endian, Vr.PaddingValue);
+            DcmStream stream = new DcmStream(Encoding.ASCII.GetBytes(value ?? string.Empty), transferSyntax.Endian, Vr.PaddingValue);
             Values = stream.Bytes;
         }
 
@@ -1199,7 +1196,7 @@ namespace BelmeLor.DICOM.Data
 
                 foreach (ushort itr in values)
                 {
-                    byte[] valueBytes = BitConverter.GetBytes((short)itr);
+                    byte[] valueBytes = BitConverter.GetBytes(itr);
                     if (DcmStream.LocalMachineEndian() != Endian)
                     {
                         Array.Reverse(valueBytes);
@@ -1336,8 +1333,7 @@ namespace BelmeLor.DICOM.Data
             }
             else if (Vr == VR.IS)
             {
-                string strValue = value.ToString();
-                SetString(strValue);
+                SetString(value.ToString());
             }
             else
             {
@@ -1609,8 +1605,7 @@ namespace BelmeLor.DICOM.Data
             }
             else if (Vr == VR.DS)
             {
-                string strValue = value.ToString(CultureInfo.InvariantCulture);
-                SetString(strValue);
+                SetString(value.ToString(CultureInfo.InvariantCulture));
             }
             else
             {
@@ -2312,9 +2307,7 @@ namespace BelmeLor.DICOM.Data
                 }
                 else
                 {
-                    byte[] bytes = ReadValueBytes(input, valueLength);
-
-                    element.Values = bytes;
+                    element.Values = ReadValueBytes(input, valueLength);
                 }
             }
 
@@ -2335,8 +2328,7 @@ namespace BelmeLor.DICOM.Data
                     fragment = new SequenceItem(input, transferSyntax.Endian, input.Position);
                     valueLength = fragment.Size;
 
-                    byte[] bytes = ReadValueBytes(input, valueLength);
-                    fragment.Values = bytes;
+                    fragment.Values = ReadValueBytes(input, valueLength);
 
                     element.AddSequenceItem(fragment);
                     // The sequence delimiter is kept as the last fragment, so Write gives it back.
@@ -2347,8 +2339,7 @@ namespace BelmeLor.DICOM.Data
                     throw new DcmException(ErrorCode.InvalidData, string.Format(Properties.Resources.E0000, valueLength));
                 }
 
-                byte[] bytes = ReadValueBytes(input, valueLength);
-                element.Values = bytes;
+                element.Values = ReadValueBytes(input, valueLength);
             }
         }
 
@@ -2419,8 +2410,7 @@ namespace BelmeLor.DICOM.Data
             }
 
             // シーケンスアイテム（FF,FE,E0,00）
-            long pos = input.Position;
-            item = new SequenceItem(input, transferSyntax.Endian, pos);
+            item = new SequenceItem(input, transferSyntax.Endian, input.Position);
 
             // シーケンスアイテムELEMENT
             if (SequenceItem.IsEndOfSeqElement(item.Group, item.Element))
