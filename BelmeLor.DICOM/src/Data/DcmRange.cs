@@ -1,15 +1,11 @@
-using BelmeLor.DICOM.IO;
-using System;
-using System.Linq;
-
 namespace BelmeLor.DICOM.Data
 {
     /// <summary>
     /// Holds a From and To pair; nothing checks that From is less than or equal to To.
     /// </summary>
-    public class DcmRange<Type>
+    public class DcmRange<T>
     {
-        public DcmRange(Type from, Type to)
+        public DcmRange(T from, T to)
         {
             this.From = from;
             this.To = to;
@@ -18,20 +14,20 @@ namespace BelmeLor.DICOM.Data
         /// <summary>
         /// Single value range where From and To are the same.
         /// </summary>
-        public DcmRange(Type value)
+        public DcmRange(T value)
         {
             this.From = this.To = value;
         }
 
-        private Type _from;
-        public Type From
+        private T _from;
+        public T From
         {
             get { return _from; }
             set { _from = value; }
         }
 
-        private Type _to;
-        public Type To
+        private T _to;
+        public T To
         {
             get { return _to; }
             set { _to = value; }
