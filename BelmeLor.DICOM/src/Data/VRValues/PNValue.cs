@@ -85,12 +85,12 @@ namespace BelmeLor.DICOM.Data.VRValues
         /// <summary>
         /// Splits the raw value into its '=' separated components and decodes each of them.
         /// </summary>
-        /// <param name="vr">Character set used to look up the encoders.</param>
+        /// <param name="specificCharacterSet">Character set used to look up the encoders.</param>
         /// <param name="value">Raw value.</param>
         /// <returns>Always null.</returns>
-        private static string Parse(string vr, byte[] value)
+        private static string Parse(string specificCharacterSet, byte[] value)
         {
-            DcmEncoding[] encsMatch = DcmEncoding.GetEncoders(vr);
+            DcmEncoding[] encsMatch = DcmEncoding.GetEncoders(specificCharacterSet);
             List<byte[]> componentList = new List<byte[]>();
             List<byte> byteList = new List<byte>();
 
