@@ -1,4 +1,3 @@
-using BelmeLor.DICOM;
 using BelmeLor.DICOM.Common;
 using System.Text;
 using System.Text.RegularExpressions;
