@@ -340,7 +340,7 @@ namespace BelmeLor.DICOM.Data
             {
                 glist.Add(kvp.Key);
             }
-            return glist; ;
+            return glist;
         }
         /// <summary>
         /// 指定したタグの情報を辞書から取得します。
