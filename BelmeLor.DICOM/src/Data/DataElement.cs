@@ -23,9 +23,9 @@ namespace BelmeLor.DICOM.Data
         private static readonly char SplitChar = '\\';
 
         /// <summary>
-        /// 連結する文字（日付・時刻用
+        /// 値を連結する文字
         /// </summary>
-        private static readonly string DateJoinChars = "\\";
+        private static readonly string JoinChars = "\\";
 
         #endregion
 
@@ -2032,7 +2032,7 @@ namespace BelmeLor.DICOM.Data
                 throw new DcmVRException(myTag, Vr);
             }
 
-            string strValue = string.Join(DateJoinChars, values.ToArray());
+            string strValue = string.Join(JoinChars, values.ToArray());
 
             Vr.CheckValue(strValue, Vm);
 
