@@ -276,13 +276,13 @@ namespace BelmeLor.DICOM.Data
             return string.Format("{0} {1} {2}({3}) [{4}] {5}", tag, Description, this.Vr, Vm, Size, value);
         }
 
-        private void CreateDataElement(ushort group, ushort element, DcmTransferSyntax transferSyntax, VM vm, VR vr, string strIOD)
+        private void CreateDataElement(ushort group, ushort element, DcmTransferSyntax transferSyntax, VM vm, VR vr, string description)
         {
 
             myTag = DcmDictionary.Instance().Find(group, element);
             if (myTag == null)
             {
-                myTag = new DcmDictionary.Tag(group, element, vr, vm.ToString(), strIOD);
+                myTag = new DcmDictionary.Tag(group, element, vr, vm.ToString(), description);
             }
             SetVr( vr);
             SetEndian(transferSyntax.Endian);
