@@ -7,7 +7,7 @@ namespace BelmeLor.DICOM.RT
         /// <summary>
         /// Yields the per-type file lists in a fixed order: Modality, Plan, Structure, Dose, Image.
         /// </summary>
-        public IEnumerable<List<DcmFile>> Studies()
+        public IEnumerable<List<DcmFile>> FileLists()
         {
             yield return this.Modality;
             yield return this.Plan;
@@ -17,12 +17,12 @@ namespace BelmeLor.DICOM.RT
         }
 
         /// <summary>
-        /// Flattens every list from Studies into one sequence, keeping the order of Studies and the
+        /// Flattens every list from FileLists into one sequence, keeping the order of FileLists and the
         /// order within each list.
         /// </summary>
         public IEnumerable<DcmFile> All()
         {
-            foreach (List<DcmFile> f in this.Studies())
+            foreach (List<DcmFile> f in this.FileLists())
                 foreach (DcmFile df in f)
                     yield return df;
         }       

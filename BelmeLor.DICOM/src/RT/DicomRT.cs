@@ -107,7 +107,7 @@ public partial class DicomRT
     {
         // The lists are read only when enumeration starts, so files added before that are
         // included. Changing a list while it is being walked throws InvalidOperationException.
-        using var e = Enum().GetEnumerator();
+        using var e = EnumFileLists().GetEnumerator();
         while (e.MoveNext())
         {
             var dl = e.Current;
@@ -120,7 +120,7 @@ public partial class DicomRT
     /// <summary>
     /// Enumerates modalities. Path: Modality, Plan, Structure, Dose, Image.
     /// </summary>
-    private IEnumerable<List<DcmFile>> Enum()
+    private IEnumerable<List<DcmFile>> EnumFileLists()
     {
         // This order sets the output order of EnumAllFiles: Modality, Plan, Structure, Dose, then
         // Image.
