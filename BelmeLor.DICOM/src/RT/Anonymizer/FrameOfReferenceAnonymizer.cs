@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BelmeLor.DICOM.Data;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 
@@ -20,7 +21,7 @@ public class FrameOfReferenceAnonymizer : IRTAnonymizer {
                 RTAnonymizer.ChangeSeriesForOfReference(E, uidDictionary);
             }
             //FrameOfReferenceUID, ReferencedFrameOfReferenceUID, RelatedFrameOfReferenceUID
-            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (0x20, 0x52), (0x3006, 0x24), (0x3006, 0xC2));
+            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element), (0x3006, 0x24), (0x3006, 0xC2));
             E.Elements.UpdateGroupLength();
         }, uidDictionary, progress);
     }

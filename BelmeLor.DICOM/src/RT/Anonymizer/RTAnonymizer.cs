@@ -91,16 +91,16 @@ public class RTAnonymizer {
         var index = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
         //UID群の匿名化
-        var sop = item[0x08, 0x18]; //SOPInstanceUID
+        var sop = item[DcmTag.SOPInstanceUID.Group, DcmTag.SOPInstanceUID.Element];
         sop?.SetString(dic.GetOrCreate(item.SOPInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
 
-        var study = item[0x20, 0x0D]; //StudyInstanceUID
+        var study = item[DcmTag.StudyInstanceUID.Group, DcmTag.StudyInstanceUID.Element];
         study?.SetString(dic.GetOrCreate(item.StudyInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
 
-        var series = item[0x20, 0x0e]; //SeriesInstanceUID
+        var series = item[DcmTag.SeriesInstanceUID.Group, DcmTag.SeriesInstanceUID.Element];
         series?.SetString(dic.GetOrCreate(item.SeriesInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
 
-        var forOfReference = item[0x20, 0x52]; //FrameOfReferencedUid
+        var forOfReference = item[DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element];
         forOfReference?.SetString(dic.GetOrCreate(item.FrameOfReferencedUid, _ => DcmHelper.CreateInstanceUid(index++)));
     }
 
@@ -227,7 +227,7 @@ public class RTAnonymizer {
     }
 
     internal static void ChangeSeriesForOfReference(DcmFile file, Dictionary<string, string> dictionary) {
-        var el = file[0x20, 0x52];
+        var el = file[DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element];
         if (el == null) {
             return;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BelmeLor.DICOM.Data;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 
@@ -18,10 +19,10 @@ public class SeriesAnonymizer : IRTAnonymizer {
     public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
         return RTAnonymizer.Execute(m_RTSource?.EnumAllFiles(), E => {
             if (!m_RTSource.Modality.Contains(E)) {
-                RTAnonymizer.ChangeUID(E[0x08, 0x18], uidDictionary); //SOPInstanceUID
-                RTAnonymizer.ChangeUID(E[0x20, 0x0E], uidDictionary); //SeriesInstanceUID
+                RTAnonymizer.ChangeUID(E[DcmTag.SOPInstanceUID.Group, DcmTag.SOPInstanceUID.Element], uidDictionary);
+                RTAnonymizer.ChangeUID(E[DcmTag.SeriesInstanceUID.Group, DcmTag.SeriesInstanceUID.Element], uidDictionary);
             }
-            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (0x20, 0x0E), (0x08, 0x1155)); //ReferencedSOPInstanceUID
+            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (DcmTag.SeriesInstanceUID.Group, DcmTag.SeriesInstanceUID.Element), (0x08, 0x1155)); //ReferencedSOPInstanceUID
             E.Elements.UpdateGroupLength();
         }, uidDictionary, progress);
     }

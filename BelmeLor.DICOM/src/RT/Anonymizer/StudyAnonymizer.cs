@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BelmeLor.DICOM.Data;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 
@@ -17,9 +18,9 @@ public class StudyAnonymizer : IRTAnonymizer {
     public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
         return RTAnonymizer.Execute(m_RTSource?.EnumAllFiles(), E => {
             if (!m_RTSource.Modality.Contains(E)) {
-                RTAnonymizer.ChangeUID(E[0x20, 0x0D], uidDictionary); //StudyInstanceUID
+                RTAnonymizer.ChangeUID(E[DcmTag.StudyInstanceUID.Group, DcmTag.StudyInstanceUID.Element], uidDictionary);
             }
-            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (0x20, 0x0D));
+            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (DcmTag.StudyInstanceUID.Group, DcmTag.StudyInstanceUID.Element));
             E.Elements.UpdateGroupLength();
         }, uidDictionary, progress);
     }
