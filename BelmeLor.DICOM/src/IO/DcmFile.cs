@@ -274,7 +274,7 @@ public partial class DcmFile : IEnumerable
         get { return GetStringValue(DcmTag.PatientName.Group, DcmTag.PatientName.Element, null)?.TrimEnd(); }
     }
 
-    public string? FrameOfReferencedUid
+    public string? FrameOfReferenceUID
     {
         get { return GetStringValue(DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element, null)?.TrimEnd(); }
     }

@@ -18,7 +18,7 @@ public class FrameOfReferenceAnonymizer : IRTAnonymizer {
     public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
         return RTAnonymizer.Execute(m_RTSource?.EnumAllFiles(), E => {
             if (!m_RTSource.Modality.Contains(E)) {
-                RTAnonymizer.ChangeSeriesForOfReference(E, uidDictionary);
+                RTAnonymizer.ChangeFrameOfReferenceUID(E, uidDictionary);
             }
             //FrameOfReferenceUID, ReferencedFrameOfReferenceUID, RelatedFrameOfReferenceUID
             RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element), (0x3006, 0x24), (0x3006, 0xC2));

@@ -83,25 +83,25 @@ public class RTAnonymizer {
         item.UpdateBufferSize(transferSyntax);
     }
 
-    internal static void ChangeUID(DcmFile item, Dictionary<string, string> dic) {
-        if (item is null) {
+    internal static void ChangeUID(DcmFile file, Dictionary<string, string> dic) {
+        if (file is null) {
             return;
         }
 
         var index = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
         //UID群の匿名化
-        var sop = item[DcmTag.SOPInstanceUID.Group, DcmTag.SOPInstanceUID.Element];
-        sop?.SetString(dic.GetOrCreate(item.SOPInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
+        var sop = file[DcmTag.SOPInstanceUID.Group, DcmTag.SOPInstanceUID.Element];
+        sop?.SetString(dic.GetOrCreate(file.SOPInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
 
-        var study = item[DcmTag.StudyInstanceUID.Group, DcmTag.StudyInstanceUID.Element];
-        study?.SetString(dic.GetOrCreate(item.StudyInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
+        var study = file[DcmTag.StudyInstanceUID.Group, DcmTag.StudyInstanceUID.Element];
+        study?.SetString(dic.GetOrCreate(file.StudyInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
 
-        var series = item[DcmTag.SeriesInstanceUID.Group, DcmTag.SeriesInstanceUID.Element];
-        series?.SetString(dic.GetOrCreate(item.SeriesInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
+        var series = file[DcmTag.SeriesInstanceUID.Group, DcmTag.SeriesInstanceUID.Element];
+        series?.SetString(dic.GetOrCreate(file.SeriesInstanceUID, _ => DcmHelper.CreateInstanceUid(index++)));
 
-        var forOfReference = item[DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element];
-        forOfReference?.SetString(dic.GetOrCreate(item.FrameOfReferencedUid, _ => DcmHelper.CreateInstanceUid(index++)));
+        var frameOfReference = file[DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element];
+        frameOfReference?.SetString(dic.GetOrCreate(file.FrameOfReferenceUID, _ => DcmHelper.CreateInstanceUid(index++)));
     }
 
     internal static List<RTAnoymizeResult> Execute(IEnumerable<DcmFile> files, Action<DcmFile> execute, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress) {
@@ -159,21 +159,21 @@ public class RTAnonymizer {
             dcmFile.Remove(remove);
         }
 
-        RemovePrivateTag(dcmFile, setting);
+        AnonymizeSequences(dcmFile, setting);
     }
 
-    internal static void RemovePrivateTag(DcmFile dicomFile, AnonymizeSetting setting) {
+    internal static void AnonymizeSequences(DcmFile dicomFile, AnonymizeSetting setting) {
         foreach (var sq in dicomFile.Elements.EnumSequences()) {
-            RemoveSequenceTag(sq, dicomFile.TransferSyntax, setting);
+            AnonymizeSequence(sq, dicomFile.TransferSyntax, setting);
         }
     }
 
-    internal static void RemoveSequenceTag(DataElement el, DcmTransferSyntax transferSyntax, AnonymizeSetting setting) {
-        RemoveSequenceTag(el, transferSyntax, item => {
+    internal static void AnonymizeSequence(DataElement el, DcmTransferSyntax transferSyntax, AnonymizeSetting setting) {
+        UpdateSequenceItems(el, transferSyntax, item => {
             var removeTargets = new List<DataElement>();
             foreach (var chElement in item.Elements.EnumElements()) {
                 if (chElement.IsSequenceTag) {
-                    RemoveSequenceTag(chElement, transferSyntax, setting);
+                    AnonymizeSequence(chElement, transferSyntax, setting);
                 }
                 else {
                     var anonymizeItem = setting.Find(chElement.Group, chElement.Element);
@@ -206,14 +206,14 @@ public class RTAnonymizer {
         return removeTarget;
     }
 
-    internal static void ChangeBID(DcmFile dicomFile, ushort group, ushort element, Dictionary<string, string> d) {
+    internal static void ChangeReferencedSOPInstanceUID(DcmFile dicomFile, ushort group, ushort element, Dictionary<string, string> d) {
         var el = dicomFile[group, element];
         if (el == null || !el.Sequence.Any()) {
             return;
         }
 
         var transferSyntax = dicomFile.TransferSyntax;
-        RemoveSequenceTag(el, transferSyntax, item => {
+        UpdateSequenceItems(el, transferSyntax, item => {
             var code = item.Elements[0x08, 0x1155]; //ReferencedSOPInstanceUID
             if (code == null) {
                 return;
@@ -226,7 +226,7 @@ public class RTAnonymizer {
         });
     }
 
-    internal static void ChangeSeriesForOfReference(DcmFile file, Dictionary<string, string> dictionary) {
+    internal static void ChangeFrameOfReferenceUID(DcmFile file, Dictionary<string, string> dictionary) {
         var el = file[DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element];
         if (el == null) {
             return;
@@ -259,7 +259,7 @@ public class RTAnonymizer {
     }
 
     internal static void ChangeReferencedUID(DataElement sq, DcmTransferSyntax transferSyntax, Dictionary<string, string> dictionary, (ushort group, ushort element)[] tags) {
-        RemoveSequenceTag(sq, transferSyntax, item => {
+        UpdateSequenceItems(sq, transferSyntax, item => {
             foreach (var el in item.Elements.EnumElements().ToList()) {
                 if (el.IsSequenceTag) {
                     ChangeReferencedUID(el, transferSyntax, dictionary, tags);
@@ -271,7 +271,7 @@ public class RTAnonymizer {
         });
     }
 
-    internal static void RemoveSequenceTag(DataElement el, DcmTransferSyntax transferSyntax, Action<SequenceItem> remover) {
+    internal static void UpdateSequenceItems(DataElement el, DcmTransferSyntax transferSyntax, Action<SequenceItem> update) {
         if (el == null) {
             return;
         }
@@ -281,7 +281,7 @@ public class RTAnonymizer {
         }
 
         foreach (var item in el.Sequence) {
-            remover(item);
+            update(item);
 
             item.UpdateBufferSize(transferSyntax);
         }
