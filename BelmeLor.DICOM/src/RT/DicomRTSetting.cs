@@ -1,7 +1,6 @@
 using BelmeLor.Common.Helper;
 using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.RT.StructureSet;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

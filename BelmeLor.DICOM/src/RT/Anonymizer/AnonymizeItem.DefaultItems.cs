@@ -1,7 +1,4 @@
-using BelmeLor.DICOM.IO;
-using System.Collections;
 using System.Collections.Generic;
-using System.Xml.Linq;
 
 namespace BelmeLor.DICOM.RT.Anonymizer
 {

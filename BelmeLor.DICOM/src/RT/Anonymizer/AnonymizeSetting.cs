@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using BelmeLor.Common;
 using BelmeLor.Common.Helper;
-using Newtonsoft.Json;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 

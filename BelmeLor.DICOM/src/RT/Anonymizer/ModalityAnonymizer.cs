@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BelmeLor.Common;
-using BelmeLor.DICOM;
-using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.RT.Anonymizer;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 public class ModalityAnonymizer : IRTAnonymizer {

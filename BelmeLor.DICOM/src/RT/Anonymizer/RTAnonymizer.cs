@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using BelmeLor.Common;
-using BelmeLor.Common.Helper;
-using BelmeLor.DICOM;
 using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.Util;
-using Newtonsoft.Json;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 

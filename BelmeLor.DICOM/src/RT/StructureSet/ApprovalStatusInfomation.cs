@@ -1,4 +1,3 @@
-using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.IO;
 using System;
 

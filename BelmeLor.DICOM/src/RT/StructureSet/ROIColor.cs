@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using BelmeLor.DICOM.Data;
 
 namespace BelmeLor.DICOM.RT.StructureSet

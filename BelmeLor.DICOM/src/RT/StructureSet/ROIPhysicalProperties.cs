@@ -1,9 +1,7 @@
 using System;
-using System.Text;
 
 using System.Linq;
 using BelmeLor.DICOM.Data;
-using BelmeLor.DICOM.IO;
 using System.Globalization;
 
 namespace BelmeLor.DICOM.RT.StructureSet
