@@ -493,7 +493,7 @@ public partial class DcmFile : IEnumerable
         long position = 0;
         using (FileStream input = new FileStream(path, FileMode.Open, FileAccess.Read))
         {
-            var md = new FileMetaInfo(input);
+            new FileMetaInfo(input);
             // After the meta header is parsed, the stream position is the byte offset where the
             // dataset starts.
             position = input.Position;
@@ -543,10 +543,7 @@ public partial class DcmFile : IEnumerable
 
     public void Remove(ushort group, ushort element)
     {
-        DataElement? target = this[group, element];
-        Remove(target);
-        // Clearing the local has no effect on the removed element.
-        target = null;
+        Remove(this[group, element]);
     }
 
     public void Export(string path, bool bDepth)
@@ -624,8 +621,7 @@ public partial class DcmFile : IEnumerable
                 return FileMetaInfomation[group, element];
             }
 
-            DataElement? elm = Elements.Find(group, element);
-            return elm;
+            return Elements.Find(group, element);
         }
     }
 

@@ -28,8 +28,8 @@ public class AnonymizeSetting {
                 return CreateDefaultSetting();
             }
 
-            var (name, environmentInfos, custom) = JsonHelper.LoadHeader(jsonPath); //header情報を取得
-            if (name != CURRENT_VERSION) {
+            var (version, _, _) = JsonHelper.LoadHeader(jsonPath); //header情報を取得
+            if (version != CURRENT_VERSION) {
                 return CreateDefaultSetting(); //バージョンが違う場合　＝＞　バージョン違いのファイル　＝＞　デフォルトの設定ファイルを返す 
             }
 
@@ -67,11 +67,6 @@ public class AnonymizeSetting {
     public Task SaveAsync(string path) => Task.Run(() => Save(path));
 
     public void Save(string path) {
-        try {
-            JsonHelper.Save(path, CURRENT_VERSION, body: this);
-        }
-        catch (Exception) {
-            throw;
-        }
+        JsonHelper.Save(path, CURRENT_VERSION, body: this);
     }
 }

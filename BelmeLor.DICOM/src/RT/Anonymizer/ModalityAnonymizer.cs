@@ -10,12 +10,10 @@ public class ModalityAnonymizer : IRTAnonymizer {
     }
 
     public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
-        var results = RTAnonymizer.Execute(m_RTSource?.Modality, E => {
+        return RTAnonymizer.Execute(m_RTSource?.Modality, E => {
             RTAnonymizer.Anonymize(E, setting);
             RTAnonymizer.ChangeUID(E, uidDictionary);
             E.Elements.UpdateGroupLength();
         }, uidDictionary, progress);
-
-        return results;
     }
 }

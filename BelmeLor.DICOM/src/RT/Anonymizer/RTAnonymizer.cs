@@ -31,8 +31,7 @@ public class RTAnonymizer {
 
         var results = new List<RTAnoymizeResult>();
         foreach (var anonymizer in anonymizers) {
-            var list = anonymizer.Run(setting, uidDictionary, progress);
-            results.AddRange(list);
+            results.AddRange(anonymizer.Run(setting, uidDictionary, progress));
         }
 
         return results;
@@ -47,8 +46,7 @@ public class RTAnonymizer {
 
 
     private static void RemovePrivateTag(DcmFile file) {
-        var list = file.Elements.EnumPrivateElements().ToList();
-        file.Elements.Remove(list);
+        file.Elements.Remove(file.Elements.EnumPrivateElements().ToList());
 
         foreach (var sq in file.Elements.EnumSequences().ToList()) {
             RemovePrivateTag(file, sq);
