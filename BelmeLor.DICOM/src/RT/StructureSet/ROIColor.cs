@@ -58,7 +58,7 @@ namespace BelmeLor.DICOM.RT.StructureSet
         public static ROIColor GetInstance(SequenceItem contour)
         {
             // ROI Displayのタグ（3006,002A）
-            DataElement displayElm = contour[12294, 42];
+            DataElement displayElm = contour[0x3006, 0x002A];
             if (displayElm is null)
             {
                 // なければ赤色にして戻り値に返す

@@ -31,7 +31,7 @@ namespace BelmeLor.DICOM.RT.StructureSet
             // Contour data is a backslash-separated list of x\y\z triples. For example,
             // "1\2\3\4\5\6" with a point count of 2 gives (1,2,3) and (4,5,6).
             var doublePoints = contour[0x3006, 0x0050].GetString().Split('\\').Select(n => double.Parse(n, CultureInfo.InvariantCulture)).ToList();
-            var contours = new List<ContourCoordinate>();
+            var coordinates = new List<ContourCoordinate>();
             // The declared point count drives the loop. Surplus values are ignored, and too few
             // values throw ArgumentOutOfRangeException.
             for (var pointNumber = 0; pointNumber < pointsNumberInContour; pointNumber++)
@@ -40,13 +40,13 @@ namespace BelmeLor.DICOM.RT.StructureSet
                 var y = doublePoints[3 * pointNumber + 1];
                 var z = doublePoints[3 * pointNumber + 2];
                 var coordinate = new ContourCoordinate(x, y, z);
-                contours.Add(coordinate);
+                coordinates.Add(coordinate);
             }
 
 
             var rtContour = new RTContour();
             // The parsed list becomes the stored list itself and is not copied.
-            rtContour.Add(contours);
+            rtContour.SetCoordinates(coordinates);
             rtContour.GeometricType = geometricType;
             return rtContour;
         }
@@ -70,9 +70,9 @@ namespace BelmeLor.DICOM.RT.StructureSet
             get { return _coordinates; }
         }
 
-        private void Add(List<ContourCoordinate> contour)
+        private void SetCoordinates(List<ContourCoordinate> coordinates)
         {
-            _coordinates = contour;
+            _coordinates = coordinates;
         }
 
         private void Add(ContourCoordinate coordinate)
