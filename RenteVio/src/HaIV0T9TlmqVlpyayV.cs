@@ -69,7 +69,7 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
         {
             // The zip save runs on a worker thread so the UI stays responsive; cancellation is
             // passed through to the save.
-            await Task.Run(() => DataStore.SaveZipFileAndSubmitSuccessFiles(source, Folder, cancellationToken));
+            await Task.Run(() => DataStore.SaveZipFile(source, Folder, cancellationToken));
             return Folder;
         }
         catch (Exception)

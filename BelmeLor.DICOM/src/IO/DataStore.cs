@@ -30,7 +30,7 @@ namespace BelmeLor.DICOM.IO
         /// "StudyInstanceUID.zip" in the folder. A cancelled or failed export leaves no zip file
         /// behind.
         /// </summary>
-        public static void SaveZipFileAndSubmitSuccessFiles(DicomRT rt, string folder, CancellationToken cancellationToken)
+        public static void SaveZipFile(DicomRT rt, string folder, CancellationToken cancellationToken)
         {
             var files = rt.EnumAllFiles().ToList();
             var zipPath = Path.Combine(folder, $"{files.FirstOrDefault()?.StudyInstanceUID}.zip");

@@ -122,7 +122,7 @@ public class DicomRTTests
 
         var zipFolder = Path.Combine(set.Folder, "zip");
         Directory.CreateDirectory(zipFolder);
-        DataStore.SaveZipFileAndSubmitSuccessFiles(rt, zipFolder, CancellationToken.None);
+        DataStore.SaveZipFile(rt, zipFolder, CancellationToken.None);
         var zip = Assert.Single(Directory.GetFiles(zipFolder));
         Assert.Equal(rt.Modality[0].StudyInstanceUID + ".zip", Path.GetFileName(zip));
         ZipFile.ExtractToDirectory(zip, Path.Combine(set.Folder, "unzipped"));
@@ -147,7 +147,7 @@ public class DicomRTTests
         new RTAnonymizer(rt).Execute(AnonymizeSetting.CreateDefaultSetting());
         var cancelled = new CancellationToken(true);
 
-        Assert.Throws<OperationCanceledException>(() => DataStore.SaveZipFileAndSubmitSuccessFiles(rt, set.Folder, cancelled));
+        Assert.Throws<OperationCanceledException>(() => DataStore.SaveZipFile(rt, set.Folder, cancelled));
         Assert.Throws<OperationCanceledException>(() => DataStore.SaveDicomFiles(rt, cancelled));
 
         Assert.Empty(Directory.GetFiles(set.Folder));
