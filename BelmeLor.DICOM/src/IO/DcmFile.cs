@@ -224,23 +224,23 @@ public partial class DcmFile : IEnumerable
     {
         get
         {
-            DateTime? DATE = GetDateTimeValue(DcmTag.StudyDate.Group, DcmTag.StudyDate.Element, null);
+            DateTime? date = GetDateTimeValue(DcmTag.StudyDate.Group, DcmTag.StudyDate.Element, null);
             // A time without a date is ignored; a date without a time is returned as the date
             // alone.
-            DateTime? TIME = GetDateTimeValue(DcmTag.StudyTime.Group, DcmTag.StudyTime.Element, null);
-            if (!DATE.HasValue)
+            DateTime? time = GetDateTimeValue(DcmTag.StudyTime.Group, DcmTag.StudyTime.Element, null);
+            if (!date.HasValue)
             {
                 return null;
             }
-            else if (!TIME.HasValue)
+            else if (!time.HasValue)
             {
-                return DATE;
+                return date;
             }
             else
             {
-                // Joins the date part of DATE with the time part of TIME through a formatted
+                // Joins the date part of date with the time part of time through a formatted
                 // string. Fractions of a second beyond milliseconds are dropped.
-                return DateTime.ParseExact(DATE.Value.ToString("yyyyMMdd") + TIME.Value.ToString("HHmmss.fff"), "yyyyMMddHHmmss.fff", null);
+                return DateTime.ParseExact(date.Value.ToString("yyyyMMdd") + time.Value.ToString("HHmmss.fff"), "yyyyMMddHHmmss.fff", null);
             }
         }
     }

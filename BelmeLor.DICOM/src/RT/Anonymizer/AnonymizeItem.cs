@@ -107,7 +107,7 @@ public partial class AnonymizeItem
         yield return new AnonymizeItem(0x08, 0x92, AnonymizingAction.Empty);
         // Remove drops the attribute entirely, while Empty keeps it with a blank value, so records
         // that require the attribute to be present still have it.
-        yield return new AnonymizeItem(0x008, 0x94, AnonymizingAction.Remove);
+        yield return new AnonymizeItem(0x08, 0x94, AnonymizingAction.Remove);
         yield return new AnonymizeItem(0x08, 0x1010, AnonymizingAction.Empty);
         yield return new AnonymizeItem(0x08, 0x1030, AnonymizingAction.Empty);
         yield return new AnonymizeItem(0x08, 0x103E, AnonymizingAction.Empty);
@@ -124,9 +124,9 @@ public partial class AnonymizeItem
         yield return new AnonymizeItem(0x08, 0x2111, AnonymizingAction.Empty);
         yield return new AnonymizeItem(0x18, 0x1000, AnonymizingAction.Empty);
         yield return new AnonymizeItem(0x18, 0x1030, AnonymizingAction.Empty);
-        yield return new AnonymizeItem(0x020, 0x10, AnonymizingAction.Empty);
-        yield return new AnonymizeItem(0x020, 0x11, AnonymizingAction.Empty);
-        yield return new AnonymizeItem(0x020, 0x4000, AnonymizingAction.Empty);
+        yield return new AnonymizeItem(0x20, 0x10, AnonymizingAction.Empty);
+        yield return new AnonymizeItem(0x20, 0x11, AnonymizingAction.Empty);
+        yield return new AnonymizeItem(0x20, 0x4000, AnonymizingAction.Empty);
         // Groups 0x10, 0x08, 0x18, 0x20, 0x300E and 0x300A all come from the same table; to add a
         // field, add another yield line with its group, element and action.
         yield return new AnonymizeItem(0x300E, 0x04, AnonymizingAction.Empty);

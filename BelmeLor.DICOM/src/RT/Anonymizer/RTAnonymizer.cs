@@ -201,7 +201,7 @@ public class RTAnonymizer {
         return removeTarget;
     }
 
-    internal static void ChangeReferencedSOPInstanceUID(DcmFile dicomFile, ushort group, ushort element, Dictionary<string, string> d) {
+    internal static void ChangeReferencedSOPInstanceUID(DcmFile dicomFile, ushort group, ushort element, Dictionary<string, string> dictionary) {
         var el = dicomFile[group, element];
         if (el == null || !el.Sequence.Any()) {
             return;
@@ -209,15 +209,15 @@ public class RTAnonymizer {
 
         var transferSyntax = dicomFile.TransferSyntax;
         UpdateSequenceItems(el, transferSyntax, item => {
-            var code = item.Elements[0x08, 0x1155]; //ReferencedSOPInstanceUID
-            if (code == null) {
+            var referenced = item.Elements[0x08, 0x1155]; //ReferencedSOPInstanceUID
+            if (referenced == null) {
                 return;
             }
 
-            var codestr = code.GetString();
+            var uid = referenced.GetString();
 
-            var alterCode = d.GetOrCreate(codestr, _ => DcmHelper.CreateInstanceUid());
-            code.SetString(alterCode);
+            var changedUID = dictionary.GetOrCreate(uid, _ => DcmHelper.CreateInstanceUid());
+            referenced.SetString(changedUID);
         });
     }
 
