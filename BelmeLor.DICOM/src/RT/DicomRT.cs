@@ -118,7 +118,7 @@ public partial class DicomRT
     }
 
     /// <summary>
-    /// Enumerates modalities. Path: Modality, Plan, Structure, Dose, Image.
+    /// Enumerates the file lists of each kind: Modality, Plan, Structure, Dose, Image.
     /// </summary>
     private IEnumerable<List<DcmFile>> EnumFileLists()
     {
