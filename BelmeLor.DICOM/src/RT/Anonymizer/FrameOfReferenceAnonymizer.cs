@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BelmeLor.DICOM.Data;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 
@@ -17,10 +18,10 @@ public class FrameOfReferenceAnonymizer : IRTAnonymizer {
     public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
         return RTAnonymizer.Execute(m_RTSource?.EnumAllFiles(), E => {
             if (!m_RTSource.Modality.Contains(E)) {
-                RTAnonymizer.ChangeSeriesForOfReference(E, uidDictionary);
+                RTAnonymizer.ChangeFrameOfReferenceUID(E, uidDictionary);
             }
             //FrameOfReferenceUID, ReferencedFrameOfReferenceUID, RelatedFrameOfReferenceUID
-            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (0x20, 0x52), (0x3006, 0x24), (0x3006, 0xC2));
+            RTAnonymizer.ChangeReferencedUID(E, uidDictionary, (DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element), (0x3006, 0x24), (0x3006, 0xC2));
             E.Elements.UpdateGroupLength();
         }, uidDictionary, progress);
     }

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BelmeLor.Common;
-using BelmeLor.DICOM;
-using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.RT.Anonymizer;
 
 namespace BelmeLor.DICOM.RT.Anonymizer;
 public class ModalityAnonymizer : IRTAnonymizer {
@@ -14,12 +10,10 @@ public class ModalityAnonymizer : IRTAnonymizer {
     }
 
     public List<RTAnoymizeResult> Run(AnonymizeSetting setting, Dictionary<string, string> uidDictionary, IProgress<RTAnoymizeResult> progress = null) {
-        var results = RTAnonymizer.Execute(m_RTSource?.Modality, E => {
+        return RTAnonymizer.Execute(m_RTSource?.Modality, E => {
             RTAnonymizer.Anonymize(E, setting);
             RTAnonymizer.ChangeUID(E, uidDictionary);
             E.Elements.UpdateGroupLength();
         }, uidDictionary, progress);
-
-        return results;
     }
 }
