@@ -59,7 +59,7 @@ namespace BelmeLor.DICOM.Network.PDU
 		}
 		public byte[] Bytes
 		{
-			get { return A.E(this.Endian, PduFragmentItem.BUFFER_LENGTH_SIZE, this.Id, this.Buffer); }
+			get { return ItemEncoder.Encode(this.Endian, PduFragmentItem.BUFFER_LENGTH_SIZE, this.Id, this.Buffer); }
 		}
 		public DcmStream.eEndian Endian
 		{
