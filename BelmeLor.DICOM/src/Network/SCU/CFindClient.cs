@@ -228,8 +228,8 @@ namespace BelmeLor.DICOM.Network.SCU
 
         private DcmDimse CreateCFindRQDimse(ushort MessageID, uint maxCmdLength, DcmAcceptedPresentationContext pc)
         {
-            DcmCommand cfindRQCommand = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CFindRQ, 
-                DcmUID.CFindSOP, DcmCommand.ePriority.MEDIUM, true);
+            DcmCommand cfindRQCommand = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CFindRq, 
+                DcmUID.CFindSOP, DcmCommand.ePriority.Medium, true);
             cfindRQCommand.WriteLog("Request Command");
 
             return new DcmDimse(pc.TransferSyntax, maxCmdLength, pc.ID, cfindRQCommand.Bytes, criteria.Bytes);

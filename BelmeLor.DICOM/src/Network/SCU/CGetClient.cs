@@ -202,8 +202,8 @@ namespace BelmeLor.DICOM.Network.SCU
 
         private DcmDimse CreateCFindRQDimse(ushort MessageID, uint maxCmdLength, DcmAcceptedPresentationContext pc)
         {
-            DcmCommand cfindRQCommand = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CGetRQ, 
-                DcmUID.CGetSOP, DcmCommand.ePriority.MEDIUM, true);
+            DcmCommand cfindRQCommand = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CGetRq, 
+                DcmUID.CGetSOP, DcmCommand.ePriority.Medium, true);
             cfindRQCommand.WriteLog("Request Command");
 
             return new DcmDimse(pc.TransferSyntax, maxCmdLength, pc.ID, cfindRQCommand.Bytes, criteria.Bytes);

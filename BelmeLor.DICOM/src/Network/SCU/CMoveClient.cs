@@ -329,8 +329,8 @@ namespace BelmeLor.DICOM.Network.SCU
         private DcmDimse CreateCMoveRQDimse(ushort MessageID, uint maxCmdLength, DcmAcceptedPresentationContext pc)
         {
             this.MessageID = this.GetNewMessageID();
-            DcmCommand cmd = DcmCommand.CreateReqCommnad(pc.TransferSyntax, this.MessageID, DcmCommand.eCommandField.CMoveRQ, 
-                DcmUID.CMoveSOP, DcmCommand.ePriority.MEDIUM, true);
+            DcmCommand cmd = DcmCommand.CreateReqCommnad(pc.TransferSyntax, this.MessageID, DcmCommand.eCommandField.CMoveRq, 
+                DcmUID.CMoveSOP, DcmCommand.ePriority.Medium, true);
             // This is the Move Destination element in the command group. It names the AE that
             // receives the sub-operations.
             cmd.Add(new DataElement(0x0000, 0x0600, DcmTransferSyntax.Default, this.destAE));

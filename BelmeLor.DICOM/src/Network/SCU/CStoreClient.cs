@@ -425,7 +425,7 @@ namespace BelmeLor.DICOM.Network.SCU
             //(0000,1031) Move Originator Message ID(1)(2) US 1
             #endregion
 
-            DcmCommand command = DcmCommand.CreateReqCommnad(message.TransferSyntax, message.MessageID, DcmCommand.eCommandField.CStoreReq, message.AbstractSyntax, DcmCommand.ePriority.Medium, true);
+            DcmCommand command = DcmCommand.CreateReqCommnad(message.TransferSyntax, message.MessageID, DcmCommand.eCommandField.CStoreRq, message.AbstractSyntax, DcmCommand.ePriority.Medium, true);
             // Affected SOP Instance UID (0000,1000) is added here because it is not set by
             // CreateReqCommnad.
             command.Add(new DataElement(0x0000, 0x1000, message.TransferSyntax, message.SOPInstanceUID.Values));
