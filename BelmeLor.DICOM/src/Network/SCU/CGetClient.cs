@@ -16,7 +16,6 @@ namespace BelmeLor.DICOM.Network.SCU
     public class CGetClient : SCU
     {
         private ICriteria criteria;
-        private string storeFolder;
         private ushort messageID;
         private List<DcmDataset> response = null;
 
@@ -24,7 +23,6 @@ namespace BelmeLor.DICOM.Network.SCU
             : base(server, port, callingAE, calledAE)
         {
             this.criteria = criteria;
-            this.storeFolder = storeFolder;
             // The ID is taken once per client, so every request from this instance carries the
             // same message ID.
             this.MessageID = this.GetNewMessageID();
@@ -72,16 +70,16 @@ namespace BelmeLor.DICOM.Network.SCU
                         {
                             using (MemoryStream ms = new MemoryStream(bytes))
                             {
-                                DcmCommand cgetRQ = DcmCommand.CreateReqCommnad(transferSyntax, ms);
-                                cgetRQ.WriteLog("Recieve Command");
+                                DcmCommand command = DcmCommand.CreateReqCommnad(transferSyntax, ms);
+                                command.WriteLog("Recieve Command");
 
-                                if (cgetRQ.CommandField == DcmCommand.eCommandField.CStoreRq)
+                                if (command.CommandField == DcmCommand.eCommandField.CStoreRq)
                                 {
-                                    storeRQ = cgetRQ;
+                                    storeRQ = command;
                                 }
                                 else
                                 {
-                                    DcmCommand.eState state = DcmCommand.GetStatus(cgetRQ);
+                                    DcmCommand.eState state = DcmCommand.GetStatus(command);
                                     if (state != DcmCommand.eState.Pending)
                                     {
                                         this.Status = state == DcmCommand.eState.Success ? State.Success : (state == DcmCommand.eState.Warning ? State.Warning : State.Fail);
@@ -136,9 +134,9 @@ namespace BelmeLor.DICOM.Network.SCU
                             // archive accepted for the C-GET context.
                             this.criteria.TransferSyntax = acceptedPresentationContext.TransferSyntax;
 
-                            DcmDimse cfindRQ = CreateCFindRQDimse(MessageID, client.Result.MaxPduLength, acceptedPresentationContext);
+                            DcmDimse cgetRQ = CreateCGetRQDimse(MessageID, client.Result.MaxPduLength, acceptedPresentationContext);
 
-                            client.Send(cfindRQ);
+                            client.Send(cgetRQ);
                             // Waits with no timeout until the final C-GET response or an abort.
                             WaitAssociationCompletedEvent.WaitOne();
                         }
@@ -155,7 +153,7 @@ namespace BelmeLor.DICOM.Network.SCU
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 Status = State.Fail;
                 // Every exception is rethrown unchanged after the status is set to Fail.
@@ -200,13 +198,13 @@ namespace BelmeLor.DICOM.Network.SCU
             return result;
         }
 
-        private DcmDimse CreateCFindRQDimse(ushort MessageID, uint maxCmdLength, DcmAcceptedPresentationContext pc)
+        private DcmDimse CreateCGetRQDimse(ushort MessageID, uint maxCmdLength, DcmAcceptedPresentationContext pc)
         {
-            DcmCommand cfindRQCommand = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CGetRq, 
+            DcmCommand cgetRQCommand = DcmCommand.CreateReqCommnad(pc.TransferSyntax, MessageID, DcmCommand.eCommandField.CGetRq, 
                 DcmUID.CGetSOP, DcmCommand.ePriority.Medium, true);
-            cfindRQCommand.WriteLog("Request Command");
+            cgetRQCommand.WriteLog("Request Command");
 
-            return new DcmDimse(pc.TransferSyntax, maxCmdLength, pc.ID, cfindRQCommand.Bytes, criteria.Bytes);
+            return new DcmDimse(pc.TransferSyntax, maxCmdLength, pc.ID, cgetRQCommand.Bytes, criteria.Bytes);
         }
     }
 }
