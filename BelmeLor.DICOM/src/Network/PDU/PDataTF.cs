@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.Common;
 
 namespace BelmeLor.DICOM.Network.PDU
 {

@@ -1,5 +1,4 @@
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.IO;
 using System;
 using System.Net.Sockets;
 

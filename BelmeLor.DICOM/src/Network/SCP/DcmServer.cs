@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 
 using BelmeLor.Common.Helper;
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.Network.PDU;
 using BelmeLor.DICOM.Network.Setting;
 using BelmeLor.DICOM.RT;

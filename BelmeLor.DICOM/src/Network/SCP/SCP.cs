@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 
-using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.Network.PDU;
 
 namespace BelmeLor.DICOM.Network.SCP

@@ -5,7 +5,6 @@ using System.Threading;
 using System.IO;
 
 using BelmeLor.DICOM.Data;
-using BelmeLor.DICOM.Network;
 using BelmeLor.DICOM.Network.SCU.Criteria;
 using BelmeLor.DICOM.Network.PDU;
 using BelmeLor.DICOM.Common;

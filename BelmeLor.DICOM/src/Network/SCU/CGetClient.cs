@@ -6,7 +6,6 @@ using System.IO;
 using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.Network.SCU.Criteria;
 using BelmeLor.DICOM.Network.PDU;
-using BelmeLor.DICOM.Common;
 
 namespace BelmeLor.DICOM.Network.SCU
 {
