@@ -114,14 +114,14 @@ namespace BelmeLor.DICOM.Network.SCU
                                 DcmCommand command = DcmCommand.CreateReqCommnad(transferSyntax, ms);
                                 command.WriteLog("Recieve Command");
                                 // if pending continue
-                                DcmCommand.eState RequestStatus = DcmCommand.GetStatus(command);
+                                DcmCommand.eState responseStatus = DcmCommand.GetStatus(command);
                                 // Pending statuses come with matches and mean more are on the way.
                                 // Any other status ends the query; only a success status marks the
                                 // run Success, failure and cancel statuses mark it Fail.
-                                if (RequestStatus != DcmCommand.eState.Pending)
+                                if (responseStatus != DcmCommand.eState.Pending)
                                 {
-                                    NetworkLogger.Info("CFIND.SCU Complete: Request status returned " + RequestStatus);
-                                    this.Status = RequestStatus == DcmCommand.eState.Success ? State.Success : State.Fail;
+                                    NetworkLogger.Info("CFIND.SCU Complete: Request status returned " + responseStatus);
+                                    this.Status = responseStatus == DcmCommand.eState.Success ? State.Success : State.Fail;
                                     WaitAssociationCompletedEvent.Set();
                                 }
                             }
@@ -190,7 +190,7 @@ namespace BelmeLor.DICOM.Network.SCU
                     }
                 }
             } 
-            catch (DcmException cse)
+            catch (DcmException)
             {
                 Status = State.Fail;
                 // Library errors are rethrown unchanged. Any other exception is wrapped as a
