@@ -14,11 +14,11 @@ namespace BelmeLor.DICOM.Network.SCU.Criteria
         /// Default values come from the constructor: empty match keys, Environment.MaxResult and
         /// the default transfer syntax.
         /// </summary>
-        private DcmTransferSyntax ivwTransferSyntax;
-        private int ivwMaxResult;
-        private string ivwStudyID;
-        private string ivwStudyInstanceUID;
-        private string ivwSeriesInstanceUID;
+        private DcmTransferSyntax _transferSyntax;
+        private int _maxResult;
+        private string _studyID;
+        private string _studyInstanceUID;
+        private string _seriesInstanceUID;
 
         public SeriesCriteria()
         {
@@ -36,7 +36,7 @@ namespace BelmeLor.DICOM.Network.SCU.Criteria
         /// <summary>
         /// Transfer Syntax
         /// </summary>
-        public DcmTransferSyntax TransferSyntax { get => ivwTransferSyntax; set => ivwTransferSyntax = value; }
+        public DcmTransferSyntax TransferSyntax { get => _transferSyntax; set => _transferSyntax = value; }
 
         /// <summary>
         /// Series Query에 사용되는 Dataset을 Byte배열로 변환하여 반환 합니다.
@@ -52,22 +52,22 @@ namespace BelmeLor.DICOM.Network.SCU.Criteria
         /// <summary>
         /// Max Result
         /// </summary>
-        public int MaxResult { get => ivwMaxResult; set => ivwMaxResult = value; }
+        public int MaxResult { get => _maxResult; set => _maxResult = value; }
 
         /// <summary>
         /// Study ID
         /// </summary>
-        public string StudyID { get => ivwStudyID; set => ivwStudyID = value; }
+        public string StudyID { get => _studyID; set => _studyID = value; }
 
         /// <summary>
         /// Study Instance UID
         /// </summary>
-        public string StudyInstanceUID { get => ivwStudyInstanceUID; set => ivwStudyInstanceUID = value; }
+        public string StudyInstanceUID { get => _studyInstanceUID; set => _studyInstanceUID = value; }
 
         /// <summary>
         /// Series Instance UID
         /// </summary>
-        public string SeriesInstanceUID { get => ivwSeriesInstanceUID; set => ivwSeriesInstanceUID = value; }
+        public string SeriesInstanceUID { get => _seriesInstanceUID; set => _seriesInstanceUID = value; }
         #endregion
 
         /// <summary>
