@@ -508,13 +508,13 @@ namespace BelmeLor.DICOM.Network.SCU
 
             private byte precID;
             private ushort messageid;
-            private string file;
+            private string path;
             private State status;
             private ushort rspStatus;
             private string errorString;
 
             private DataElement sopInstanceUID;
-            private FileMetaInfo ftsFileMetaInfomation;
+            private FileMetaInfo fileMetaInfo;
             private DcmFile dcmFile;
 
             private DcmUID abstractSyntax;
@@ -585,8 +585,8 @@ namespace BelmeLor.DICOM.Network.SCU
 
             public string Path
             {
-                get { return file; }
-                private set { file = value; }
+                get { return path; }
+                private set { path = value; }
             }
 
             public State Status
@@ -615,7 +615,7 @@ namespace BelmeLor.DICOM.Network.SCU
             public DcmTransferSyntax TransferSyntax
             {
                 // Throws until Load has set the file meta information.
-                get { return ftsFileMetaInfomation.TransferSyntax; }
+                get { return fileMetaInfo.TransferSyntax; }
             }
 
             public string ErrorString
@@ -635,7 +635,7 @@ namespace BelmeLor.DICOM.Network.SCU
                 {
                     if (dcmFile == null)
                     {
-                        this.ftsFileMetaInfomation = new FileMetaInfo(Path);
+                        this.fileMetaInfo = new FileMetaInfo(Path);
                         DataElement element = null;
                         element = DcmFile.GetElement(Path, 0x0008, 0x0018);
                         if (element == null)
@@ -652,7 +652,7 @@ namespace BelmeLor.DICOM.Network.SCU
                     }
                     else
                     {
-                        this.ftsFileMetaInfomation = dcmFile.FileMetaInfomation;
+                        this.fileMetaInfo = dcmFile.FileMetaInfomation;
                         SOPInstanceUID = dcmFile[0x0008, 0x0018];
                         if (this.SOPInstanceUID == null)
                             throw new DcmException(ErrorCode.ElementNotContain, "Not Contain SOPInstanceUID");
