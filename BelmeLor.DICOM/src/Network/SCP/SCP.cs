@@ -63,13 +63,13 @@ namespace BelmeLor.DICOM.Network.SCP
             {
                 PDataTF pdu = new PDataTF(new PdvItem(dimse.TransferSyntax!, dimse.PrecID, fragment));
 
-                this.WirteAndRead(pdu);
+                this.WritePdu(pdu);
             }
 
             return true;
         }
 
-        private void WirteAndRead(IPDU pdu)
+        private void WritePdu(IPDU pdu)
         {
             byte[]? buffer = pdu.Bytes;
 
