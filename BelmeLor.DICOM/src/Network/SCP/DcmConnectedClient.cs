@@ -39,7 +39,7 @@ namespace BelmeLor.DICOM.Network.SCP
             this._ClientCloseAction = clientAction;
 
         }
-        public int ThreadID
+        public int TaskID
         {
             get
             {
@@ -116,7 +116,7 @@ namespace BelmeLor.DICOM.Network.SCP
         {
             this.SetStatus(DcmStatus.STA_AWAITING_RCV_ASS_RQ);
 
-            // The task is stored before it starts, so Run can always read ThreadID.
+            // The task is stored before it starts, so Run can always read TaskID.
             this._Task = new Task(this.Run);
             this._Task.Start();
         }
@@ -235,7 +235,7 @@ namespace BelmeLor.DICOM.Network.SCP
                 throw new DcmAssociationException(ErrorCode.ReasonNotSpecified, AAbort.eSource.ServiceProvider, AAbort.eReason.ReasonNotSpecified);
             }
         }
-        private SCP? MatchSCP(int threadId, string? callingAE, byte precID, uint scuMaxPduLen, DcmTransferSyntax ts, byte[] buffer)
+        private SCP? MatchSCP(int taskId, string? callingAE, byte precID, uint scuMaxPduLen, DcmTransferSyntax ts, byte[] buffer)
         {
             SCP? scp = null;
             DcmCommand? command = null;
@@ -358,11 +358,11 @@ namespace BelmeLor.DICOM.Network.SCP
                                 {
                                     if (fragment.IsCommnad)
                                     {
-                                        this._SCP = this.MatchSCP(this.ThreadID, this._CallingAE, item.PreConID, this._CallingUserInfo!.MaximumPduLength, item.TransferSyntax!, d.Toarray());
+                                        this._SCP = this.MatchSCP(this.TaskID, this._CallingAE, item.PreConID, this._CallingUserInfo!.MaximumPduLength, item.TransferSyntax!, d.Toarray());
                                     }
                                     else
                                     {
-                                        this._SCP!.OnReceiveDataObject(this.ThreadID, d.Toarray());
+                                        this._SCP!.OnReceiveDataObject(this.TaskID, d.Toarray());
                                     }
                                 }
                             }

@@ -251,7 +251,7 @@ namespace BelmeLor.DICOM.Network.SCP
                         // A client that already closed was removed before it could be added.
                         if (client.Status.Status != DcmStatus.STA_IDLE.Status)
                         {
-                            this._TcpClients[client.ThreadID] = client;
+                            this._TcpClients[client.TaskID] = client;
                         }
                     }
                 }
@@ -284,7 +284,7 @@ namespace BelmeLor.DICOM.Network.SCP
         {
             lock (this._TcpClients)
             {
-                this._TcpClients.Remove(client.ThreadID);
+                this._TcpClients.Remove(client.TaskID);
             }
 
             client.Terminate();
@@ -307,7 +307,7 @@ namespace BelmeLor.DICOM.Network.SCP
                 {
                     try
                     {
-                        await item.Invoke(client.ThreadID, pdu);
+                        await item.Invoke(client.TaskID, pdu);
                     }
                     catch (Exception ex)
                     {
