@@ -343,26 +343,26 @@ namespace BelmeLor.DICOM.Network.SCP
                             foreach (var item in items.Value)
                             {
                                 PdvFragment fragment = item.Fragment;
-                                FragmentBuffer d = null!;
+                                FragmentBuffer fragmentBuffer = null!;
                                 if (fragment.IsCommnad)
                                 {
-                                    d = _CommandFragmentDic.Update(item);
+                                    fragmentBuffer = _CommandFragmentDic.Update(item);
                                 }
                                 else
                                 {
-                                    d = _DSFragmentDic.Update(item);
+                                    fragmentBuffer = _DSFragmentDic.Update(item);
                                 }
 
 
-                                if (d.IsEnd() == true)
+                                if (fragmentBuffer.IsEnd() == true)
                                 {
                                     if (fragment.IsCommnad)
                                     {
-                                        this._SCP = this.MatchSCP(this.TaskID, this._CallingAE, item.PreConID, this._CallingUserInfo!.MaximumPduLength, item.TransferSyntax!, d.Toarray());
+                                        this._SCP = this.MatchSCP(this.TaskID, this._CallingAE, item.PreConID, this._CallingUserInfo!.MaximumPduLength, item.TransferSyntax!, fragmentBuffer.Toarray());
                                     }
                                     else
                                     {
-                                        this._SCP!.OnReceiveDataObject(this.TaskID, d.Toarray());
+                                        this._SCP!.OnReceiveDataObject(this.TaskID, fragmentBuffer.Toarray());
                                     }
                                 }
                             }
