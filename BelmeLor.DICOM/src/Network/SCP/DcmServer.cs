@@ -24,8 +24,6 @@ namespace BelmeLor.DICOM.Network.SCP
 
         public delegate void ServerStatusChangeHandler(ServerState state);
 
-        readonly DicomRTSetting? _DicomRTSetting;
-
         ServerState _Status;
         public ServerStatusChangeHandler? ServerStatusChangeHandle;
         private CStoreFilerReceiver? _CStoreFileReceiver;
@@ -38,8 +36,6 @@ namespace BelmeLor.DICOM.Network.SCP
 
         public DcmServer(ServerSetting setting, DicomRTSetting rtSetting)
         {
-            this._DicomRTSetting = rtSetting;
-
             this._setting = setting;
             this.SetStatus(ServerState.Stop);
         }
