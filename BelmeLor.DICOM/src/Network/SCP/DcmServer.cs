@@ -32,7 +32,7 @@ namespace BelmeLor.DICOM.Network.SCP
         private TcpListener? _TcpListener;
         private Task? _ListenTask;
         private readonly ServerSetting _setting;
-        private readonly Dictionary<int, DcmConnectedClient> _TcpClients = new Dictionary<int, DcmConnectedClient>();
+        private readonly Dictionary<int, DcmConnectedClient> _Clients = new Dictionary<int, DcmConnectedClient>();
 
         public DcmServer(ServerSetting setting, DicomRTSetting rtSetting)
         {
@@ -83,9 +83,9 @@ namespace BelmeLor.DICOM.Network.SCP
                     return true;
                 }
 
-                lock (this._TcpClients)
+                lock (this._Clients)
                 {
-                    if (this._TcpClients.Any() == false)
+                    if (this._Clients.Any() == false)
                     {
                         return true;
                     }
@@ -141,13 +141,13 @@ namespace BelmeLor.DICOM.Network.SCP
         {
             lock (this)
             {
-                var server = this._TcpListener;
+                var listener = this._TcpListener;
 
-                if (server != null)
+                if (listener != null)
                 {
                     NetworkLogger.Info(T.E("0x9400008D"));
 
-                    server.Stop();
+                    listener.Stop();
                     this._TcpListener = null;
 
                     if (this._ListenTask != null)
@@ -161,9 +161,9 @@ namespace BelmeLor.DICOM.Network.SCP
 
 
                 List<KeyValuePair<int, DcmConnectedClient>> clients;
-                lock (this._TcpClients)
+                lock (this._Clients)
                 {
-                    clients = this._TcpClients.ToList();
+                    clients = this._Clients.ToList();
                 }
 
                 foreach (var item in clients)
@@ -203,7 +203,7 @@ namespace BelmeLor.DICOM.Network.SCP
 
             string? callingAE = req.CallingAE?.Trim();
 
-            if (Compare(this._setting, callingAE) == false)
+            if (IsAcceptableScu(this._setting, callingAE) == false)
             {
                 NetworkLogger.Info(T.E("0x94000090") + req.CallingAE);
 
@@ -218,7 +218,7 @@ namespace BelmeLor.DICOM.Network.SCP
             return new AAssociateAC(req.CalledAE!, req.CallingAE, req, req.UserInformation);
         }
 
-        private static bool Compare(ServerSetting setting, string? callingAE)
+        private static bool IsAcceptableScu(ServerSetting setting, string? callingAE)
         {
             if (setting.AcceptableScuTitles == null)
             {
@@ -242,12 +242,12 @@ namespace BelmeLor.DICOM.Network.SCP
                 {
                     DcmConnectedClient client = DcmConnectedClient.GetInstance(this, this._TcpListener!.AcceptTcpClient(), this.RemoveClosedClient);
 
-                    lock (this._TcpClients)
+                    lock (this._Clients)
                     {
                         // A client that already closed was removed before it could be added.
                         if (client.Status.Status != DcmStatus.STA_IDLE.Status)
                         {
-                            this._TcpClients[client.TaskID] = client;
+                            this._Clients[client.TaskID] = client;
                         }
                     }
                 }
@@ -278,9 +278,9 @@ namespace BelmeLor.DICOM.Network.SCP
         /// <param name="client"></param>
         private void RemoveClosedClient(DcmConnectedClient client)
         {
-            lock (this._TcpClients)
+            lock (this._Clients)
             {
-                this._TcpClients.Remove(client.TaskID);
+                this._Clients.Remove(client.TaskID);
             }
 
             client.Terminate();
