@@ -320,13 +320,13 @@ namespace BelmeLor.DICOM.Network
 							assembler = Assembler.GetOrAdd(_dataAssemblerTable, item);
 						}
 
-						PdvFragment.HeaderControlTyte tte = fragment.IsCommnad ? PdvFragment.HeaderControlTyte.Cmd : PdvFragment.HeaderControlTyte.Data;
+						PdvFragment.HeaderControlTyte controlType = fragment.IsCommnad ? PdvFragment.HeaderControlTyte.Cmd : PdvFragment.HeaderControlTyte.Data;
 
 						// Assemble returns true only when the last fragment of a message arrives;
 						// only then are the bytes handed to the handler.
 						if (assembler.Assemble())
 						{
-                            DimeseRcvHandle?.Invoke(tte, item.PreConID, assembler.GetBuffer());
+                            DimeseRcvHandle?.Invoke(controlType, item.PreConID, assembler.GetBuffer());
 						}
 					}
 				}
