@@ -24,10 +24,10 @@ namespace BelmeLor.DICOM.Network.PDU
 			presentationContexts = new DcmPresentationContexts();
 			UserInformation = new UserInformationItem();
 
-			DcmTransferSyntax s0 = DcmTransferSyntax.GetInstance(DcmUID.ImplicitVRLittleEndian.UID);
+			DcmTransferSyntax ts = DcmTransferSyntax.GetInstance(DcmUID.ImplicitVRLittleEndian.UID);
 			
 			DcmPresentationContext context = new DcmPresentationContext(DcmUID.VerificationSOPClass);
-			context.TransferSyntaxs.Add(s0);
+			context.TransferSyntaxs.Add(ts);
 			this.Add(context);
 		}
 
