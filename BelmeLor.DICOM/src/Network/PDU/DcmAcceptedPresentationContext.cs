@@ -41,9 +41,7 @@ namespace BelmeLor.DICOM.Network.PDU
 				this.SetReason((eReason)input.ReadByte());
 				Common.SkipBytes(input, 1);
 
-				DcmPresentationContext o;
-				o = (contexts[this.ID] as DcmPresentationContext);
-				this.AbstractSyntax = o.AbstractSyntax;
+				this.AbstractSyntax = (contexts[this.ID] as DcmPresentationContext).AbstractSyntax;
 
 				if (input.Position != input.Length)
 				{
