@@ -23,11 +23,11 @@ namespace BelmeLor.DICOM.Network.PDU
 			this.pdvItems.Add(item.PreConID, items);
 		}
 
-		public PDataTF(System.IO.Stream input, DcmAssociateResult context)
+		public PDataTF(System.IO.Stream input, DcmAssociateResult association)
 		{
 			while (input.Position != input.Length)
 			{
-				this.AddPdv(new PdvItem(input, context));
+				this.AddPdv(new PdvItem(input, association));
 			}
 		}
 

@@ -51,8 +51,8 @@ namespace BelmeLor.DICOM.Network.PDU
         /// create as response.
         /// </summary>
         /// <param name="input"></param>
-        /// <param name="context"></param>
-        public PdvItem(Stream input, DcmAssociateResult context)
+        /// <param name="association"></param>
+        public PdvItem(Stream input, DcmAssociateResult association)
         {
             // The length includes the one context id byte, so zero is rejected before the
             // decrement. Without that check it would wrap.
@@ -64,7 +64,7 @@ namespace BelmeLor.DICOM.Network.PDU
             length--;
             // The transfer syntax is not on the wire. It is looked up from the association by the
             // context id just read.
-            this.SetTransferSyntax(context.GeTransferSyntax(PreConID));
+            this.SetTransferSyntax(association.GeTransferSyntax(PreConID));
 
             this._fragment = new PdvFragment(input, length);
         }
