@@ -344,7 +344,7 @@ namespace BelmeLor.DICOM.Network
 			}
 			set
 			{
-				var de = new DataElement((ushort)DcmDictionary.CmdGroup, 0x0100, this.TransferSyntax, (ushort)value);
+				var de = new DataElement(DcmDictionary.CmdGroup, 0x0100, this.TransferSyntax, (ushort)value);
 				_dataset.Insert(de);
 			}
 		}
@@ -369,7 +369,7 @@ namespace BelmeLor.DICOM.Network
 					throw new DcmVRException(ErrorCode.InvalidData, "Input value[" + value + "] is not UID ");
 				}
 
-				var de = new DataElement((ushort)DcmDictionary.CmdGroup, 0x1000, this.TransferSyntax, value);
+				var de = new DataElement(DcmDictionary.CmdGroup, 0x1000, this.TransferSyntax, value);
 				_dataset.Insert(de);
 			}
 		}
@@ -392,7 +392,7 @@ namespace BelmeLor.DICOM.Network
 					throw new DcmVRException(ErrorCode.InvalidData, "InvalidData[" + value + "] is not UID ");
 				}
 
-				var de = new DataElement((ushort)DcmDictionary.CmdGroup, 0x0002, this.TransferSyntax, value);
+				var de = new DataElement(DcmDictionary.CmdGroup, 0x0002, this.TransferSyntax, value);
 				_dataset.Insert(de);
 			}
 		}
@@ -411,7 +411,7 @@ namespace BelmeLor.DICOM.Network
 
 			set
 			{
-				var de = new DataElement((ushort)0x0000, 0x0800, this.TransferSyntax, value);
+				var de = new DataElement(0x0000, 0x0800, this.TransferSyntax, value);
 				_dataset.Insert(de);
 			}
 		}
@@ -430,7 +430,7 @@ namespace BelmeLor.DICOM.Network
 
 			set
 			{
-				var de = new DataElement((ushort)0x0000, 0x0700, this.TransferSyntax, (ushort)value);
+				var de = new DataElement(0x0000, 0x0700, this.TransferSyntax, (ushort)value);
 				_dataset.Insert(de);
 			}
 		}
@@ -543,7 +543,7 @@ namespace BelmeLor.DICOM.Network
 
 		void SetCommadGroupLength(uint length)
 		{
-			_dataset.Insert(new DataElement((ushort)DcmDictionary.CmdGroup, 0x0000, this.TransferSyntax, length));
+			_dataset.Insert(new DataElement(DcmDictionary.CmdGroup, 0x0000, this.TransferSyntax, length));
 		}
 		#endregion
 	}
