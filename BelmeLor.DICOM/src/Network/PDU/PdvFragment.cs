@@ -43,7 +43,7 @@ namespace BelmeLor.DICOM.Network.PDU
         {
             get
             {
-                byte b = 0x01;
+                byte b = (byte)HeaderControlTyte.Cmd;
 
                 return (Header & b) == b;
             }
@@ -56,7 +56,7 @@ namespace BelmeLor.DICOM.Network.PDU
         {
             get
             {
-                byte b = 0x02;
+                byte b = (byte)HeaderControlSeq.Last;
 
                 return (Header & b) == b;
             }
