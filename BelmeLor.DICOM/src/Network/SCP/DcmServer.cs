@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 
 using BelmeLor.Common.Helper;
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.Network.PDU;
 using BelmeLor.DICOM.Network.Setting;
 using BelmeLor.DICOM.RT;
@@ -25,8 +24,6 @@ namespace BelmeLor.DICOM.Network.SCP
 
         public delegate void ServerStatusChangeHandler(ServerState state);
 
-        readonly DicomRTSetting? _DicomRTSetting;
-
         ServerState _Status;
         public ServerStatusChangeHandler? ServerStatusChangeHandle;
         private CStoreFilerReceiver? _CStoreFileReceiver;
@@ -35,12 +32,10 @@ namespace BelmeLor.DICOM.Network.SCP
         private TcpListener? _TcpListener;
         private Task? _ListenTask;
         private readonly ServerSetting _setting;
-        private readonly Dictionary<int, DcmConnectedClient> _TcpClients = new Dictionary<int, DcmConnectedClient>();
+        private readonly Dictionary<int, DcmConnectedClient> _Clients = new Dictionary<int, DcmConnectedClient>();
 
         public DcmServer(ServerSetting setting, DicomRTSetting rtSetting)
         {
-            this._DicomRTSetting = rtSetting;
-
             this._setting = setting;
             this.SetStatus(ServerState.Stop);
         }
@@ -88,9 +83,9 @@ namespace BelmeLor.DICOM.Network.SCP
                     return true;
                 }
 
-                lock (this._TcpClients)
+                lock (this._Clients)
                 {
-                    if (this._TcpClients.Any() == false)
+                    if (this._Clients.Any() == false)
                     {
                         return true;
                     }
@@ -146,13 +141,13 @@ namespace BelmeLor.DICOM.Network.SCP
         {
             lock (this)
             {
-                var server = this._TcpListener;
+                var listener = this._TcpListener;
 
-                if (server != null)
+                if (listener != null)
                 {
                     NetworkLogger.Info(T.E("0x9400008D"));
 
-                    server.Stop();
+                    listener.Stop();
                     this._TcpListener = null;
 
                     if (this._ListenTask != null)
@@ -166,9 +161,9 @@ namespace BelmeLor.DICOM.Network.SCP
 
 
                 List<KeyValuePair<int, DcmConnectedClient>> clients;
-                lock (this._TcpClients)
+                lock (this._Clients)
                 {
-                    clients = this._TcpClients.ToList();
+                    clients = this._Clients.ToList();
                 }
 
                 foreach (var item in clients)
@@ -208,7 +203,7 @@ namespace BelmeLor.DICOM.Network.SCP
 
             string? callingAE = req.CallingAE?.Trim();
 
-            if (Compare(this._setting, callingAE) == false)
+            if (IsAcceptableScu(this._setting, callingAE) == false)
             {
                 NetworkLogger.Info(T.E("0x94000090") + req.CallingAE);
 
@@ -223,7 +218,7 @@ namespace BelmeLor.DICOM.Network.SCP
             return new AAssociateAC(req.CalledAE!, req.CallingAE, req, req.UserInformation);
         }
 
-        private static bool Compare(ServerSetting setting, string? callingAE)
+        private static bool IsAcceptableScu(ServerSetting setting, string? callingAE)
         {
             if (setting.AcceptableScuTitles == null)
             {
@@ -247,12 +242,12 @@ namespace BelmeLor.DICOM.Network.SCP
                 {
                     DcmConnectedClient client = DcmConnectedClient.GetInstance(this, this._TcpListener!.AcceptTcpClient(), this.RemoveClosedClient);
 
-                    lock (this._TcpClients)
+                    lock (this._Clients)
                     {
                         // A client that already closed was removed before it could be added.
                         if (client.Status.Status != DcmStatus.STA_IDLE.Status)
                         {
-                            this._TcpClients[client.ThreadID] = client;
+                            this._Clients[client.TaskID] = client;
                         }
                     }
                 }
@@ -283,9 +278,9 @@ namespace BelmeLor.DICOM.Network.SCP
         /// <param name="client"></param>
         private void RemoveClosedClient(DcmConnectedClient client)
         {
-            lock (this._TcpClients)
+            lock (this._Clients)
             {
-                this._TcpClients.Remove(client.ThreadID);
+                this._Clients.Remove(client.TaskID);
             }
 
             client.Terminate();
@@ -308,7 +303,7 @@ namespace BelmeLor.DICOM.Network.SCP
                 {
                     try
                     {
-                        await item.Invoke(client.ThreadID, pdu);
+                        await item.Invoke(client.TaskID, pdu);
                     }
                     catch (Exception ex)
                     {

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 
 namespace BelmeLor.DICOM.Network.SCU
@@ -425,7 +424,7 @@ namespace BelmeLor.DICOM.Network.SCU
             //(0000,1031) Move Originator Message ID(1)(2) US 1
             #endregion
 
-            DcmCommand command = DcmCommand.CreateReqCommnad(message.TransferSyntax, message.MessageID, DcmCommand.eCommandField.CStoreReq, message.AbstractSyntax, DcmCommand.ePriority.Medium, true);
+            DcmCommand command = DcmCommand.CreateReqCommnad(message.TransferSyntax, message.MessageID, DcmCommand.eCommandField.CStoreRq, message.AbstractSyntax, DcmCommand.ePriority.Medium, true);
             // Affected SOP Instance UID (0000,1000) is added here because it is not set by
             // CreateReqCommnad.
             command.Add(new DataElement(0x0000, 0x1000, message.TransferSyntax, message.SOPInstanceUID.Values));
@@ -509,13 +508,13 @@ namespace BelmeLor.DICOM.Network.SCU
 
             private byte precID;
             private ushort messageid;
-            private string file;
+            private string path;
             private State status;
             private ushort rspStatus;
             private string errorString;
 
             private DataElement sopInstanceUID;
-            private FileMetaInfo ftsFileMetaInfomation;
+            private FileMetaInfo fileMetaInfo;
             private DcmFile dcmFile;
 
             private DcmUID abstractSyntax;
@@ -586,8 +585,8 @@ namespace BelmeLor.DICOM.Network.SCU
 
             public string Path
             {
-                get { return file; }
-                private set { file = value; }
+                get { return path; }
+                private set { path = value; }
             }
 
             public State Status
@@ -616,7 +615,7 @@ namespace BelmeLor.DICOM.Network.SCU
             public DcmTransferSyntax TransferSyntax
             {
                 // Throws until Load has set the file meta information.
-                get { return ftsFileMetaInfomation.TransferSyntax; }
+                get { return fileMetaInfo.TransferSyntax; }
             }
 
             public string ErrorString
@@ -636,7 +635,7 @@ namespace BelmeLor.DICOM.Network.SCU
                 {
                     if (dcmFile == null)
                     {
-                        this.ftsFileMetaInfomation = new FileMetaInfo(Path);
+                        this.fileMetaInfo = new FileMetaInfo(Path);
                         DataElement element = null;
                         element = DcmFile.GetElement(Path, 0x0008, 0x0018);
                         if (element == null)
@@ -653,7 +652,7 @@ namespace BelmeLor.DICOM.Network.SCU
                     }
                     else
                     {
-                        this.ftsFileMetaInfomation = dcmFile.FileMetaInfomation;
+                        this.fileMetaInfo = dcmFile.FileMetaInfomation;
                         SOPInstanceUID = dcmFile[0x0008, 0x0018];
                         if (this.SOPInstanceUID == null)
                             throw new DcmException(ErrorCode.ElementNotContain, "Not Contain SOPInstanceUID");
