@@ -3,7 +3,6 @@ namespace BelmeLor.DICOM.Data
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using System.Diagnostics.CodeAnalysis;
     using System.Linq;
 
     using BelmeLor.DICOM.Common;

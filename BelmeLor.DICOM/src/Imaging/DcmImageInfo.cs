@@ -1,12 +1,9 @@
 using System;
-using System.Linq;
 using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.Media;
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Imaging.Pipeline;
 using BelmeLor.DICOM.Imaging.Palette;
-using System.Dynamic;
 
 namespace BelmeLor.DICOM.Imaging
 {

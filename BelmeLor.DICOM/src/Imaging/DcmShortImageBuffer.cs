@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Imaging;
 
 
 namespace BelmeLor.DICOM.Imaging

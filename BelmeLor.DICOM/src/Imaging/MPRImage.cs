@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using BelmeLor.DICOM.Common;
 using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.Imaging;
 using BelmeLor.DICOM.Imaging.Pipeline;
 
 

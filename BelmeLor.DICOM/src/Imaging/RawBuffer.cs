@@ -1,7 +1,3 @@
-using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.IO;
-
-
 namespace BelmeLor.DICOM.Imaging
 {
 	/// <summary>

@@ -1,6 +1,3 @@
-using System;
-
-
 namespace BelmeLor.DICOM.Imaging.LUT
 {
 	/// <summary>

@@ -1,9 +1,5 @@
 using System;
 
-using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.IO;
-using BelmeLor.DICOM.Imaging;
-
 
 namespace BelmeLor.DICOM.Imaging.LUT
 {

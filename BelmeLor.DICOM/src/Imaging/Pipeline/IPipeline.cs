@@ -1,8 +1,5 @@
 namespace BelmeLor.DICOM.Imaging.Pipeline
 {
-    using BelmeLor.DICOM.Imaging.LUT;
-    using BelmeLor.DICOM.Imaging.Palette;
-
     /// <summary>
     /// Turns a stored sample into an 8-bit display value, one call per sample.
     /// </summary>
