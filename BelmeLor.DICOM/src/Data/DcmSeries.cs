@@ -553,9 +553,9 @@ namespace BelmeLor.DICOM.Data
             // 2000 - 1000 = 1000.
             if (infos.WL == 0 || infos.WW == 0)
             {
-                var i = DcmImage.GetInstance(file);
+                var image = DcmImage.GetInstance(file);
                 // This is lazy, so each Max and Min call below runs over the whole buffer again.
-                var doubles = i.RawBuffer.ToDouble().Select(o => o * i.ImageInfo.RescaleSlope + i.ImageInfo.RescaleIntercept);
+                var doubles = image.RawBuffer.ToDouble().Select(o => o * image.ImageInfo.RescaleSlope + image.ImageInfo.RescaleIntercept);
                 var max = 0.0;
                 if (doubles.Max() > max)
                     max = doubles.Max();

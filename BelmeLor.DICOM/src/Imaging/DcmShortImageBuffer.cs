@@ -88,20 +88,20 @@ namespace BelmeLor.DICOM.Imaging
 
           for (index = 0; index < l; index++)
           {
-            short cors1 = 0;
+            short value = 0;
 
             if (info.SwapBytes)
             {
               // SwapBytes takes the first byte as high, otherwise the first byte is low
               // (little-endian), e.g. 0x34 0x12 reads as 0x1234 without swap.
-              cors1 = (short)(((decodeBytes[2 * index + 0] & 0xFF) << 8) | ((decodeBytes[2 * index + 1] & 0xFF) << 0));
+              value = (short)(((decodeBytes[2 * index + 0] & 0xFF) << 8) | ((decodeBytes[2 * index + 1] & 0xFF) << 0));
             }
             else
             {
-              cors1 = (short)(((decodeBytes[2 * index + 1] & 0xFF) << 8) | ((decodeBytes[2 * index + 0] & 0xFF) << 0));
+              value = (short)(((decodeBytes[2 * index + 1] & 0xFF) << 8) | ((decodeBytes[2 * index + 0] & 0xFF) << 0));
             }
 
-            buffer[index] = cors1;
+            buffer[index] = value;
           }
           break;
 

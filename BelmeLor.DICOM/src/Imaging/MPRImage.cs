@@ -18,7 +18,7 @@ namespace BelmeLor.DICOM.Imaging
     // DICOMファイル読み込み領域
     private List<IDcmImageBuffer> _images;
 
-    private DcmImageInfo _image;
+    private DcmImageInfo _seriesInfo;
     private DcmImageInfo _info;
 
     /// <summary>
@@ -30,7 +30,7 @@ namespace BelmeLor.DICOM.Imaging
     {
       PlaneType = type;
       Series = series;
-      _image = series.ImageInfo;
+      _seriesInfo = series.ImageInfo;
 
       // The branches pair the series' acquired plane with the requested plane; each one sets how
       // many slices exist and the display size in pixels.
@@ -139,9 +139,9 @@ namespace BelmeLor.DICOM.Imaging
 
           // The stack depth goes along the width here because the slices run horizontally in this
           // plane.
-          double height = series.SliceSpacing / series.PixelSpacingH * (Series.ImageCount - 1);
+          double width = series.SliceSpacing / series.PixelSpacingH * (Series.ImageCount - 1);
           Height = PixelHeight;
-          Width = (int)height;
+          Width = (int)width;
           SliceCount = series.Width;
         }
         else if (PlaneType == DcmFile.PlaneType.Axial)
@@ -231,7 +231,7 @@ namespace BelmeLor.DICOM.Imaging
       {
         // Rows are padded to a multiple of 4 bytes, e.g. width 10 with 3 samples gives 30 rounded
         // to 32.
-        return ((Width * _image.SamplesPerPixel + 3) / 4) * 4;
+        return ((Width * _seriesInfo.SamplesPerPixel + 3) / 4) * 4;
       }
     }
     /// <summary>
@@ -304,7 +304,7 @@ namespace BelmeLor.DICOM.Imaging
 
       IPipeline pipe = PipelineFctory.GetInstance(_info, display);
 
-      DcmBitmap bitmap = new DcmBitmap(DcmImage.GetPaddingPixels(buffer.GetPixels(pipe), _info), _image.SamplesPerPixel, Width, Height, PixelWidth, PixelHeight);
+      DcmBitmap bitmap = new DcmBitmap(DcmImage.GetPaddingPixels(buffer.GetPixels(pipe), _info), _seriesInfo.SamplesPerPixel, Width, Height, PixelWidth, PixelHeight);
 
       // Slice location is pos times the slice spacing on the series' own plane, else times the
       // larger pixel spacing.

@@ -14,7 +14,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
     {
       RescaleIntercept = 0.0;
       RescaleSlope = 1.0;
-      _isff = false;
+      _needsConversion = false;
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
       RescaleSlope = slope;
       // The flag records whether any transform applies, so Convert can pass values through
       // untouched for slope 1 and intercept 0.
-      _isff = RescaleIntercept != 0 || RescaleSlope != 1.0;
+      _needsConversion = RescaleIntercept != 0 || RescaleSlope != 1.0;
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
     {
       RescaleIntercept = lut.RescaleIntercept;
       RescaleSlope = lut.RescaleSlope;
-      _isff = RescaleIntercept != 0 || RescaleSlope != 1.0;
+      _needsConversion = RescaleIntercept != 0 || RescaleSlope != 1.0;
     }
 
     #endregion
@@ -55,7 +55,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
     {
       get { return _rescaleIntercept; }
       // Each setter recomputes the flag so it always matches the current slope and intercept.
-      set { _rescaleIntercept = value; _isff = _rescaleIntercept != 0 || _rescaleSlope != 1.0; }
+      set { _rescaleIntercept = value; _needsConversion = _rescaleIntercept != 0 || _rescaleSlope != 1.0; }
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
     public double RescaleSlope
     {
       get { return _rescaleSlope; }
-      set { _rescaleSlope = value; _isff = _rescaleIntercept != 0 || _rescaleSlope != 1.0; }
+      set { _rescaleSlope = value; _needsConversion = _rescaleIntercept != 0 || _rescaleSlope != 1.0; }
     }
 
     #endregion
@@ -80,7 +80,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
     /// <returns></returns>
     public int Convert(int value)
     {
-      if (!_isff)
+      if (!_needsConversion)
         return value;
 
       // Truncates toward zero, e.g. 1000 * 1.0 - 1024.5 gives -24.
@@ -105,7 +105,7 @@ namespace BelmeLor.DICOM.Imaging.LUT
     /// <summary>
     /// 変換が必要な場合
     /// </summary>
-    private bool _isff = false;
+    private bool _needsConversion = false;
 
     #endregion
 
