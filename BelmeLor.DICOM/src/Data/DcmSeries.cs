@@ -152,7 +152,7 @@ namespace BelmeLor.DICOM.Data
         {
             get
             {
-                return this._firstFrameFile[(ushort)0x0020, (ushort)0x0037].GetDoubleArray();
+                return this._firstFrameFile[DcmTag.ImageOrientationPatient.Group, DcmTag.ImageOrientationPatient.Element].GetDoubleArray();
             }
         }
 
@@ -618,7 +618,7 @@ namespace BelmeLor.DICOM.Data
                 get
                 {
                     double position = 0.0;
-                    var pos = this[0x0020, 0x0032]; //Origin Position  position[]
+                    var pos = this[DcmTag.ImagePositionPatient.Group, DcmTag.ImagePositionPatient.Element]; //Origin Position  position[]
                     if (pos != null && pos.HasValue)
                     {
                         var positions = pos.GetDoubleArray();

@@ -355,9 +355,9 @@ namespace BelmeLor.DICOM.Imaging
                 // of bytes.
                 Stride = (Width * SamplesPerPixel + 3) / 4 * 4;
                 //设置显示大小
-                if (file.HaveValue(0x0028, 0x0030) != null)//PixelSpacing
+                if (file.HaveValue(DcmTag.PixelSpacing.Group, DcmTag.PixelSpacing.Element) != null)
                 {
-                    DataElement ele = file[0x0028, 0x0030];
+                    DataElement ele = file[DcmTag.PixelSpacing.Group, DcmTag.PixelSpacing.Element];
                     // Stored order is row spacing then column spacing, which is why index 0 is
                     // height and index 1 is width.
                     _pixelspacing = ele.GetDoubleArray();

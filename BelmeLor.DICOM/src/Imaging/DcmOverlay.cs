@@ -34,7 +34,7 @@ namespace BelmeLor.DICOM.Imaging
 
       // The overlay must match the image rows and columns exactly; a differently sized overlay is
       // rejected instead of being scaled or clipped.
-      if (file[0x0028, 0x0010].GetInt() != Rows || file[0x0028, 0x0011].GetInt() != Columns)
+      if (file[DcmTag.Rows.Group, DcmTag.Rows.Element].GetInt() != Rows || file[DcmTag.Columns.Group, DcmTag.Columns.Element].GetInt() != Columns)
         throw new DcmImageException(ErrorCode.UnsupportedImageFormat, "Invalid overlay image");
 
       // Origin is read as two shorts, X first then Y; fewer than two values throws an index
