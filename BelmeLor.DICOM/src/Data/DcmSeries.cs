@@ -508,8 +508,7 @@ namespace BelmeLor.DICOM.Data
         {
             using (DcmMPRImage mprImage = new DcmMPRImage(type, this))
             {
-                var ret = (Width: (double)mprImage.Width, Height: (double)mprImage.Height);
-                return ret;
+                return (mprImage.Width, mprImage.Height);
             }
         }
 

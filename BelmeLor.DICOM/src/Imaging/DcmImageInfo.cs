@@ -468,27 +468,27 @@ namespace BelmeLor.DICOM.Imaging
                         // 16-bit gives -32768 to 32767.
                         if (file[0x0028, 0x0100].GetUShort() == 8)
                         {
-                            minIntensity = (double)0;
-                            maxIntensity = (double)255;
+                            minIntensity = 0;
+                            maxIntensity = 255;
                         }
                         else
                         {
                             if (BitsStored == 8)
                             {
-                                minIntensity = (double)0;
-                                maxIntensity = (double)255;
+                                minIntensity = 0;
+                                maxIntensity = 255;
                             }
                             else
                             {
                                 if (PixelRepresentation == 0x0000)
                                 {
-                                    minIntensity = (double)0;
-                                    maxIntensity = (double)65535;
+                                    minIntensity = 0;
+                                    maxIntensity = 65535;
                                 }
                                 else
                                 {
-                                    minIntensity = (double)(-32768);
-                                    maxIntensity = (double)32767;
+                                    minIntensity = -32768;
+                                    maxIntensity = 32767;
                                 }
                             }
                         }
@@ -499,8 +499,8 @@ namespace BelmeLor.DICOM.Imaging
                         maxIntensity = maxIntensity * RescaleSlope + RescaleIntercept;
                     }
                     // For -1024 to 64511 this gives width 65535 and level 31743.5.
-                    WW = (double)(maxIntensity - minIntensity);
-                    WL = (double)((maxIntensity - minIntensity) / 2 + minIntensity);
+                    WW = maxIntensity - minIntensity;
+                    WL = (maxIntensity - minIntensity) / 2 + minIntensity;
                 }
 
                 Stride = (Width * SamplesPerPixel + 3) / 4 * 4;
@@ -560,7 +560,7 @@ namespace BelmeLor.DICOM.Imaging
         public static double GetPixelSpacing(double w, double h)
         {
             // Smaller value wins, so a zero on either axis makes the whole spacing zero.
-            return (double)Math.Min(w, h);
+            return Math.Min(w, h);
         }
 
         /// <summary>

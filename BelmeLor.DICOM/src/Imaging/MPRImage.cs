@@ -249,7 +249,7 @@ namespace BelmeLor.DICOM.Imaging
     {
       // Divides by SliceCount - 1, the inverse of ToSliceNo, so the last slice maps to 1.0; a
       // single slice maps to 0.0.
-      return Math.Clamp(((double)sliceNo / (double)Math.Max(SliceCount - 1, 1)), 0.0, 1.0);
+      return Math.Clamp((double)sliceNo / Math.Max(SliceCount - 1, 1), 0.0, 1.0);
     }
 
     ~DcmMPRImage()
