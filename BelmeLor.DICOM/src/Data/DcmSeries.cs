@@ -223,21 +223,17 @@ namespace BelmeLor.DICOM.Data
         {
             get
             {
-                try
-                {
-                    // A ThumbnailPosition outside the three known values leaves slice null.
-                    if (this.ImageCount == 0)
-                        throw new DcmException(ErrorCode.InvalidPropertyCall, "以无影像序列尝试获取缩略图");
-                    DcmSlice slice = null;
-                    if (ThumbnailPosition == ThumbnailPos.First)
-                        slice = this.Slices[0];
-                    else if (ThumbnailPosition == ThumbnailPos.Center)
-                        slice = this.Slices[this.ImageCount / 2];
-                    else if (ThumbnailPosition == ThumbnailPos.Last)
-                        slice = this.Slices[this.ImageCount - 1];
-                    return slice.Image.GetBitmap();
-                }
-                catch (Exception) { throw; }
+                // A ThumbnailPosition outside the three known values leaves slice null.
+                if (this.ImageCount == 0)
+                    throw new DcmException(ErrorCode.InvalidPropertyCall, "以无影像序列尝试获取缩略图");
+                DcmSlice slice = null;
+                if (ThumbnailPosition == ThumbnailPos.First)
+                    slice = this.Slices[0];
+                else if (ThumbnailPosition == ThumbnailPos.Center)
+                    slice = this.Slices[this.ImageCount / 2];
+                else if (ThumbnailPosition == ThumbnailPos.Last)
+                    slice = this.Slices[this.ImageCount - 1];
+                return slice.Image.GetBitmap();
             }
 
         }
@@ -411,8 +407,7 @@ namespace BelmeLor.DICOM.Data
 
         public bool IsSameSeries(DcmSeries series)
         {
-            DcmFile file = series.FirstFrameFile;
-            return IsSameSeries(file);
+            return IsSameSeries(series.FirstFrameFile);
         }
 
         /// <summary>

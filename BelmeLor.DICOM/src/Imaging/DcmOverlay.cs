@@ -75,8 +75,7 @@ namespace BelmeLor.DICOM.Imaging
 
       // BitArray takes bits least significant first within each byte, so pixel 0 is bit 0 of byte
       // 0 and pixel 9 is bit 1 of byte 1.
-      byte[] bufs = file[group, 0x3000].Values;
-      _bits = new BitArray(bufs);
+      _bits = new BitArray(file[group, 0x3000].Values);
     }
 
     #endregion

@@ -30,8 +30,7 @@ namespace BelmeLor.DICOM.Imaging.Palette
                     // The description length is a little-endian byte count of UTF-16 text,
                     // matching what Save writes with BinaryWriter.
                     int count = DcmStream.GetInteger(fs, DcmStream.eEndian.Little);
-                    byte[] temp = DcmStream.GetBytes(fs, count);
-                    this.SetDescription(System.Text.Encoding.Unicode.GetString(temp));
+                    this.SetDescription(System.Text.Encoding.Unicode.GetString(DcmStream.GetBytes(fs, count)));
 
                     // After the header and description exactly 256 RGB triplets must remain, with
                     // no trailing bytes.
@@ -95,8 +94,7 @@ namespace BelmeLor.DICOM.Imaging.Palette
                     // Unicode here is UTF-16 little-endian, so count is twice the number of
                     // characters.
                     byte[] desc = Encoding.Unicode.GetBytes(this.Description);
-                    int count = desc.Length;
-                    writer.Write(count);
+                    writer.Write(desc.Length);
                     writer.Write(desc);
 
                     for (int i = 0; i < 256; ++i)

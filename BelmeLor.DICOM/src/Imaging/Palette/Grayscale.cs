@@ -35,8 +35,7 @@ namespace BelmeLor.DICOM.Imaging.Palette
                     writer.Write(System.Text.Encoding.ASCII.GetBytes(DcmTags.DCM_FILE_ID));
 
                     byte[] desc = System.Text.Encoding.Unicode.GetBytes(this.Description);
-                    int count = desc.Length;
-                    writer.Write(count);
+                    writer.Write(desc.Length);
                     writer.Write(desc);
 
                     for (int i = 0; i < 256; ++i)
