@@ -557,7 +557,7 @@ namespace BelmeLor.DICOM.Imaging
         /// <summary>
         /// 得到图像显示比例
         /// </summary>
-        public static double GetPixelSpacing(double w, double h)
+        public static double GetPixelSpacing(double h, double w)
         {
             // Smaller value wins, so a zero on either axis makes the whole spacing zero.
             return Math.Min(w, h);
