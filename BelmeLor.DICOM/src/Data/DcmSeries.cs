@@ -3,7 +3,6 @@ namespace BelmeLor.DICOM.Data
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using System.Diagnostics.CodeAnalysis;
     using System.Linq;
 
     using BelmeLor.DICOM.Common;
@@ -153,7 +152,7 @@ namespace BelmeLor.DICOM.Data
         {
             get
             {
-                return this._firstFrameFile[(ushort)0x0020, (ushort)0x0037].GetDoubleArray();
+                return this._firstFrameFile[DcmTag.ImageOrientationPatient.Group, DcmTag.ImageOrientationPatient.Element].GetDoubleArray();
             }
         }
 
@@ -224,21 +223,17 @@ namespace BelmeLor.DICOM.Data
         {
             get
             {
-                try
-                {
-                    // A ThumbnailPosition outside the three known values leaves slice null.
-                    if (this.ImageCount == 0)
-                        throw new DcmException(ErrorCode.InvalidPropertyCall, "以无影像序列尝试获取缩略图");
-                    DcmSlice slice = null;
-                    if (ThumbnailPosition == ThumbnailPos.First)
-                        slice = this.Slices[0];
-                    else if (ThumbnailPosition == ThumbnailPos.Center)
-                        slice = this.Slices[this.ImageCount / 2];
-                    else if (ThumbnailPosition == ThumbnailPos.Last)
-                        slice = this.Slices[this.ImageCount - 1];
-                    return slice.Image.GetBitmap();
-                }
-                catch (Exception) { throw; }
+                // A ThumbnailPosition outside the three known values leaves slice null.
+                if (this.ImageCount == 0)
+                    throw new DcmException(ErrorCode.InvalidPropertyCall, "以无影像序列尝试获取缩略图");
+                DcmSlice slice = null;
+                if (ThumbnailPosition == ThumbnailPos.First)
+                    slice = this.Slices[0];
+                else if (ThumbnailPosition == ThumbnailPos.Center)
+                    slice = this.Slices[this.ImageCount / 2];
+                else if (ThumbnailPosition == ThumbnailPos.Last)
+                    slice = this.Slices[this.ImageCount - 1];
+                return slice.Image.GetBitmap();
             }
 
         }
@@ -412,8 +407,7 @@ namespace BelmeLor.DICOM.Data
 
         public bool IsSameSeries(DcmSeries series)
         {
-            DcmFile file = series.FirstFrameFile;
-            return IsSameSeries(file);
+            return IsSameSeries(series.FirstFrameFile);
         }
 
         /// <summary>
@@ -509,8 +503,7 @@ namespace BelmeLor.DICOM.Data
         {
             using (DcmMPRImage mprImage = new DcmMPRImage(type, this))
             {
-                var ret = (Width: (double)mprImage.Width, Height: (double)mprImage.Height);
-                return ret;
+                return (mprImage.Width, mprImage.Height);
             }
         }
 
@@ -554,9 +547,9 @@ namespace BelmeLor.DICOM.Data
             // 2000 - 1000 = 1000.
             if (infos.WL == 0 || infos.WW == 0)
             {
-                var i = DcmImage.GetInstance(file);
+                var image = DcmImage.GetInstance(file);
                 // This is lazy, so each Max and Min call below runs over the whole buffer again.
-                var doubles = i.RawBuffer.ToDouble().Select(o => o * i.ImageInfo.RescaleSlope + i.ImageInfo.RescaleIntercept);
+                var doubles = image.RawBuffer.ToDouble().Select(o => o * image.ImageInfo.RescaleSlope + image.ImageInfo.RescaleIntercept);
                 var max = 0.0;
                 if (doubles.Max() > max)
                     max = doubles.Max();
@@ -619,7 +612,7 @@ namespace BelmeLor.DICOM.Data
                 get
                 {
                     double position = 0.0;
-                    var pos = this[0x0020, 0x0032]; //Origin Position  position[]
+                    var pos = this[DcmTag.ImagePositionPatient.Group, DcmTag.ImagePositionPatient.Element]; //Origin Position  position[]
                     if (pos != null && pos.HasValue)
                     {
                         var positions = pos.GetDoubleArray();

@@ -1,12 +1,9 @@
 using System;
-using System.Linq;
 using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.Media;
 using BelmeLor.DICOM.Common;
-using BelmeLor.DICOM.Imaging.Pipeline;
 using BelmeLor.DICOM.Imaging.Palette;
-using System.Dynamic;
 
 namespace BelmeLor.DICOM.Imaging
 {
@@ -358,9 +355,9 @@ namespace BelmeLor.DICOM.Imaging
                 // of bytes.
                 Stride = (Width * SamplesPerPixel + 3) / 4 * 4;
                 //设置显示大小
-                if (file.HaveValue(0x0028, 0x0030) != null)//PixelSpacing
+                if (file.HaveValue(DcmTag.PixelSpacing.Group, DcmTag.PixelSpacing.Element) != null)
                 {
-                    DataElement ele = file[0x0028, 0x0030];
+                    DataElement ele = file[DcmTag.PixelSpacing.Group, DcmTag.PixelSpacing.Element];
                     // Stored order is row spacing then column spacing, which is why index 0 is
                     // height and index 1 is width.
                     _pixelspacing = ele.GetDoubleArray();
@@ -471,27 +468,27 @@ namespace BelmeLor.DICOM.Imaging
                         // 16-bit gives -32768 to 32767.
                         if (file[0x0028, 0x0100].GetUShort() == 8)
                         {
-                            minIntensity = (double)0;
-                            maxIntensity = (double)255;
+                            minIntensity = 0;
+                            maxIntensity = 255;
                         }
                         else
                         {
                             if (BitsStored == 8)
                             {
-                                minIntensity = (double)0;
-                                maxIntensity = (double)255;
+                                minIntensity = 0;
+                                maxIntensity = 255;
                             }
                             else
                             {
                                 if (PixelRepresentation == 0x0000)
                                 {
-                                    minIntensity = (double)0;
-                                    maxIntensity = (double)65535;
+                                    minIntensity = 0;
+                                    maxIntensity = 65535;
                                 }
                                 else
                                 {
-                                    minIntensity = (double)(-32768);
-                                    maxIntensity = (double)32767;
+                                    minIntensity = -32768;
+                                    maxIntensity = 32767;
                                 }
                             }
                         }
@@ -502,8 +499,8 @@ namespace BelmeLor.DICOM.Imaging
                         maxIntensity = maxIntensity * RescaleSlope + RescaleIntercept;
                     }
                     // For -1024 to 64511 this gives width 65535 and level 31743.5.
-                    WW = (double)(maxIntensity - minIntensity);
-                    WL = (double)((maxIntensity - minIntensity) / 2 + minIntensity);
+                    WW = maxIntensity - minIntensity;
+                    WL = (maxIntensity - minIntensity) / 2 + minIntensity;
                 }
 
                 Stride = (Width * SamplesPerPixel + 3) / 4 * 4;
@@ -560,10 +557,10 @@ namespace BelmeLor.DICOM.Imaging
         /// <summary>
         /// 得到图像显示比例
         /// </summary>
-        public static double GetPixelSpacing(double w, double h)
+        public static double GetPixelSpacing(double h, double w)
         {
             // Smaller value wins, so a zero on either axis makes the whole spacing zero.
-            return (double)Math.Min(w, h);
+            return Math.Min(w, h);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 
 using BelmeLor.DICOM.Common;
@@ -35,7 +34,7 @@ namespace BelmeLor.DICOM.Imaging
 
       // The overlay must match the image rows and columns exactly; a differently sized overlay is
       // rejected instead of being scaled or clipped.
-      if (file[0x0028, 0x0010].GetInt() != Rows || file[0x0028, 0x0011].GetInt() != Columns)
+      if (file[DcmTag.Rows.Group, DcmTag.Rows.Element].GetInt() != Rows || file[DcmTag.Columns.Group, DcmTag.Columns.Element].GetInt() != Columns)
         throw new DcmImageException(ErrorCode.UnsupportedImageFormat, "Invalid overlay image");
 
       // Origin is read as two shorts, X first then Y; fewer than two values throws an index
@@ -76,8 +75,7 @@ namespace BelmeLor.DICOM.Imaging
 
       // BitArray takes bits least significant first within each byte, so pixel 0 is bit 0 of byte
       // 0 and pixel 9 is bit 1 of byte 1.
-      byte[] bufs = file[group, 0x3000].Values;
-      _bits = new BitArray(bufs);
+      _bits = new BitArray(file[group, 0x3000].Values);
     }
 
     #endregion
