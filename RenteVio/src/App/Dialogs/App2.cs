@@ -17,16 +17,16 @@ namespace App.Dialogs
 {
     public sealed partial class App2 : Application
     {
-        private static AppSettings _dbFile;
+        private static AppSettings _appSettings;
 
         public static AppSettings GetAppSettings()
         {
-            return _dbFile;
+            return _appSettings;
         }
 
         private static void SetAppSettings(AppSettings value)
         {
-            _dbFile = value;
+            _appSettings = value;
         }
 
         public static string GetDataFolder()
