@@ -118,9 +118,9 @@ public sealed partial class AnonymizerViewModel
 
             // Counts studies, not files, so the progress text reads studies processed out of
             // studies loaded.
-            int iTotalFiles = dicomRtItems.Count;
-            int iFile = 0;
-            string firstOutputFile = null;
+            int studyCount = dicomRtItems.Count;
+            int studyIndex = 0;
+            string lastOutputPath = null;
             AnonymizeSetting setting;
 
             CancellationTokenSource cancellationTokenSource = new();
@@ -135,14 +135,14 @@ public sealed partial class AnonymizerViewModel
             {
                 // ToDictionary throws on a duplicate SOPInstanceUID among the rows; that lands in
                 // the general catch and aborts the run.
-                Dictionary<string, ResultRowViewModel> dicomDictionary = Files.ToDictionary(r => r.SOPInstanceUID);
+                Dictionary<string, ResultRowViewModel> rows = Files.ToDictionary(r => r.SOPInstanceUID);
 
                 foreach (StudyRecord item in dicomRtItems)
                 {
                     // Showing enough time to the message box to get updated.
-                    if (iTotalFiles > 1)
+                    if (studyCount > 1)
                     {
-                        busyScope.UpdateMessage($"Removing {iFile}/{iTotalFiles}");
+                        busyScope.UpdateMessage($"Removing {studyIndex}/{studyCount}");
                         // The delay only happens when there are two or more studies, giving the
                         // busy message time to repaint.
                         await Task.Delay(100);
@@ -160,26 +160,26 @@ public sealed partial class AnonymizerViewModel
                                                                                     // Each step reports every file: a failed step marks the row Fail and takes it
                                                                                     // out of this run's dictionary, so a later step's Success in this run does not
                                                                                     // turn it back. The next run builds its dictionary afresh.
-                                                                                    if (dicomDictionary.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel file))
+                                                                                    if (rows.TryGetValue(r.SOPInstanceUID, out ResultRowViewModel row))
                                                                                     {
                                                                                         if (r.Result == RTAnoymizeResult.AnoymizeResult.Success)
                                                                                         {
-                                                                                            file.MakeRemove();
+                                                                                            row.MarkAnonymized();
                                                                                         }
                                                                                         else
                                                                                         {
-                                                                                            file.Result = r.Result;
-                                                                                            _ = dicomDictionary.Remove(r.SOPInstanceUID);
+                                                                                            row.Result = r.Result;
+                                                                                            _ = rows.Remove(r.SOPInstanceUID);
                                                                                         }
                                                                                     }
                                                                                 }));
 
-                    iFile++;
-                    // Despite the name, a later non-empty result replaces an earlier one, so the
+                    studyIndex++;
+                    // A later non-empty result replaces an earlier one, so the
                     // last returned path is opened.
                     if (!string.IsNullOrEmpty(anonymizeResult))
                     {
-                        firstOutputFile = anonymizeResult;
+                        lastOutputPath = anonymizeResult;
                     }
 
                     // Cancellation is checked only between studies, so the current study always
@@ -191,12 +191,12 @@ public sealed partial class AnonymizerViewModel
                 }
             }
 
-            if (string.IsNullOrEmpty(firstOutputFile))
+            if (string.IsNullOrEmpty(lastOutputPath))
             {
                 return;
             }
 
-            AppHelper.OpenExplorer(firstOutputFile);
+            AppHelper.OpenExplorer(lastOutputPath);
         }
         catch (OperationCanceledException) { }
         catch (Exception ex)

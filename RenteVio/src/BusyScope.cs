@@ -8,13 +8,13 @@ public sealed partial class BusyScope : IDisposable
     private readonly object _key;
     private ProgressDialog? _dialog;
     private Window? _parentWindow;
-    private readonly bool _isThisFormMainWindow;
+    private readonly bool _hadParentWindow;
 
     public BusyScope(object key, Action? cleanup = null)
     {
         _parentWindow = WindowHelper.GetActiveWindow();
         // The flag records whether an active window existed when the scope was opened.
-        _isThisFormMainWindow = _parentWindow != null;
+        _hadParentWindow = _parentWindow != null;
         // The handler is subscribed here and removed in Dispose, so the scope must be disposed to
         // release the window.
         if (_parentWindow != null) _parentWindow.Closed += OnWindowClosed;
@@ -26,15 +26,15 @@ public sealed partial class BusyScope : IDisposable
     {
         // The dialog is closed either while the parent is still held or when there was no parent
         // at all.
-        if (_parentWindow != null || !_isThisFormMainWindow)
+        if (_parentWindow != null || !_hadParentWindow)
             ProgressDialog.CloseDialog(_key);
         _dialog = null;
-        Window? lparentWindow = _parentWindow;
-        if (lparentWindow != null)
+        Window? parentWindow = _parentWindow;
+        if (parentWindow != null)
         {
             // Focus goes back to the window that was active before the progress dialog opened.
-            WindowHelper.Activate(lparentWindow);
-            lparentWindow.Closed -= OnWindowClosed;
+            WindowHelper.Activate(parentWindow);
+            parentWindow.Closed -= OnWindowClosed;
         }
         _parentWindow = null;
     }

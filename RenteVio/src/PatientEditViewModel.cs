@@ -14,7 +14,7 @@ public sealed partial class PatientEditViewModel : WindowViewModelBase
     private string _patientID;
 
     private bool _enableEditPatientID;
-    private RelayCommand selectCommand;
+    private RelayCommand detailCommand;
     private RelayCommand okCommand;
     private RelayCommand cancelCommand;
     private AnonymizeSetting _anonymizeSetting;
@@ -41,7 +41,7 @@ public sealed partial class PatientEditViewModel : WindowViewModelBase
     /// The settings dialog's view model is loaded under a wait cursor; the form is reloaded only
     /// when the dialog returns true.
     /// </summary>
-    public RelayCommand DetailCommand => selectCommand ??= new RelayCommand(async () =>
+    public RelayCommand DetailCommand => detailCommand ??= new RelayCommand(async () =>
     {
         var dialog = new ViewModelDialogWindow();
         using (new WaitCursor(null))

@@ -10,13 +10,13 @@ using ModalityNames = BelmeLor.DICOM.Data.Modality;
 public sealed partial class ResultRowViewModel : ObservableObject
 {
     private RTAnoymizeResult.AnoymizeResult _result;
-    private readonly StudyRecord _dicomRT;
+    private readonly StudyRecord _study;
     private readonly FileSummary _source;
     /// <summary>
     /// Shared by all rows. Modalities not listed here get a brush from CreateModalityBrush, which
     /// is then cached in this map.
     /// </summary>
-    private static Dictionary<string, Brush> _modalyColor = new()
+    private static Dictionary<string, Brush> _modalityColors = new()
     {
         [ModalityNames.RTIMAGE] = MediaHelper.ToBrush("#08B3E2"),
         [ModalityNames.RTPLAN] = MediaHelper.ToBrush("#FB8521"),
@@ -25,17 +25,17 @@ public sealed partial class ResultRowViewModel : ObservableObject
         [ModalityNames.RTDOSE] = MediaHelper.ToBrush("#1BCD93"),
         [ModalityNames.RTSTRUCT] = MediaHelper.ToBrush("#EE3191")
     };
-    public ResultRowViewModel(StudyRecord dicomRT, FileSummary source)
+    public ResultRowViewModel(StudyRecord study, FileSummary source)
     {
         _source = source;
-        _dicomRT = dicomRT;
+        _study = study;
     }
     public string Modality => _source.Modality;
     /// <summary>
     /// The first lookup of an unknown modality adds it to the static map, so every later row reuses
     /// the same brush.
     /// </summary>
-    public Brush ModalityColor => _modalyColor.GetOrCreate(_source.Modality ?? string.Empty, CreateModalityBrush);
+    public Brush ModalityColor => _modalityColors.GetOrCreate(_source.Modality ?? string.Empty, CreateModalityBrush);
     /// <summary>
     /// Full path of the source file, shown in the row; FileName below takes only the last part of
     /// it.
@@ -44,7 +44,7 @@ public sealed partial class ResultRowViewModel : ObservableObject
     public string FileName => Path.GetFileName(_source.GetSourcePath());
     public RTAnoymizeResult.AnoymizeResult Result { get => _result; set => SetProperty(ref _result, value); }
     public FileSummary Source => _source;
-    public StudyRecord DicomRT => _dicomRT;
+    public StudyRecord Study => _study;
     /// <summary>
     /// The source file's UID as loaded, before anonymization.
     /// </summary>
@@ -52,7 +52,7 @@ public sealed partial class ResultRowViewModel : ObservableObject
     /// <summary>
     /// Marks the row's file as anonymized.
     /// </summary>
-    public void MakeRemove()
+    public void MarkAnonymized()
     {
         Result = RTAnoymizeResult.AnoymizeResult.Success;
     }

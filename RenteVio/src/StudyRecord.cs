@@ -13,7 +13,7 @@ public sealed partial class StudyRecord
     {
         Files.Add(new FileSummary(file));
         Folder = folder;
-        AddNewSeries(file.StudyInstanceUID);
+        SetStudyInstanceUID(file.StudyInstanceUID);
         PatientID = file.PatientID;
         PatientName = file.PatientName;
     }
@@ -22,7 +22,7 @@ public sealed partial class StudyRecord
     public string PatientName { get; init; }
     public List<FileSummary> Files { get; set; } = new List<FileSummary>();
     public string StudyInstanceUID => _studyInstanceUID;
-    private void AddNewSeries(string uid)
+    private void SetStudyInstanceUID(string uid)
     {
         _studyInstanceUID = uid;
     }

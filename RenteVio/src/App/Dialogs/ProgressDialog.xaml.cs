@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 public sealed partial class ProgressDialog : UserControl {
     /// <summary>
-    /// The button stays hidden until a completion action is set, so a dialog without one cannot be
+    /// The button stays hidden until a cancel action is set, so a dialog without one cannot be
     /// dismissed by the user.
     /// </summary>
     public ProgressDialog() {
@@ -24,7 +24,7 @@ public sealed partial class ProgressDialog : UserControl {
     /// </summary>
     public static ProgressDialog Show(object host, Action cancel) {
         ProgressDialog dialog = new();
-        dialog.SetCompletionAction(cancel);
+        dialog.SetCancelAction(cancel);
         _ = MaterialDesignThemes.Wpf.DialogHost.Show(dialog, host);
 
         return dialog;
@@ -44,14 +44,14 @@ public sealed partial class ProgressDialog : UserControl {
     }
 
 
-    public Action GetCompletionAction() {
+    public Action GetCancelAction() {
         return this.cancelAction;
     }
 
     /// <summary>
     /// Passing null hides and disables the button again.
     /// </summary>
-    public void SetCompletionAction(Action action) {
+    public void SetCancelAction(Action action) {
         this.cancelAction = action;
         bool hasAction = action != null;
         this.ConfirmButton.Visibility = hasAction ? Visibility.Visible : Visibility.Collapsed;
