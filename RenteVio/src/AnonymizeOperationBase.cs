@@ -66,5 +66,5 @@ public abstract class AnonymizeOperationBase : ValidatableViewModelBase
 		return result;
 	}
 
-	public abstract Task<string?> ExecuteAsync(string filename, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null);
+	public abstract Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null);
 }

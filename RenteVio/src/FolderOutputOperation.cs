@@ -68,11 +68,11 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 	public override async Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null)
 	{
-		List<RTAnoymizeResult> options = await OutputAsync(rt, setting, progress);
+		List<RTAnoymizeResult> results = await OutputAsync(rt, setting, progress);
 
 		// When any tag failed, the user must confirm with OK; anything else cancels and returns
 		// null without writing files.
-		if (options?.Any(item => item.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true
+		if (results?.Any(item => item.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true
 				&& MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
 		{ // 置換エラーがあり、保存をやめる場合はここで終了
 			return null;

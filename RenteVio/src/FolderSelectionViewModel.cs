@@ -57,13 +57,13 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
     {
         return RuleResult.Assert(!IsActive || System.IO.Directory.Exists(Folder), "The output folder does not exist.");
     }
-    public override Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null) => Send(rt, setting, cancellationToken, progress);
-    private async Task<string> Send(DicomRT source, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult> progress)
+    public override Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null) => AnonymizeAndSaveZip(rt, setting, cancellationToken, progress);
+    private async Task<string> AnonymizeAndSaveZip(DicomRT source, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult> progress)
     {
         // The anonymized files are saved even after failures if the user confirms; Cancel returns
         // null and nothing is written.
-        var errRlt = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
-        if (errRlt?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
+        var results = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
+        if (results?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
         try
         {

@@ -16,13 +16,13 @@ internal sealed class OverwriteAnonymizer : AnonymizeOperationBase
     {
     }
     public override ExportMode OutputType => _outputType;
-    public override Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null) => Send(rt, setting, cancellationToken, progress, folder);
-    private async Task<string> Send(DicomRT source, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult> progress, string folder)
+    public override Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null) => AnonymizeAndOverwrite(rt, setting, cancellationToken, progress, folder);
+    private async Task<string> AnonymizeAndOverwrite(DicomRT source, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult> progress, string folder)
     {
         // A failed file stops the save only when the user cancels the prompt; on OK the files are
         // overwritten anyway.
-        var errRlt = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
-        if (errRlt?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
+        var results = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
+        if (results?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
         try
         {
