@@ -78,20 +78,12 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 			return null;
 		}
 
-		try
+		// Saving runs on a worker thread so the UI stays responsive; the files are written to
+		// the bound Folder, not the source folder passed in.
+		await Task.Run(() =>
 		{
-			// Saving runs on a worker thread so the UI stays responsive; the files are written to
-			// the bound Folder, not the source folder passed in.
-			Task savingTask = Task.Run(() =>
-			{
-				rt.Save(this.Folder);
-			});
-			await savingTask;
-			return this.Folder;
-		}
-		catch
-		{
-			throw;
-		}
+			rt.Save(this.Folder);
+		});
+		return this.Folder;
 	}
 }

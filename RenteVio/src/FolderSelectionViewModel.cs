@@ -65,16 +65,9 @@ internal sealed partial class FolderSelectionViewModel : AnonymizeOperationBase
         var results = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
         if (results?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
-        try
-        {
-            // The zip save runs on a worker thread so the UI stays responsive; cancellation is
-            // passed through to the save.
-            await Task.Run(() => DataStore.SaveZipFileAndSubmitSuccessFiles(source, Folder, cancellationToken));
-            return Folder;
-        }
-        catch (Exception)
-        {
-            throw;
-        }
+        // The zip save runs on a worker thread so the UI stays responsive; cancellation is
+        // passed through to the save.
+        await Task.Run(() => DataStore.SaveZipFileAndSubmitSuccessFiles(source, Folder, cancellationToken));
+        return Folder;
     }
 }

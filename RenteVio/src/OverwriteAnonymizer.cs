@@ -24,16 +24,9 @@ internal sealed class OverwriteAnonymizer : AnonymizeOperationBase
         var results = await AnonymizeOperationBase.OutputAsync(source, setting, progress);
         if (results?.Any(x => x.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true && MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
             return null;
-        try
-        {
-            // Overwrites the source files in place, so the returned folder is whatever the caller
-            // passed in.
-            await Task.Run(() => DataStore.SaveDicomFiles(source, cancellationToken));
-            return folder;
-        }
-        catch (Exception)
-        {
-            throw;
-        }
+        // Overwrites the source files in place, so the returned folder is whatever the caller
+        // passed in.
+        await Task.Run(() => DataStore.SaveDicomFiles(source, cancellationToken));
+        return folder;
     }
 }

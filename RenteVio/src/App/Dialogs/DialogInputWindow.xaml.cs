@@ -12,8 +12,7 @@ public sealed partial class DialogInputWindow : MetroWindow {
         this.InitializeComponent();
 
         // Owner is captured at construction, so create this while the intended parent is active.
-        System.Windows.Window window = WindowHelper.GetActiveWindow();
-        this.Owner = window;
+        this.Owner = WindowHelper.GetActiveWindow();
         // A new GUID per window keeps the host distinct from other open windows.
         this.DialogHost.Identifier = Guid.NewGuid().ToString();
         this.DataContextChanged += DialogInputWindow_DataContextChanged;

@@ -12,8 +12,7 @@ public sealed partial class SimpleDialogWindow : MetroWindow {
         this.InitializeComponent();
 
         // The active window at construction becomes the owner.
-        System.Windows.Window window = WindowHelper.GetActiveWindow();
-        this.Owner = window;
+        this.Owner = WindowHelper.GetActiveWindow();
         // Per-instance identifier so several of these windows do not share a host.
         this.ContentDialogHost.Identifier = Guid.NewGuid().ToString();
         this.DataContextChanged += SimpleDialogWindow_DataContextChanged;

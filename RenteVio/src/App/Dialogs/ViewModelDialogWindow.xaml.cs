@@ -12,8 +12,7 @@ public sealed partial class ViewModelDialogWindow : MetroWindow {
         this.InitializeComponent();
 
         // Owner is taken from the active window when constructed, keeping this dialog above it.
-        System.Windows.Window window = WindowHelper.GetActiveWindow();
-        this.Owner = window;
+        this.Owner = WindowHelper.GetActiveWindow();
         // Unique per instance so dialogs from its view model open in this window's host.
         this.MainDialogHost.Identifier = Guid.NewGuid().ToString();
         this.DataContextChanged += ViewModelDialogWindow_DataContextChanged;

@@ -11,8 +11,7 @@ public sealed partial class ViewModelWindow : MetroWindow {
         this.InitializeComponent();
       
         // Owner is the window active at construction time, so this window stays above it.
-        System.Windows.Window window = WindowHelper.GetActiveWindow();
-        this.Owner = window;
+        this.Owner = WindowHelper.GetActiveWindow();
         this.DataContextChanged += ViewModelWindow_DataContextChanged;
     }
 
