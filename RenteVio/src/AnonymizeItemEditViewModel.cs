@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using BelmeLor.AIVOT.Logging;
 using BelmeLor.AIVOT.Properties;
 using BelmeLor.DICOM.Data;
-using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common;
 using BelmeLor.UI.Common.Helper;

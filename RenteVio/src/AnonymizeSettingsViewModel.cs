@@ -30,7 +30,6 @@ public sealed partial class AnonymizeSettingsViewModel : WindowViewModelBase
 	private RelayCommand? cancelCommand;
 	private AnonymizeSetting settings;
 	private string? filterText = null;
-	private bool isDirty;
 	private bool? selectAllState = true;
 	private bool isUpdating;
 

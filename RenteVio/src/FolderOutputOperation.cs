@@ -3,7 +3,6 @@ using BelmeLor.AIVOT.Properties;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common.Helper;
-using BelmeLor.UI.Common.ViewModel;
 using MvvmValidation;
 
 using App.Dialogs;

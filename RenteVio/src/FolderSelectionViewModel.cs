@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using BelmeLor.AIVOT.Properties;
-using BelmeLor.DICOM.Data;
 using BelmeLor.DICOM.IO;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;

@@ -65,12 +65,10 @@ public sealed partial class ProgressDialog : UserControl {
         });
     }
 
-    private bool IsCanceled = false;
     /// <summary>
     /// Disables the button before invoking the action so a second click cannot run it twice.
     /// </summary>
     private void CancelButton_Click(object sender, RoutedEventArgs e) {
-        this.IsCanceled = true;
         this.StatusText.Text = $" 取消中...";
         this.ConfirmButton.IsEnabled = false;
         this.cancelAction?.Invoke();

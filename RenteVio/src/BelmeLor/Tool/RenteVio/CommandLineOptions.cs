@@ -1,7 +1,6 @@
 namespace BelmeLor.Tool.RenteVio;
 
 using global::CommandLine;
-using global::CommandLine.Text;
 using Resources;
 public class CommandLineOptions {
     [Option('L', "Cultue", Required = false, HelpText = "target culture", Default = null)]
