@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using BelmeLor.DICOM.Data;
 using BelmeLor.UI.Common.ViewModel;
 
 public sealed partial class DicomTagCatalog : WindowViewModelBase {
@@ -7,9 +8,9 @@ public sealed partial class DicomTagCatalog : WindowViewModelBase {
     /// Each entry is a DICOM (group, element) tag pair.
     /// </summary>
     static IEnumerable<(uint Group, uint Element)> GetExcludedTags() {
-        yield return (0x0008, 0x0018);
-        yield return (0x0020, 0x000D);
-        yield return (0x0020, 0x000E);
-        yield return (0x0020, 0x0052);
+        yield return (DcmTag.SOPInstanceUID.Group, DcmTag.SOPInstanceUID.Element);
+        yield return (DcmTag.StudyInstanceUID.Group, DcmTag.StudyInstanceUID.Element);
+        yield return (DcmTag.SeriesInstanceUID.Group, DcmTag.SeriesInstanceUID.Element);
+        yield return (DcmTag.FrameOfReferenceUID.Group, DcmTag.FrameOfReferenceUID.Element);
     }
 }
