@@ -15,7 +15,7 @@ using App.Dialogs;
 /// </summary>
 public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 {
-	private readonly bool _allowDelete;
+	private readonly bool _isNewItem;
 
 	private readonly string _title;
 
@@ -43,7 +43,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	public AnonymizeItemEditViewModel(List<AnonymizeItem> items, AnonymizeItem selected)
 	{
 		this._title = Resources.Edit;
-		this._allowDelete = false;
+		this._isNewItem = false;
 		this._items = items;
 		this.Item = new AnonymizeItem(selected);
 		this.FireValidate();
@@ -56,7 +56,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	public AnonymizeItemEditViewModel(List<AnonymizeItem> items)
 	{
 		this._title = Resources.AddNew;
-		this._allowDelete = true;
+		this._isNewItem = true;
 		this._items = items;
 		this.FireValidate();
 	}
@@ -180,13 +180,13 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 				return;
 			}
 
-			DcmDictionary.Tag key = viewModel.SelectedItem!.Tag;
+			DcmDictionary.Tag tag = viewModel.SelectedItem!.Tag;
 			// The new item is created with Empty and then gets the action and value that were on
 			// screen before (the Item setter shows the new item's own), so picking a different tag
 			// keeps the user's choices.
 			AnonymizeItem.AnonymizingAction action = this.SelectedAction;
 			string? value = this.Value;
-			this.Item = new(key.Group, key.Element, AnonymizeItem.AnonymizingAction.Empty);
+			this.Item = new(tag.Group, tag.Element, AnonymizeItem.AnonymizingAction.Empty);
 			this.SelectedAction = action;
 			this.Value = value;
 			this.TryValidate(this.FireValidateReplaceDefinition);
@@ -241,7 +241,7 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	/// the list holds.
 	/// </summary>
 	private RuleResult ValidateGroupElement()
-		=> this._allowDelete && this._item is not null && this._items.Any(item => item.Group == this._item.Group && item.Element == this._item.Element)
+		=> this._isNewItem && this._item is not null && this._items.Any(item => item.Group == this._item.Group && item.Element == this._item.Element)
 			? RuleResult.Invalid("This tag is already in the list.")
 			: RuleResult.Valid();
 
@@ -272,9 +272,9 @@ public sealed partial class AnonymizeItemEditViewModel : WindowViewModelBase
 	}
 
 	/// <summary>
-	/// A tag is picked only for a new item (_allowDelete is set in add mode only).
+	/// A tag is picked only for a new item (_isNewItem is set in add mode only).
 	/// </summary>
-	private bool CanSelectTag() => this._allowDelete;
+	private bool CanSelectTag() => this._isNewItem;
 
 	private bool CanOk() => this._item is not null && this._ruleResults.Values.All(result => result.IsValid);
 

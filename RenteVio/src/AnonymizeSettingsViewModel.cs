@@ -103,7 +103,7 @@ public sealed partial class AnonymizeSettingsViewModel : WindowViewModelBase
 			// once instead of once per item.
 			if (this.selectAllState.HasValue)
 			{
-				using DisposeAction unlockAllFlag = new(
+				using DisposeAction updateScope = new(
 				() => { this.BeginUpdate(); this.snapshotItems.Clear(); },
 				() =>
 				{
@@ -125,7 +125,7 @@ public sealed partial class AnonymizeSettingsViewModel : WindowViewModelBase
 
 	public RelayCommand EditCommand => this.editCommand ??= new RelayCommand(this.OnEdit, this.CanEdit);
 
-	public RelayCommand LodeDefaultCommand => this.lodeDefaultCommand ??= new RelayCommand(this.OnLodeDefault, CanLoadDefault);
+	public RelayCommand LodeDefaultCommand => this.lodeDefaultCommand ??= new RelayCommand(this.OnLoadDefault, CanLoadDefault);
 
 	public RelayCommand OKCommand => this.okCommand ??= new RelayCommand(this.OnOk);
 
@@ -270,7 +270,7 @@ public sealed partial class AnonymizeSettingsViewModel : WindowViewModelBase
 	/// The default setting replaces the items and the private-tag choice; nothing is written until
 	/// OK.
 	/// </summary>
-	private void OnLodeDefault()
+	private void OnLoadDefault()
 	{
 		this.SelectedItem = null;
 		this.LoadSetting(AnonymizeSetting.CreateDefaultSetting());

@@ -8,8 +8,6 @@ using BelmeLor.AIVOT.Properties;
 using BelmeLor.UI.Common.Helper;
 using App.Dialogs;
 
-// accessors
-
 public sealed partial class AnonymizerViewModel
 {
     /// <summary>

@@ -75,7 +75,7 @@ public sealed partial class AnonymizerViewModel : WindowViewModelBase
 
         OnTargetWindowChanged += (sender, e) =>
         {
-            _mainWindowViewModel_OnTargetWindowChanged(sender, e);
+            AnonymizerViewModel_OnTargetWindowChanged(sender, e);
         };
     }
 
@@ -207,7 +207,7 @@ public sealed partial class AnonymizerViewModel : WindowViewModelBase
     /// Once the window is known, its first activation applies the command line folders and drops
     /// onto it load their paths.
     /// </summary>
-    private void _mainWindowViewModel_OnTargetWindowChanged(object sender, EventArgs e)
+    private void AnonymizerViewModel_OnTargetWindowChanged(object sender, EventArgs e)
     {
         if (Wnd == null)
         {

@@ -91,7 +91,7 @@ public sealed partial class AppSettings
     /// </summary>
     public string GetOutputFolder() => _outputFolder;
 
-    public void SaveOutputFolder(string folder) => _outputFolder = folder;
+    public void SetOutputFolder(string folder) => _outputFolder = folder;
 
     /// <summary>
     /// The zip export's folder.

@@ -36,7 +36,7 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 			// Every accepted change to the folder is saved to the app settings at once, so the
 			// choice is remembered across sessions.
-			App2.GetAppSettings().SaveOutputFolder(value);
+			App2.GetAppSettings().SetOutputFolder(value);
 			this.TryValidate();
 		}
 	}

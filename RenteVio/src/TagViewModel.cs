@@ -5,10 +5,10 @@ public sealed class TagViewModel : ValidatableViewModelBase
 {
     private readonly bool _isSelected;
     private readonly DcmDictionary.Tag _tag;
-    public TagViewModel(DcmDictionary.Tag tag, bool IsSelected)
+    public TagViewModel(DcmDictionary.Tag tag, bool isSelected)
     {
         _tag = tag;
-        this.IsSelected = IsSelected;
+        this.IsSelected = isSelected;
     }
     /// <summary>
     /// "X4" formats the number as four upper-case hex digits with leading zeros, so group 8 shows
