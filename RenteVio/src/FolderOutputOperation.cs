@@ -3,7 +3,6 @@ using BelmeLor.AIVOT.Properties;
 using BelmeLor.DICOM.RT;
 using BelmeLor.DICOM.RT.Anonymizer;
 using BelmeLor.UI.Common.Helper;
-using BelmeLor.UI.Common.ViewModel;
 using MvvmValidation;
 
 using App.Dialogs;
@@ -37,7 +36,7 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 			// Every accepted change to the folder is saved to the app settings at once, so the
 			// choice is remembered across sessions.
-			App2.GetAppSettings().SaveOutputFolder(value);
+			App2.GetAppSettings().SetOutputFolder(value);
 			this.TryValidate();
 		}
 	}
@@ -68,30 +67,22 @@ internal sealed partial class FolderOutputOperation : AnonymizeOperationBase
 
 	public override async Task<string?> ExecuteAsync(string folder, DicomRT rt, AnonymizeSetting setting, CancellationToken cancellationToken, IProgress<RTAnoymizeResult>? progress = null)
 	{
-		List<RTAnoymizeResult> options = await OutputAsync(rt, setting, progress);
+		List<RTAnoymizeResult> results = await OutputAsync(rt, setting, progress);
 
 		// When any tag failed, the user must confirm with OK; anything else cancels and returns
 		// null without writing files.
-		if (options?.Any(item => item.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true
+		if (results?.Any(item => item.Result == RTAnoymizeResult.AnoymizeResult.Fail) == true
 				&& MessageBox.Show(Messages.Confirm_AnonymizeErrorSave, string.Empty, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK)
 		{ // 置換エラーがあり、保存をやめる場合はここで終了
 			return null;
 		}
 
-		try
+		// Saving runs on a worker thread so the UI stays responsive; the files are written to
+		// the bound Folder, not the source folder passed in.
+		await Task.Run(() =>
 		{
-			// Saving runs on a worker thread so the UI stays responsive; the files are written to
-			// the bound Folder, not the source folder passed in.
-			Task savingTask = Task.Run(() =>
-			{
-				rt.Save(this.Folder);
-			});
-			await savingTask;
-			return this.Folder;
-		}
-		catch
-		{
-			throw;
-		}
+			rt.Save(this.Folder);
+		});
+		return this.Folder;
 	}
 }
